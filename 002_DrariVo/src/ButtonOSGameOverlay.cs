@@ -1,0 +1,65 @@
+using UnityEngine;
+using UnityEngine.UI;
+using CloudOnce;
+
+public class ButtonOSGameOverlay : MonoBehaviour {
+
+	public enum OverlayType { ACHIEVEMENTS, LEADERBOARDS };
+	public OverlayType overlay;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+	void OnDestroy() {
+		Cloud.OnSignedInChanged -= OnSignedInChanged;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	public void OnClick() {
+		AudioManager.playOneShot(AudioManager.Instance.getAudioBank().uiGenericButton);
+		if (Cloud.IsSignedIn) {
+			showUiOverlay();
+		}
+		else {
+			SubscribeEvent();
+			Cloud.SignIn();
+		}
+	}
+
+	private void showUiOverlay() {
+		switch(overlay) {
+		case OverlayType.ACHIEVEMENTS:
+			Cloud.Achievements.ShowOverlay();
+			break;
+		case OverlayType.LEADERBOARDS:
+		string tidString = null;
+#if UNITY_ANDROID
+		tidString = "YOUR_ANDROID_LEADERBOARD_ID";
+#elif UNITY_IOS
+		tidString = "YOUR_IOS_LEADERBOARD_ID";
+#endif
+		Cloud.Leaderboards.ShowOverlay(tidString);
+			break;
+		}
+	}
+
+	private void OnSignedInChanged(bool isSignedIn) {
+		Cloud.OnSignedInChanged -= OnSignedInChanged;
+		if (isSignedIn) {
+			showUiOverlay();
+		}
+	}
+
+	private void SubscribeEvent() {
+		// Make sure we're not sbuscribed to the event multiple times.
+		Cloud.OnSignedInChanged -= OnSignedInChanged;
+		Cloud.OnSignedInChanged += OnSignedInChanged;
+	}
+
+}

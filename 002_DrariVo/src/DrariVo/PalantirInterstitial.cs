@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+#if UNITY_5_3_OR_NEWER
+using UnityEngine.Analytics;
+using UnityEngine.SceneManagement;
+#endif
+namespace DrariVo {
+	public class PalantirInterstitial : PalantirAdUnit {
+
+		public UnityEngine.RectTransform bannerRectTransform;
+		public UnityEngine.UI.RawImage banner;
+		public UnityEngine.UI.Image dimmer;
+
+		float easeDuration = 0.75f;
+		bool isLerp = false;
+		bool isVisible = false;
+		UnityEngine.Vector3 bannerPosStart;
+		UnityEngine.Vector3 bannerPosEnd;
+		float dimmerAlphaStart;
+		float dimmerAlphaEnd;
+		float currTime;
+
+		CrossPromoTitle crossPromoTitleData;
+		
+		private void Start () {
+			UnityEngine.Object.DontDestroyOnLoad(gameObject);
+		}
+
+		private void Update () {
+			if (isLerp) {
+				currTime = UnityEngine.Mathf.Min(currTime, easeDuration);
+
+				var bannerDistX = bannerPosEnd.x - bannerPosStart.x;
+				var bannerLerpX = DrariVo.PalantirInterstitial.easeInOutBack(currTime, bannerPosStart.x, bannerDistX, easeDuration, 0.7f);
+				bannerRectTransform.anchoredPosition = new UnityEngine.Vector2(bannerLerpX, 0f);
+
+				var dimmerAlphaDist = dimmerAlphaEnd - dimmerAlphaStart;
+				var dimmerLerpAlpha = DrariVo.PalantirInterstitial.easeInOutCubic(currTime, dimmerAlphaStart, dimmerAlphaDist, easeDuration);
+				var col1 = dimmer.color;
+				col1.a = dimmerLerpAlpha;
+				dimmer.color = col1;
+
+				currTime += UnityEngine.Time.fixedDeltaTime;
+				if (currTime >= easeDuration) {
+					isLerp = false;
+					if (isVisible == false) {
+						dimmer.gameObject.SetActive(false);
+						UnityEngine.Object.Destroy(gameObject);
+					}
+				}
+			}
+		}
+
+		public void OnBannerClick() {
+			string url = null;
+			#if UNITY_ANDROID
+				url = crossPromoTitleData.urlAndroid;
+			#endif
+			if (string.IsNullOrEmpty(url) == false) {
+				UnityEngine.Application.OpenURL(url);
+				var appUid = crossPromoTitleData.getAppBundleId();
+				if (string.IsNullOrEmpty(appUid)) {
+					appUid = "undefined";
+				}
+				Analytics.CustomEvent("DrararioX Interstitial Click", new Dictionary<string, object> {
+						{ "app_id", appUid }
+					});
+			}
+		}
+
+		public void loadBanner(CrossPromoTitle titleData) {
+			this.crossPromoTitleData = titleData;
+			if (titleData.bannerTexture2D != null) {
+				banner.texture = titleData.bannerTexture2D;
+			}
+		}
+
+		public override void show() {
+			isLerp = true;
+			isVisible = true;
+			currTime = 0f;
+			bannerPosStart = new UnityEngine.Vector3(1600f, 0f, 0f);
+			bannerPosEnd = new UnityEngine.Vector3(0f, 0f, 0f);
+			dimmer.gameObject.SetActive(true);
+			dimmerAlphaStart = 0f;
+			dimmerAlphaEnd = 0.8f;
+
+			var appUid = crossPromoTitleData.getAppBundleId();
+			if (string.IsNullOrEmpty(appUid)) {
+				appUid = "undefined";
+			}
+			Analytics.CustomEvent("DrararioX Interstitial Show", new Dictionary<string, object> {
+					{ "app_id", appUid }
+				});
+
+			base.show();
+		}
+		public override void hide() {
+			isLerp = true;
+			isVisible = false;
+			currTime = 0f;
+			bannerPosStart = new UnityEngine.Vector3(0f, 0f, 0f);
+			bannerPosEnd = new UnityEngine.Vector3(-1600f, 0f, 0f);
+			dimmerAlphaStart = 0.8f;
+			dimmerAlphaEnd = 0f;
+			base.hide();
+		}
+	}
+}

@@ -19,6 +19,12 @@ public class AudioChannel
 
 public class AudioManager : MonoBehaviour
 {
+    // Channel ids of the dedicated looping sources
+    public static class DedicatedLoopId
+    {
+        public const int AMBIENT = 0;
+    }
+
     private AudioSource bgmAudioSource;
     public Dictionary<int, AudioChannel> dedicatedAudioSource;
     public static AudioListener audioListener;

@@ -565,7 +565,7 @@ public class DialogManager : MonoBehaviour {
 		wheeee.Insert(0.01f, modalRectTransform.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.1f).SetEase(Ease.OutBack));
 		wheeee.Insert(0.1f, modalRectTransform.DOScale(new Vector3(1.0f, 1.0f, 1.0f), 0.08f).SetEase(Ease.OutSine));
 
-        CSoundManager.Instance.PlaySfx(SpecDefine.SFX_ID_COMMON_POPUP_SHOW);
+        AudioManager.playOneShot(AudioManager.Instance.getAudioBank().uiGenericButton);
 	}
 
 	#region Secondary Dialog Management

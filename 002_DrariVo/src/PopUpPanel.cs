@@ -18,6 +18,20 @@ public class PopupPanel : MonoBehaviour,SecondaryDialog{
 	
 	void OnDestroy(){ DialogManager.unregisterSecondaryDialog(this); }
 	
+	public void showPanel( ){
+		//in case the popup is still fading out, kill tweening
+		if(contentNodeTweener!=null){ contentNodeTweener.Kill(); }
+		if(dimmerTweener!=null){ dimmerTweener.Kill(); }
+
+		gameObject.SetActive(true);
+		// Registered once, so the back key closes it.
+		DialogManager.unregisterSecondaryDialog(this);
+		DialogManager.registerSecondaryDialog(this);
+
+		canvasGroup.alpha = 0f;
+		contentNodeTweener = canvasGroup.DOFade(1f, 0.2f);
+	}
+	
 	public void hidePanel( ){ 
 		//in case the popup is still animating, kill tweening
 		if(contentNodeTweener!=null){ contentNodeTweener.Kill(); }

@@ -1,0 +1,48 @@
+/// <summary>
+/// App-wide settings: the scenes the menus move between, the game-services leaderboard ids and
+/// the store page of the app.
+/// </summary>
+public static class AppConfig
+{
+    public enum MenuScene
+    {
+        MENU,
+        GAME
+    }
+
+    public const string SCENE_NAME_MENU = "Menu";
+    public const string SCENE_NAME_GAME = "Game";
+
+    public const string LEADERBOARD_ID_ANDROID = "leaderboard_highscore";
+    public const string LEADERBOARD_ID_IOS = "highscore";
+
+    public const string BUNDLE_ID = "com.examplestudio.cysavia";
+    public const string STORE_URL_ANDROID = "https://play.google.com/store/apps/details?id=" + BUNDLE_ID;
+    public const string STORE_URL_IOS = "https://itunes.apple.com/app/id1000000000";
+
+    /// <summary>
+    /// The store page of this build's platform.
+    /// </summary>
+    public static string STORE_URL
+    {
+        get
+        {
+#if UNITY_IOS || UNITY_IPHONE
+            return STORE_URL_IOS;
+#else
+            return STORE_URL_ANDROID;
+#endif
+        }
+    }
+
+    public static string getSceneName(MenuScene scene)
+    {
+        switch (scene)
+        {
+            case MenuScene.GAME:
+                return SCENE_NAME_GAME;
+            default:
+                return SCENE_NAME_MENU;
+        }
+    }
+}

@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// Reads a CSV text asset from Resources into rows keyed by their first column; each row maps
+/// the header names of the other columns to the cell text. Cells may be quoted ("a, b"), with ""
+/// for a quote and line breaks inside the quotes.
+/// </summary>
+public static class CSVReader
+{
+    public static Dictionary<string, Dictionary<string, object>> Read(string file)
+    {
+        Dictionary<string, Dictionary<string, object>> data = new Dictionary<string, Dictionary<string, object>>();
+
+        TextAsset asset = Resources.Load<TextAsset>(file);
+        if (asset == null)
+        {
+            DrararioHelper.LogError("CSVReader: " + file + " not found in Resources.");
+            return data;
+        }
+
+        List<List<string>> rows = parse(asset.text);
+        if (rows.Count == 0)
+        {
+            return data;
+        }
+
+        List<string> header = rows[0];
+        for (int r = 1; r < rows.Count; r++)
+        {
+            List<string> row = rows[r];
+            if (row.Count == 0 || string.IsNullOrEmpty(row[0].Trim()))
+            {
+                continue;
+            }
+
+            Dictionary<string, object> entry = new Dictionary<string, object>();
+            for (int c = 1; c < header.Count && c < row.Count; c++)
+            {
+                entry[header[c].Trim()] = row[c];
+            }
+            data[row[0].Trim()] = entry;
+        }
+
+        return data;
+    }
+
+    private static List<List<string>> parse(string text)
+    {
+        List<List<string>> rows = new List<List<string>>();
+        List<string> row = new List<string>();
+        StringBuilder cell = new StringBuilder();
+        bool inQuotes = false;
+
+        // a leading byte order mark is not part of the first key
+        int start = (text.Length > 0 && text[0] == '\uFEFF') ? 1 : 0;
+
+        for (int i = start; i < text.Length; i++)
+        {
+            char ch = text[i];
+
+            if (inQuotes)
+            {
+                if (ch == '"')
+                {
+                    if (i + 1 < text.Length && text[i + 1] == '"')
+                    {
+                        cell.Append('"');
+                        i++;
+                    }
+                    else
+                    {
+                        inQuotes = false;
+                    }
+                }
+                else
+                {
+                    cell.Append(ch);
+                }
+            }
+            else if (ch == '"')
+            {
+                inQuotes = true;
+            }
+            else if (ch == ',')
+            {
+                row.Add(cell.ToString());
+                cell.Length = 0;
+            }
+            else if (ch == '\r' || ch == '\n')
+            {
+                if (ch == '\r' && i + 1 < text.Length && text[i + 1] == '\n')
+                {
+                    i++;
+                }
+                row.Add(cell.ToString());
+                cell.Length = 0;
+                rows.Add(row);
+                row = new List<string>();
+            }
+            else
+            {
+                cell.Append(ch);
+            }
+        }
+
+        if (cell.Length > 0 || row.Count > 0)
+        {
+            row.Add(cell.ToString());
+            rows.Add(row);
+        }
+
+        return rows;
+    }
+}

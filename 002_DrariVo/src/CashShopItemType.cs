@@ -1,0 +1,8 @@
+/// <summary>
+/// What a cash shop SKU grants when bought: a single theme, or the VIP bundle.
+/// </summary>
+public enum CashShopItemType
+{
+    Theme,
+    VipBundle
+}

@@ -1,0 +1,222 @@
+// Stand-in for the Unity player itself (UnityEngine): the host drives frames, scenes, prefabs, input and printed effects through it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        public static Action<string> Out = Console.WriteLine;
+        public static List<string> Lines = new List<string>();
+        public static string PersistentDataPath = DefaultPersistentDataPath();
+        public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+        public static event Action onReset;
+        public static event Action tweenUpdate;
+
+        internal static readonly List<string> sceneNames = new List<string>();
+        private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        private static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
+        private static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        private static string pendingScene;
+
+        private static string DefaultPersistentDataPath()
+        {
+            string env = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
+            return string.IsNullOrEmpty(env) ? Path.GetFullPath("save") : env;
+        }
+
+        public static void Print(string line)
+        {
+            Lines.Add(line);
+            if (Out != null)
+            {
+                Out(line);
+            }
+        }
+
+        internal static string EnsurePersistentDataPath()
+        {
+            Directory.CreateDirectory(PersistentDataPath);
+            return PersistentDataPath;
+        }
+
+        public static void Reset()
+        {
+            Lifecycle.ResetAll();
+            Coroutines.Clear();
+            scenes.Clear();
+            sceneNames.Clear();
+            prefabBuilders.Clear();
+            prefabs.Clear();
+            pendingScene = null;
+            SceneManager.ResetState();
+            Time.ResetState();
+            Input.ResetState();
+            Screen.ResetState();
+            UnityEngine.EventSystems.EventSystem.ResetState();
+            Lines.Clear();
+            if (onReset != null)
+            {
+                onReset();
+            }
+            PlayerPrefs.Reload();
+        }
+
+        public static void RegisterScene(string name, Action build)
+        {
+            if (!scenes.ContainsKey(name))
+            {
+                sceneNames.Add(name);
+            }
+            scenes[name] = build;
+        }
+
+        public static void RegisterPrefab(string path, Func<GameObject> build)
+        {
+            prefabBuilders[path] = build;
+            prefabs.Remove(path);
+        }
+
+        internal static GameObject LoadPrefab(string path)
+        {
+            GameObject go;
+            if (prefabs.TryGetValue(path, out go) && go != null)
+            {
+                return go;
+            }
+            Func<GameObject> build;
+            if (!prefabBuilders.TryGetValue(path, out build))
+            {
+                return null;
+            }
+            go = Template(build);
+            prefabs[path] = go;
+            return go;
+        }
+
+        public static GameObject Template(Func<GameObject> build)
+        {
+            Lifecycle.BeginBuild(true);
+            try
+            {
+                return build();
+            }
+            finally
+            {
+                Lifecycle.EndBuild();
+            }
+        }
+
+        internal static bool HasScene(string name)
+        {
+            return scenes.ContainsKey(name);
+        }
+
+        internal static void RequestScene(string name)
+        {
+            pendingScene = name;
+        }
+
+        private static void LoadPendingScene()
+        {
+            string name = pendingScene;
+            pendingScene = null;
+            Action build;
+            if (!scenes.TryGetValue(name, out build))
+            {
+                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+                return;
+            }
+            Lifecycle.UnloadScene();
+            SceneManager.SetActive(name, sceneNames.IndexOf(name));
+            Time.timeSinceLevelLoadD = 0;
+            Lifecycle.BeginBuild(false);
+            try
+            {
+                build();
+            }
+            finally
+            {
+                Lifecycle.EndBuild();
+            }
+            SceneManager.RaiseLoaded();
+        }
+
+        public static void Step(float dt = 1f / 60f)
+        {
+            Time.Advance(dt);
+            if (pendingScene != null)
+            {
+                LoadPendingScene();
+            }
+            Input.BeginFrame();
+            UnityEngine.EventSystems.EventSystem.ProcessPress();
+            foreach (Component c in Lifecycle.components.ToArray())
+            {
+                if (!c.destroyed && !c.started && c.enableCalled && c is MonoBehaviour)
+                {
+                    c.started = true;
+                    object r = Messages.CallLifecycle(c, "Start");
+                    if (r is System.Collections.IEnumerator && !c.destroyed)
+                    {
+                        ((MonoBehaviour)c).StartCoroutine((System.Collections.IEnumerator)r);
+                    }
+                }
+            }
+            RunUpdate("FixedUpdate");
+            RunUpdate("Update");
+            Coroutines.RunPhase(false);
+            if (tweenUpdate != null)
+            {
+                tweenUpdate();
+            }
+            RunUpdate("LateUpdate");
+            Coroutines.RunPhase(true);
+            Lifecycle.ProcessDestroyQueue();
+            Lifecycle.Compact();
+            Input.EndFrame();
+        }
+
+        private static void RunUpdate(string method)
+        {
+            foreach (Component c in Lifecycle.components.ToArray())
+            {
+                if (c.started && c.enableCalled && !c.destroyed && Messages.Has(c.GetType(), method))
+                {
+                    Messages.CallLifecycle(c, method);
+                }
+            }
+        }
+
+        public static void Run(float seconds)
+        {
+            int frames = (int)Math.Round(seconds * 60.0);
+            for (int i = 0; i < frames; i++)
+            {
+                Step(1f / 60f);
+            }
+        }
+
+        public static void InjectTouch(Vector2 screenPosition, TouchPhase phase, int fingerId = 0)
+        {
+            Input.InjectTouch(screenPosition, phase, fingerId);
+        }
+
+        public static void InjectKey(KeyCode key)
+        {
+            Input.InjectKey(key);
+        }
+
+        public static void InjectMouse(Vector2 position, bool down, bool held, bool up)
+        {
+            Input.InjectMouse(position, down, held, up);
+        }
+
+        public static IEnumerable<GameObject> AllObjects()
+        {
+            return new List<GameObject>(Lifecycle.LiveObjects());
+        }
+    }
+}

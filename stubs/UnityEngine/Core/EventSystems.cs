@@ -1,0 +1,165 @@
+// Stand-in for Unity's EventSystems (UnityEngine.EventSystems): EventSystem.current, UIBehaviour, event data and the handler interfaces the scripts implement.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour
+    {
+        protected virtual void Awake()
+        {
+        }
+
+        protected virtual void OnEnable()
+        {
+        }
+
+        protected virtual void Start()
+        {
+        }
+
+        protected virtual void OnDisable()
+        {
+        }
+
+        protected virtual void OnDestroy()
+        {
+        }
+    }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem)
+        {
+        }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position { get; set; }
+
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        {
+        }
+    }
+
+    public interface IEventSystemHandler
+    {
+    }
+
+    public interface IPointerDownHandler : IEventSystemHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IBeginDragHandler : IEventSystemHandler
+    {
+        void OnBeginDrag(PointerEventData eventData);
+    }
+
+    public interface IDragHandler : IEventSystemHandler
+    {
+        void OnDrag(PointerEventData eventData);
+    }
+
+    public interface IEndDragHandler : IEventSystemHandler
+    {
+        void OnEndDrag(PointerEventData eventData);
+    }
+
+    public interface IDeselectHandler : IEventSystemHandler
+    {
+        void OnDeselect(BaseEventData eventData);
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        private static readonly List<EventSystem> systems = new List<EventSystem>();
+        private GameObject selected;
+
+        public static EventSystem current { get; set; }
+
+        public GameObject currentSelectedGameObject
+        {
+            get { return selected; }
+        }
+
+        // No pointer is ever over UI in the stand-in: UI is reached through its components, not hit-tested.
+        public bool IsPointerOverGameObject()
+        {
+            return false;
+        }
+
+        public bool IsPointerOverGameObject(int pointerId)
+        {
+            return false;
+        }
+
+        public void SetSelectedGameObject(GameObject selected)
+        {
+            SetSelectedGameObject(selected, new BaseEventData(this));
+        }
+
+        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
+        {
+            if (this.selected == selected)
+            {
+                return;
+            }
+            GameObject previous = this.selected;
+            this.selected = selected;
+            if (previous != null)
+            {
+                foreach (IDeselectHandler h in previous.GetComponents<IDeselectHandler>())
+                {
+                    h.OnDeselect(pointer);
+                }
+            }
+        }
+
+        protected override void OnEnable()
+        {
+            systems.Add(this);
+            if (current == null)
+            {
+                current = this;
+            }
+        }
+
+        protected override void OnDisable()
+        {
+            systems.Remove(this);
+            if (current == this)
+            {
+                current = systems.Count > 0 ? systems[0] : null;
+            }
+        }
+
+        // A press that lands on no UI clears the selection, as Unity's input module does, before any script's Update.
+        internal static void ProcessPress()
+        {
+            if (current == null || current.selected == null)
+            {
+                return;
+            }
+            bool pressed = Input.GetMouseButtonDown(0);
+            for (int i = 0; i < Input.touchCount; i++)
+            {
+                if (Input.GetTouch(i).phase == TouchPhase.Began)
+                {
+                    pressed = true;
+                }
+            }
+            if (pressed)
+            {
+                current.SetSelectedGameObject(null);
+            }
+        }
+
+        internal static void ResetState()
+        {
+            systems.Clear();
+            current = null;
+        }
+    }
+}

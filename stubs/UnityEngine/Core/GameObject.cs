@@ -1,0 +1,310 @@
+// Stand-in for Unity's GameObject (UnityEngine): tags, layer, activation, component lookup, Find*, SendMessage/BroadcastMessage.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal Transform transformField;
+        internal bool activeSelfField = true;
+        internal bool isTemplate;
+        internal bool dontDestroyOnLoad;
+        internal long serial;
+
+        public string tag = "Untagged";
+        public int layer;
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name) : base(name)
+        {
+            Lifecycle.Register(this);
+            transformField = new Transform();
+            transformField.Attach(this);
+            components.Add(transformField);
+        }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (Type t in components)
+            {
+                AddComponent(t);
+            }
+        }
+
+        public Transform transform
+        {
+            get { return transformField; }
+        }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public bool activeSelf
+        {
+            get { return activeSelfField; }
+        }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (destroyed || !activeSelfField)
+                {
+                    return false;
+                }
+                Transform p = transformField.parentField;
+                return p == null || p.gameObject.activeInHierarchy;
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfField == value)
+            {
+                return;
+            }
+            activeSelfField = value;
+            Lifecycle.SyncHierarchy(this);
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type type)
+        {
+            if (type == typeof(Transform))
+            {
+                return transformField;
+            }
+            if (type == typeof(RectTransform))
+            {
+                return Lifecycle.EnsureRectTransform(this);
+            }
+            Component c = (Component)Activator.CreateInstance(type, true);
+            Lifecycle.AddComponent(this, c);
+            return c;
+        }
+
+        public T GetComponent<T>()
+        {
+            return (T)(object)GetComponent(typeof(T));
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in components)
+            {
+                if (type.IsInstanceOfType(c) && !c.destroyed)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> list = new List<T>();
+            foreach (Component c in components.ToArray())
+            {
+                if (c is T && !c.destroyed)
+                {
+                    list.Add((T)(object)c);
+                }
+            }
+            return list.ToArray();
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            List<Component> list = new List<Component>();
+            foreach (Component c in components.ToArray())
+            {
+                if (type.IsInstanceOfType(c) && !c.destroyed)
+                {
+                    list.Add(c);
+                }
+            }
+            return list.ToArray();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return GetComponentInChildren<T>(false);
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
+        }
+
+        public Component GetComponentInChildren(Type type)
+        {
+            return GetComponentInChildren(type, false);
+        }
+
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            foreach (Component c in Lifecycle.ComponentsInChildren(this, type, includeInactive))
+            {
+                return c;
+            }
+            return null;
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> list = new List<T>();
+            foreach (Component c in Lifecycle.ComponentsInChildren(this, typeof(T), includeInactive))
+            {
+                list.Add((T)(object)c);
+            }
+            return list.ToArray();
+        }
+
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        {
+            return new List<Component>(Lifecycle.ComponentsInChildren(this, type, includeInactive)).ToArray();
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            return (T)(object)GetComponentInParent(typeof(T));
+        }
+
+        public Component GetComponentInParent(Type type)
+        {
+            for (Transform t = transformField; t != null; t = t.parent)
+            {
+                if (!t.gameObject.activeInHierarchy)
+                {
+                    continue;
+                }
+                Component c = t.gameObject.GetComponent(type);
+                if (c != null)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public void SendMessage(string methodName)
+        {
+            Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            Messages.Send(this, methodName, null, false, options);
+        }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            Messages.Send(this, methodName, value, true, options);
+        }
+
+        public void BroadcastMessage(string methodName)
+        {
+            Messages.Broadcast(this, methodName, null, false, SendMessageOptions.RequireReceiver);
+        }
+
+        public void BroadcastMessage(string methodName, object parameter)
+        {
+            Messages.Broadcast(this, methodName, parameter, true, SendMessageOptions.RequireReceiver);
+        }
+
+        public void BroadcastMessage(string methodName, SendMessageOptions options)
+        {
+            Messages.Broadcast(this, methodName, null, false, options);
+        }
+
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            Messages.Broadcast(this, methodName, parameter, true, options);
+        }
+
+        public static GameObject Find(string name)
+        {
+            if (name == null)
+            {
+                return null;
+            }
+            string path = name.TrimStart('/');
+            int slash = path.IndexOf('/');
+            string first = slash < 0 ? path : path.Substring(0, slash);
+            foreach (GameObject go in Lifecycle.LiveObjects())
+            {
+                if (!go.activeInHierarchy)
+                {
+                    continue;
+                }
+                if (slash < 0)
+                {
+                    if (go.name == name)
+                    {
+                        return go;
+                    }
+                }
+                else if (go.transform.parent == null && go.name == first)
+                {
+                    Transform t = go.transform.Find(path.Substring(slash + 1));
+                    if (t != null && t.gameObject.activeInHierarchy)
+                    {
+                        return t.gameObject;
+                    }
+                }
+            }
+            return null;
+        }
+
+        public static GameObject FindWithTag(string tag)
+        {
+            return FindGameObjectWithTag(tag);
+        }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (GameObject go in Lifecycle.LiveObjects())
+            {
+                if (go.tag == tag && go.activeInHierarchy)
+                {
+                    return go;
+                }
+            }
+            return null;
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            List<GameObject> list = new List<GameObject>();
+            foreach (GameObject go in Lifecycle.LiveObjects())
+            {
+                if (go.tag == tag && go.activeInHierarchy)
+                {
+                    list.Add(go);
+                }
+            }
+            return list.ToArray();
+        }
+    }
+}

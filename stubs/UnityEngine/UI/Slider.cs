@@ -1,0 +1,43 @@
+// Stand-in for Unity's Slider (UnityEngine.UI): a value kept between minValue and maxValue.
+namespace UnityEngine.UI
+{
+    public class Slider : Selectable
+    {
+        [SerializeField]
+        private float m_MinValue = 0f;
+        [SerializeField]
+        private float m_MaxValue = 1f;
+        [SerializeField]
+        private float m_Value = 0f;
+
+        public bool wholeNumbers;
+
+        public float minValue
+        {
+            get { return m_MinValue; }
+            set { m_MinValue = value; this.value = m_Value; }
+        }
+
+        public float maxValue
+        {
+            get { return m_MaxValue; }
+            set { m_MaxValue = value; this.value = m_Value; }
+        }
+
+        public float value
+        {
+            get { return m_Value; }
+            set
+            {
+                float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
+                m_Value = wholeNumbers ? Mathf.Round(v) : v;
+            }
+        }
+
+        public float normalizedValue
+        {
+            get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, m_Value); }
+            set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
+        }
+    }
+}

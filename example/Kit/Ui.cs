@@ -196,12 +196,13 @@ namespace Example
         public static Button Closes(PopupPanel popup, float x, float y)
         {
             Button b = Btn("ButtonClose", popup.contentNode.transform, x, y, null, popup, "hidePanel");
-            SharedSize(b, 120f, 120f);
+            Size(b, 120f, 120f);
             Caption(b, "X");
             return b;
         }
 
-        static void SharedSize(Component c, float w, float h)
+        /// <summary>Resizes a UI component's RectTransform.</summary>
+        public static void Size(Component c, float w, float h)
         {
             ((RectTransform)c.transform).sizeDelta = new Vector2(w, h);
         }

@@ -46,23 +46,23 @@ namespace Example
         /// <summary>A page of three rows; its width is what the scroll panel lays pages out by.</summary>
         static GameObject LeaderboardPage()
         {
-            RectTransform page = Ui.Rect("LeaderboardPage", null, 0f, 0f, 900f, 600f);
+            RectTransform page = Ui.Rect("LeaderboardPage", null, 0f, 0f, 900f, 420f);
             VerticalLayoutGroup layout = page.gameObject.AddComponent<VerticalLayoutGroup>();
-            layout.spacing = 20f;
+            layout.spacing = 15f;
             return page.gameObject;
         }
 
         /// <summary>A row: picture, name, tile value and score; the crown goes beside the score.</summary>
         static GameObject LeaderboardEntry()
         {
-            Image bg = Ui.Panel("LeaderboardEntry", null, 0f, 0f, 900f, 180f, Ui.Rgb(0x34495E), "leaderboard_entry");
+            Image bg = Ui.Panel("LeaderboardEntry", null, 0f, 0f, 900f, 120f, Ui.Rgb(0x34495E), "leaderboard_entry");
             LeaderboardEntry entry = bg.gameObject.AddComponent<LeaderboardEntry>();
-            RectTransform pic = Ui.Rect("Picture", bg.transform, -360f, 0f, 140f, 140f);
+            RectTransform pic = Ui.Rect("Picture", bg.transform, -380f, 0f, 100f, 100f);
             entry.image = pic.gameObject.AddComponent<RawImage>();
-            entry.userName = Ui.Label("Name", bg.transform, string.Empty, -80f, 40f, 360f, 70f, 36);
-            entry.tileValue = Ui.Label("TileValue", bg.transform, "0", -80f, -40f, 200f, 70f, 44);
-            RectTransform scoreGroup = Ui.Rect("ScoreGroup", bg.transform, 280f, 0f, 300f, 140f);
-            entry.score = Ui.Label("Score", scoreGroup, "0", 0f, 0f, 300f, 80f, 44);
+            entry.userName = Ui.Label("Name", bg.transform, string.Empty, -100f, 25f, 360f, 60f, 32);
+            entry.tileValue = Ui.Label("TileValue", bg.transform, "0", -100f, -30f, 200f, 60f, 40);
+            RectTransform scoreGroup = Ui.Rect("ScoreGroup", bg.transform, 280f, 0f, 300f, 100f);
+            entry.score = Ui.Label("Score", scoreGroup, "0", 0f, 0f, 300f, 80f, 40);
             return bg.gameObject;
         }
 

@@ -63,10 +63,10 @@ namespace Example
 
         static void Scores(PuzzleGameManager gm, Transform hud)
         {
-            Ui.LocLabel("ScoreTitle", hud, "LabelScore", -250f, 880f, 300f, 60f, 32);
-            gm.scoreLabel = Ui.Label("ScoreLabel", hud, "0", -250f, 810f, 400f, 90f, 72);
-            Ui.LocLabel("BestTitle", hud, "LabelBest", 250f, 880f, 300f, 60f, 32);
-            gm.bestScoreLabel = Ui.Label("BestScoreLabel", hud, "0", 250f, 810f, 400f, 90f, 72);
+            Ui.LocLabel("ScoreTitle", hud, "LabelScore", -250f, 900f, 300f, 60f, 32);
+            gm.scoreLabel = Ui.Label("ScoreLabel", hud, "0", -250f, 835f, 400f, 90f, 72);
+            Ui.LocLabel("BestTitle", hud, "LabelBest", 250f, 900f, 300f, 60f, 32);
+            gm.bestScoreLabel = Ui.Label("BestScoreLabel", hud, "0", 250f, 835f, 400f, 90f, 72);
         }
 
         /// <summary>The four power-up buttons, siblings under one bar (they dim each other).</summary>
@@ -82,7 +82,7 @@ namespace Example
         static PowerupButton Powerup(Transform bar, string name, GamePowerUp kind, int slot)
         {
             PowerupButton p = Ui.Btn<PowerupButton>(name, bar, Layout.PowerupX[slot], Layout.PowerupY, null);
-            SharedPanels.Size(p, 200f, 200f);
+            Ui.Size(p, 200f, 200f);
             p.powerup = kind;
             p.button = p.GetComponent<Button>();
             p.icon = Ui.Panel("Icon", p.transform, 0f, 0f, 140f, 140f, Color.white, "icon_" + kind.ToString().ToLower());
@@ -97,7 +97,7 @@ namespace Example
         /// </summary>
         static void Meter(PuzzleGameManager gm, Transform hud)
         {
-            RectTransform rt = Ui.Rect("RewardMeter", hud, 0f, 680f, 900f, 80f);
+            RectTransform rt = Ui.Rect("RewardMeter", hud, 0f, 740f, 900f, 80f);
             RewardMeter meter = rt.gameObject.AddComponent<RewardMeter>();
             meter.parentCanvas = rt.gameObject.AddComponent<Canvas>();
             meter.meterType = RewardMeter.MeterType.TILE_VALUE;
@@ -119,7 +119,7 @@ namespace Example
                 icon.gameObject.SetActive(false);
                 meter.rewardIcon.Add(icon);
             }
-            meter.dimmer = Ui.Panel("InputDimmer", rt, 0f, -680f, 1080f, 1920f, new Color(0f, 0f, 0f, 0.01f));
+            meter.dimmer = Ui.Panel("InputDimmer", rt, 0f, -740f, 1080f, 1920f, new Color(0f, 0f, 0f, 0.01f));
             meter.dimmer.gameObject.SetActive(false);
             meter.rewardedPowerup = new List<GamePowerUp>();
             meter.targetPowerupButton = new List<PowerupButton>();
@@ -129,12 +129,12 @@ namespace Example
         /// <summary>ButtonThemeShop opens the shop; ButtonCloseAds offers ad removal, then the shop.</summary>
         static void ShopButtons(PuzzleGameManager gm, Transform hud, PopupPanel shop)
         {
-            ButtonThemeShop themeShop = Ui.Btn<ButtonThemeShop>("ButtonThemeShop", hud, -360f, 560f, "LabelThemeShop");
-            SharedPanels.Size(themeShop, 260f, 100f);
+            ButtonThemeShop themeShop = Ui.Btn<ButtonThemeShop>("ButtonThemeShop", hud, -360f, 630f, "LabelThemeShop");
+            Ui.Size(themeShop, 260f, 80f);
             themeShop.themeShopPanel = shop;
 
             ButtonCloseAds closeAds = Ui.Btn<ButtonCloseAds>("ButtonCloseAds", hud, 360f, -960f, "LabelRemoveAds");
-            SharedPanels.Size(closeAds, 300f, 80f);
+            Ui.Size(closeAds, 300f, 80f);
             closeAds.buttonThemeShop = themeShop;
             gm.closeAdsButton = closeAds;
         }
@@ -153,8 +153,8 @@ namespace Example
             Ui.Closes(options, 340f, 560f);
             gm.optionsPanel = options;
 
-            Button open = Ui.Opens("ButtonOptions", hud, 360f, 560f, "LabelOptions", options);
-            SharedPanels.Size(open, 260f, 100f);
+            Button open = Ui.Opens("ButtonOptions", hud, 360f, 630f, "LabelOptions", options);
+            Ui.Size(open, 260f, 80f);
         }
 
         /// <summary>
@@ -201,7 +201,7 @@ namespace Example
         public static ButtonHeadstart Headstart(Transform parent, float x, float y, bool mini)
         {
             ButtonHeadstart hs = Ui.Btn<ButtonHeadstart>("ButtonHeadstart", parent, x, y, "LabelHeadstart");
-            SharedPanels.Size(hs, 540f, 128f);
+            Ui.Size(hs, 540f, 128f);
             hs.isMiniVersion = mini;
             Transform t = hs.transform;
             hs.imageBandRectTransform = Ui.Rect("ImageBand", t, 0f, 0f, 540f, 107f);

@@ -20,7 +20,7 @@ namespace Example
             RectTransform content = SceneKit.ContentRoot("MenuContent", ui);
 
             Logo(content);
-            Main(content, dialogRoot);
+            MainButtons(content, dialogRoot);
             Social(content);
             Leaderboard(content);
             Language(content, dialogRoot);
@@ -42,7 +42,7 @@ namespace Example
         }
 
         /// <summary>Play, tutorial, headstart, theme shop, sound, debug.</summary>
-        static void Main(Transform content, Transform dialogRoot)
+        static void MainButtons(Transform content, Transform dialogRoot)
         {
             SharedPanels.GoTo("ButtonPlay", content, 0f, 420f, "LabelPlay", AppConfig.SCENE_NAME_GAME);
             Ui.Btn<ButtonTutorial>("ButtonTutorial", content, -340f, 260f, "LabelTutorial");
@@ -78,21 +78,21 @@ namespace Example
         /// </summary>
         static void Leaderboard(Transform content)
         {
-            Image frame = Ui.Panel("LeaderboardPanel", content, 0f, -480f, 1000f, 700f, Ui.Rgb(0x212F3D), "leaderboard_bg");
+            Image frame = Ui.Panel("LeaderboardPanel", content, 0f, -540f, 1000f, 560f, Ui.Rgb(0x212F3D), "leaderboard_bg");
             LeaderboardScrollPanel board = frame.gameObject.AddComponent<LeaderboardScrollPanel>();
-            Ui.LocLabel("Title", frame.transform, "LabelLeaderboard", 0f, 310f, 600f, 70f, 40);
+            Ui.LocLabel("Title", frame.transform, "LabelLeaderboard", 0f, 240f, 600f, 70f, 40);
 
-            RectTransform view = Ui.Rect("LeaderboardScroll", frame.transform, 0f, 0f, 900f, 600f);
+            RectTransform view = Ui.Rect("LeaderboardScroll", frame.transform, 0f, -10f, 900f, 420f);
             ScrollRect scroll = view.gameObject.AddComponent<ScrollRect>();
             scroll.horizontal = true;
             scroll.vertical = false;
-            RectTransform pages = Ui.Rect("Pages", view, 0f, 0f, 900f, 600f);
+            RectTransform pages = Ui.Rect("Pages", view, 0f, 0f, 900f, 420f);
             scroll.content = pages;
             HorizontalScrollSnap snap = view.gameObject.AddComponent<HorizontalScrollSnap>();
             snap.ScreensContainer = pages;
             snap.Screens = 1;
             snap.StartingScreen = 1;
-            snap.BulletContainer = Ui.Rect("Bullets", frame.transform, 0f, -320f, 300f, 40f);
+            snap.BulletContainer = Ui.Rect("Bullets", frame.transform, 0f, -250f, 300f, 40f);
             board.scrollSnap = snap;
 
             board.messagePanel = Ui.Panel("MessagePanel", frame.transform, 0f, 0f, 900f, 300f, Ui.Rgb(0x2C3E50));
@@ -132,9 +132,9 @@ namespace Example
             DrararioWidget widget = Ui.Obj("DrararioWidget", content).AddComponent<DrararioWidget>();
             widget.moreAppsLoaderPanel = loading;
             Ui.Btn("ButtonMoreApps", content, -340f, -880f, "LabelMoreApps", widget, "OnMoreAppClicked");
-            Ui.Caption(Ui.Btn("ButtonTwitter", content, -340f, -720f, null, widget, "OnTwitterClicked"), "TWITTER");
-            Ui.Caption(Ui.Btn("ButtonFacebookPage", content, 340f, -720f, null, widget, "OnFacebookClicked"), "FACEBOOK PAGE");
-            Ui.Btn("ButtonDrariVoLogo", content, 0f, -720f, null, widget, "OnDrariVoLogoClicked");
+            Ui.Caption(Ui.Btn("ButtonTwitter", content, -340f, -180f, null, widget, "OnTwitterClicked"), "TWITTER");
+            Ui.Caption(Ui.Btn("ButtonFacebookPage", content, 340f, -180f, null, widget, "OnFacebookClicked"), "FACEBOOK PAGE");
+            Ui.Btn("ButtonDrariVoLogo", content, 0f, -180f, null, widget, "OnDrariVoLogoClicked");
         }
     }
 }

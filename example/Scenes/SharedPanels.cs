@@ -59,7 +59,7 @@ namespace Example
             }
 
             ButtonVipBundle vip = Ui.Btn<ButtonVipBundle>("ButtonVipBundle", content, 0f, -350f, "LabelVipBundle");
-            Size(vip, 800f, 200f);
+            Ui.Size(vip, 800f, 200f);
             vip.themeId = 99;
             vip.priceLabel = Ui.Label("Price", vip.transform, string.Empty, 280f, 0f, 200f, 80f, 40);
             vip.priceTickImage = Ui.Panel("Tick", vip.transform, 280f, 0f, 80f, 80f, Color.white, "icon_tick");
@@ -73,7 +73,7 @@ namespace Example
         static ButtonThemePack ThemeCard(Transform parent, int id, ButtonThemePack.ThemePackCategory kind, float x, float y)
         {
             ButtonThemePack card = Ui.Btn<ButtonThemePack>("ButtonTheme_" + id, parent, x, y, null);
-            Size(card, 290f, 560f);
+            Ui.Size(card, 290f, 560f);
             card.GetComponent<Image>().color = ThemePrefabs.Hsv(0.1f * id, 0.2f, 0.95f);
             card.themeId = id;
             card.category = kind;
@@ -148,11 +148,6 @@ namespace Example
 
             Button opener = Ui.Opens("ButtonDebug", parent, x, y, "LabelDebug", panel);
             return opener.gameObject.AddComponent<ButtonDebug>();
-        }
-
-        public static void Size(Component c, float w, float h)
-        {
-            ((RectTransform)c.transform).sizeDelta = new Vector2(w, h);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace UnityEngine
             }
         }
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original, Transform parent)
         {
             if (ReferenceEquals(original, null) || original.destroyed)
             {
@@ -55,15 +55,7 @@ namespace UnityEngine
                 }
                 if (parent != null)
                 {
-                    root.transform.SetParent(parent, worldPositionStays);
-                }
-                if (position.HasValue)
-                {
-                    root.transform.position = position.Value;
-                }
-                if (rotation.HasValue)
-                {
-                    root.transform.rotation = rotation.Value;
+                    root.transform.SetParent(parent, false);
                 }
             }
             finally

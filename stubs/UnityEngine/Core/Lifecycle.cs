@@ -13,17 +13,11 @@ namespace UnityEngine
             public readonly List<Component> components = new List<Component>();
         }
 
-        private struct DestroyEntry
-        {
-            public Object target;
-            public double due;
-        }
-
         private static long serialCounter;
         private static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Component> components = new List<Component>();
         private static readonly List<BuildFrame> frames = new List<BuildFrame>();
-        private static readonly List<DestroyEntry> destroyQueue = new List<DestroyEntry>();
+        private static readonly List<Object> destroyQueue = new List<Object>();
 
         internal static bool InTemplateBuild
         {
@@ -60,11 +54,6 @@ namespace UnityEngine
         internal static void RemoveRoot(GameObject go)
         {
             roots.Remove(go);
-        }
-
-        internal static int RootIndex(GameObject go)
-        {
-            return roots.IndexOf(go);
         }
 
         internal static IEnumerable<GameObject> LiveObjects()
@@ -319,40 +308,23 @@ namespace UnityEngine
 
         // ---- destruction ----
 
-        internal static void Destroy(Object obj, float delay)
+        internal static void Destroy(Object obj)
         {
             if (obj == null)
             {
                 return;
             }
-            DestroyEntry e = new DestroyEntry();
-            e.target = obj;
-            e.due = Time.timeD + delay;
-            destroyQueue.Add(e);
+            destroyQueue.Add(obj);
         }
 
+        // Destroys run at the frame's end; those an OnDestroy asks for go in the same pass.
         internal static void ProcessDestroyQueue()
         {
-            for (int guard = 0; guard < 100; guard++)
+            while (destroyQueue.Count > 0)
             {
-                List<DestroyEntry> due = new List<DestroyEntry>();
-                for (int i = 0; i < destroyQueue.Count; i++)
-                {
-                    if (destroyQueue[i].due <= Time.timeD + 1e-6)
-                    {
-                        due.Add(destroyQueue[i]);
-                        destroyQueue.RemoveAt(i);
-                        i--;
-                    }
-                }
-                if (due.Count == 0)
-                {
-                    return;
-                }
-                foreach (DestroyEntry e in due)
-                {
-                    DestroyImmediate(e.target);
-                }
+                Object target = destroyQueue[0];
+                destroyQueue.RemoveAt(0);
+                DestroyImmediate(target);
             }
         }
 
@@ -450,10 +422,12 @@ namespace UnityEngine
         internal static void ResetAll()
         {
             frames.Clear();
-            destroyQueue.Clear();
-            foreach (GameObject root in roots.ToArray())
+            for (int pass = 0; pass < 3 && roots.Count > 0; pass++)
             {
-                DestroyGameObject(root);
+                foreach (GameObject root in roots.ToArray())
+                {
+                    DestroyGameObject(root);
+                }
             }
             foreach (Component c in components)
             {
@@ -465,6 +439,8 @@ namespace UnityEngine
             }
             roots.Clear();
             components.Clear();
+            frames.Clear();
+            destroyQueue.Clear();
         }
 
         internal static void UnloadScene()

@@ -145,11 +145,6 @@ namespace UnityEngine
             return children[index];
         }
 
-        public int GetSiblingIndex()
-        {
-            return parentField == null ? Lifecycle.RootIndex(owner) : parentField.children.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (parentField == null)
@@ -227,11 +222,6 @@ namespace UnityEngine
         public void Rotate(Vector3 eulers)
         {
             localRotationField = localRotationField * Quaternion.Euler(eulers);
-        }
-
-        public void Rotate(float x, float y, float z)
-        {
-            Rotate(new Vector3(x, y, z));
         }
 
         public IEnumerator GetEnumerator()

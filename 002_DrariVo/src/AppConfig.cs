@@ -13,8 +13,8 @@ public static class AppConfig
     public const string SCENE_NAME_MENU = "Menu";
     public const string SCENE_NAME_GAME = "Game";
 
-    public const string LEADERBOARD_ID_ANDROID = "leaderboard_highscore";
-    public const string LEADERBOARD_ID_IOS = "highscore";
+    public const string LEADERBOARD_ID_ANDROID = "YOUR_ANDROID_LEADERBOARD_ID";
+    public const string LEADERBOARD_ID_IOS = "YOUR_IOS_LEADERBOARD_ID";
 
     public const string BUNDLE_ID = "com.examplestudio.cysavia";
     public const string STORE_URL_ANDROID = "https://play.google.com/store/apps/details?id=" + BUNDLE_ID;

@@ -28,6 +28,9 @@ public class MainMenuManager : MonoBehaviour, ILocalizable
 			CloudOnce.Cloud.Initialize(false, true, true);
 			pdm.tempIsOSGameServicesAutoLoginTriggered=true;
 		}
+
+		// the logo follows the saved language from the start, not only after a language change
+		LoadText();
 	}
 	
 	void Update ()

@@ -1,0 +1,127 @@
+using System.Linq;
+using DrariVo;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The headstart reward (job 21), the cross-promo app wall, interstitial and page links (job 26).
+/// </summary>
+public class AdsAndPromoTests : HostTest
+{
+    private static PlayerDataManager pdm
+    {
+        get { return PlayerDataManager.Instance; }
+    }
+
+    private static T find<T>(string name) where T : Component
+    {
+        return EngineHost.AllObjects().First(o => o.name == name).GetComponent<T>();
+    }
+
+    // The board of `show`: the four rows after its echo.
+    private static string[] board(string[] lines)
+    {
+        return lines.SkipWhile(l => l != "> show").Skip(1).Take(4).SelectMany(r => r.Split(' ')).ToArray();
+    }
+
+    // Marks the tutorial done (it would otherwise take the first game) and plays a board with one
+    // free cell to its end: the results panel and the post-game ad come up.
+    private string[] playToGameOver()
+    {
+        pdm.playerData.isTutorialComplete = true;
+        run("click ButtonPlay", "wait 1");
+        PuzzleGameManager gm = PuzzleGameManager.Instance;
+        int[] values = { 1, 2, 1, 2, 3, 4, 3, 4, 1, 2, 1, 2, 3, 4, 3 };
+        for (int i = 0; i < values.Length; i++)
+        {
+            gm.setTileAtGridSpace(values[i], i);
+        }
+        gm.palette[0].init(new[] { 4, 4, 3 });
+        return run("tap 15", "wait 3", "buttons");
+    }
+
+    private static void assertHeadstartGame(string[] lines)
+    {
+        string[] cells = board(lines);
+        Assert.Equal(16, cells.Length);
+        Assert.Equal(new[] { "7" }, cells.Where(c => c != ".").ToArray());
+        Assert.Equal(1000, PuzzleGameManager.Instance.gameStats.score);
+        // Two bombs from the headstart, and the 7 tile fills reward milestone 1 at once
+        // (newGame calls rewardMeter.updateMeter), which grants a bomb, a clone and a refresh.
+        Assert.Equal(3, (int)pdm.securePlayerData.powerupBombCount);
+        Assert.Equal(1, (int)pdm.securePlayerData.currentMilestoneId);
+        Assert.False(pdm.tempIsHeadstartOn);
+    }
+
+    [Fact]
+    public void headstartFromTheMenuShowsTheRewardedAdAndItsCompletionStartsTheGame()
+    {
+        // the headstart button shows only once the tutorial is done
+        pdm.playerData.isTutorialComplete = true;
+        pdm.savePlayerData();
+        restartHost();
+
+        // first click opens the drawer; the second finds no video ready yet: a dialog, and a fetch
+        string[] lines = run("click ButtonHeadstart", "click ButtonHeadstart", "wait 1", "texts");
+        Assert.True(printed(lines, "ad: rewarded video ready"));
+        Assert.Contains(lines, l => l.EndsWith("/Body: " + LocalizationManager.Instance.getText("DiagNoAdFill")));
+
+        lines = run("click DialogButton0", "click ButtonHeadstart", "wait 1");
+        Assert.True(printed(lines, "ad: rewarded video showing"));
+        Assert.False(printed(lines, "scene: Game"));
+
+        lines = run("wait 3", "show");
+        Assert.True(printed(lines, "scene: Game"));
+        assertHeadstartGame(lines);
+    }
+
+    [Fact]
+    public void headstartFromTheResultsRestartsTheGameInPlace()
+    {
+        playToGameOver();
+        PuzzleGameManager game = PuzzleGameManager.Instance;
+
+        string[] lines = run("click ButtonHeadstart", "click ButtonHeadstart", "click ButtonHeadstart", "wait 4", "show");
+        Assert.True(printed(lines, "ad: rewarded video watched to the end"));
+        Assert.False(printed(lines, "scene: "));
+        Assert.Same(game, PuzzleGameManager.Instance);
+        Assert.False(game.gameOverPanel.gameObject.activeSelf);
+        assertHeadstartGame(lines);
+    }
+
+    [Fact]
+    public void postGameInterstitialShowsAnotherTitlesBannerWhoseClickOpensItsStorePage()
+    {
+        string[] lines = playToGameOver();
+        Assert.Contains("ButtonInterstitialBanner", lines);
+        Assert.NotNull(find<PalantirInterstitial>("PalantirInterstitial(Clone)").banner.texture);
+        string shown = lines.First(l => l.StartsWith("analytics: DrararioX Interstitial Show"));
+        string appId = shown.Substring(shown.IndexOf("app_id=") + 7).TrimEnd('}');
+        Assert.DoesNotContain(Palantir.Instance.AppUid, appId);
+
+        lines = run("click ButtonInterstitialBanner", "click ButtonCloseInterstitial", "wait 1", "buttons");
+        Assert.Contains(lines, l => l.StartsWith("url: ") && l.Contains(appId));
+        Assert.DoesNotContain("ButtonInterstitialBanner", lines);
+    }
+
+    [Fact]
+    public void appWallListsTheOtherTitlesAndThePageLinksOpen()
+    {
+        string[] lines = run("click ButtonMoreApps", "wait 1", "texts", "buttons");
+        Palantir palantir = Palantir.Instance;
+        string[] expected = palantir.getAppWallOrderedList().Where(uid => uid != palantir.AppUid).Select(uid => "node_" + uid).ToArray();
+        Assert.NotEmpty(expected);
+        Assert.Equal(expected, lines.Where(l => l.StartsWith("node_")).ToArray());
+        Assert.Contains(lines, l => l.EndsWith("/Header: " + palantir.appWallData.headerText[palantir.getLanguageKey()]));
+        PalantirAppWallNode node = find<PalantirAppWallNode>(expected[0]);
+        Assert.NotEmpty(node.appTitle.text);
+        Assert.NotNull(node.appIcon.texture);
+
+        lines = run("click " + expected[0], "click ButtonCloseAppWall", "wait 1", "buttons");
+        Assert.Contains("url: " + node.url, lines);
+        Assert.DoesNotContain(lines, l => l.StartsWith("node_"));
+
+        lines = run("click ButtonTwitter", "click ButtonFacebookPage");
+        Assert.Equal(new[] { "url: " + DrararioWidget.URLTwitterFeed, "url: " + DrararioWidget.URLFacebookPage }, lines.Where(l => l.StartsWith("url: ")).ToArray());
+    }
+}

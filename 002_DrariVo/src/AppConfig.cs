@@ -16,9 +16,9 @@ public static class AppConfig
     public const string LEADERBOARD_ID_ANDROID = "YOUR_ANDROID_LEADERBOARD_ID";
     public const string LEADERBOARD_ID_IOS = "YOUR_IOS_LEADERBOARD_ID";
 
-    public const string BUNDLE_ID = "com.examplestudio.cysavia";
-    public const string STORE_URL_ANDROID = "https://play.google.com/store/apps/details?id=" + BUNDLE_ID;
-    public const string STORE_URL_IOS = "https://itunes.apple.com/app/id1000000000";
+    private const string BUNDLE_ID = "com.examplestudio.cysavia";
+    private const string STORE_URL_ANDROID = "https://play.google.com/store/apps/details?id=" + BUNDLE_ID;
+    private const string STORE_URL_IOS = "https://itunes.apple.com/app/id1000000000";
 
     /// <summary>
     /// The store page of this build's platform.

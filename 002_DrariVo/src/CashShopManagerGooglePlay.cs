@@ -81,7 +81,7 @@ public class CashShopManagerGooglePlay : MonoBehaviour
     }
 
     //----------------------------------------------------------
-    // A detail of the store's product ("price" or "title"); empty when the store did not list it.
+    // A detail of the store's product ("price"); empty when the store did not list it.
     //----------------------------------------------------------
     public string getProductInfoFromIdentifier(string productId, string info)
     {
@@ -93,10 +93,6 @@ public class CashShopManagerGooglePlay : MonoBehaviour
         if (info == "price")
         {
             return skuInfo.price;
-        }
-        if (info == "title")
-        {
-            return skuInfo.title;
         }
         return string.Empty;
     }

@@ -11,7 +11,7 @@ public class DrararioHelper : MonoBehaviour
     /// <summary>
     /// Resources folder of the pooled effect prefabs, e.g. "Prefabs/Efx/3_Efx_TileExplode".
     /// </summary>
-    public const string POOL_PREFAB_PATH = "Prefabs/Efx/";
+    private const string POOL_PREFAB_PATH = "Prefabs/Efx/";
 
     public enum AchievementType
     {

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class GameTheme : MonoBehaviour
 {
-    public const string THEME_PREFAB_PATH = "Prefabs/Themes/Theme_";
+    private const string THEME_PREFAB_PATH = "Prefabs/Themes/Theme_";
 
     public TileColourBank tileColourBank;
     public Color gridBox1 = Color.white;

@@ -18,8 +18,8 @@ namespace S1GameBackend.Pf
         // Used when the environment variable PLAYFAB_TITLE_ID is not set.
         public const string DEFAULT_TITLE_ID = "B14D";
 
-        public const string STAT_TILE_VALUE = "tilevalue";
-        public const string STAT_TILE_SCORE = "tilescore";
+        private const string STAT_TILE_VALUE = "tilevalue";
+        private const string STAT_TILE_SCORE = "tilescore";
 
         private static PlayFabManager instance = null;
         public static PlayFabManager Instance

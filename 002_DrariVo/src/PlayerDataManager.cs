@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class PlayerDataManager : MonoBehaviour
 {
-    public const string PLAYER_DATA_KEY = "playerData";
+    private const string PLAYER_DATA_KEY = "playerData";
 
     public PlayerData playerData;
     public SecurePlayerData securePlayerData;
@@ -81,11 +81,6 @@ public class PlayerDataManager : MonoBehaviour
 
     public bool isThemeOwned(int themeId)
     {
-        if (securePlayerData.themes == null)
-        {
-            return false;
-        }
-
         for (int i = 0; i < securePlayerData.themes.Count; i++)
         {
             if ((int)securePlayerData.themes[i] == themeId)
@@ -104,11 +99,6 @@ public class PlayerDataManager : MonoBehaviour
         if (isThemeOwned(themeId))
         {
             return;
-        }
-
-        if (securePlayerData.themes == null)
-        {
-            securePlayerData.themes = new List<CodeStage.AntiCheat.ObscuredTypes.ObscuredInt>();
         }
         securePlayerData.themes.Add(themeId);
     }

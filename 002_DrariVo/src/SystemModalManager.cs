@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class SystemModalManager : MonoBehaviour
 {
-    public const string SYSTEM_MODAL_PREFAB = "Prefabs/DialogModals/SystemModal";
+    private const string SYSTEM_MODAL_PREFAB = "Prefabs/DialogModals/SystemModal";
 
     private GameObject modalInstance;
 

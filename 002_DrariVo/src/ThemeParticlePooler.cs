@@ -6,8 +6,9 @@ using UnityEngine;
 /// </summary>
 public class ThemeParticlePooler : MonoBehaviour
 {
-    public string poolName = "GamePool";
-    public int copiesPerEffect = 3;
+    // the pool name the effects' callers ask DrararioHelper for
+    private const string POOL_NAME = "GamePool";
+    private const int COPIES_PER_EFFECT = 3;
 
     // each theme N has the effects "N" + suffix
     private static readonly string[] effectSuffixes = { "_Efx_HighNumber1", "_Efx_HighNumber2", "_Efx_DotExplode1", "_Efx_TileExplode" };
@@ -39,10 +40,10 @@ public class ThemeParticlePooler : MonoBehaviour
     {
         DrararioHelper helper = DrararioHelper.Instance;
 
-        helper.clearPool(poolName);
+        helper.clearPool(POOL_NAME);
         for (int i = 0; i < effectSuffixes.Length; i++)
         {
-            helper.fillPool(poolName, themeId + effectSuffixes[i], copiesPerEffect, transform);
+            helper.fillPool(POOL_NAME, themeId + effectSuffixes[i], COPIES_PER_EFFECT, transform);
         }
     }
 }

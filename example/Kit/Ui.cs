@@ -102,8 +102,6 @@ namespace Example
             Text t = rt.gameObject.AddComponent<Text>();
             t.font = Font;
             t.fontSize = size;
-            t.alignment = TextAnchor.MiddleCenter;
-            t.color = Color.white;
             t.text = text;
             return t;
         }
@@ -118,12 +116,14 @@ namespace Example
             return t;
         }
 
-        /// <summary>An Image with a Button, not yet wired.</summary>
-        public static Button Btn(string name, Transform parent, float x, float y, float w = 300f, float h = 120f, Color? color = null)
+        /// <summary>An Image with a Button, not yet wired; key, when given, is the localisation key of its caption.</summary>
+        static Button Btn(string name, Transform parent, float x, float y, string key)
         {
-            Image img = Panel(name, parent, x, y, w, h, color ?? Rgb(0x4A90E2), "button");
-            Button b = img.gameObject.AddComponent<Button>();
-            b.targetGraphic = img;
+            Button b = Panel(name, parent, x, y, 300f, 120f, Rgb(0x4A90E2), "button").gameObject.AddComponent<Button>();
+            if (key != null)
+            {
+                LocLabel("Label", b.transform, key, 0f, 0f, 280f, 100f, 36);
+            }
             return b;
         }
 
@@ -140,27 +140,18 @@ namespace Example
         /// </summary>
         public static Button Btn(string name, Transform parent, float x, float y, string key, Object target, string method, object arg = null)
         {
-            Button b = Btn(name, parent, x, y);
-            if (key != null)
-            {
-                LocLabel("Label", b.transform, key, 0f, 0f, 280f, 100f, 36);
-            }
-            return Wire(b, target, method, arg);
+            return Wire(Btn(name, parent, x, y, key), target, method, arg);
         }
 
         /// <summary>
-        /// A button carrying script T, its onClick calling T.method (OnClick by default); key, when
-        /// given, is the localisation key of its caption.
+        /// A button carrying script T, its onClick calling T.method (OnClick by default) with arg;
+        /// key, when given, is the localisation key of its caption.
         /// </summary>
-        public static T Btn<T>(string name, Transform parent, float x, float y, string key, string method = "OnClick") where T : MonoBehaviour
+        public static T Btn<T>(string name, Transform parent, float x, float y, string key, string method = "OnClick", object arg = null) where T : MonoBehaviour
         {
-            Button b = Btn(name, parent, x, y);
-            if (key != null)
-            {
-                LocLabel("Label", b.transform, key, 0f, 0f, 280f, 100f, 36);
-            }
+            Button b = Btn(name, parent, x, y, key);
             T script = b.gameObject.AddComponent<T>();
-            Wire(b, script, method);
+            Wire(b, script, method, arg);
             return script;
         }
 
@@ -170,19 +161,13 @@ namespace Example
             return Label("Label", button.transform, text, 0f, 0f, 280f, 100f, 36);
         }
 
-        /// <summary>
-        /// A hidden popup: PopupPanel with its CanvasGroup, a full-screen dimmer and a content node.
-        /// Its buttons go under the returned panel's contentNode.
-        /// </summary>
-        public static PopupPanel Popup(string name, Transform parent, float w = 900f, float h = 1200f)
+        /// <summary>A hidden popup: a w×h panel with PopupPanel and its CanvasGroup; its buttons go under it.</summary>
+        public static PopupPanel Popup(string name, Transform parent, float w, float h)
         {
-            RectTransform rt = Rect(name, parent, 0f, 0f, 1080f, 1920f);
-            PopupPanel panel = rt.gameObject.AddComponent<PopupPanel>();
-            panel.canvasGroup = rt.gameObject.AddComponent<CanvasGroup>();
-            panel.canvasGroup.alpha = 0f;
-            panel.dimmer = Panel("Dimmer", rt, 0f, 0f, 1080f, 1920f, new Color(0f, 0f, 0f, 0.6f));
-            panel.contentNode = Panel("Content", rt, 0f, 0f, w, h, Rgb(0x2C3E50), "panel").gameObject;
-            rt.gameObject.SetActive(false);
+            GameObject go = Panel(name, parent, 0f, 0f, w, h, Rgb(0x2C3E50), "panel").gameObject;
+            PopupPanel panel = go.AddComponent<PopupPanel>();
+            panel.canvasGroup = go.AddComponent<CanvasGroup>();
+            go.SetActive(false);
             return panel;
         }
 
@@ -195,10 +180,23 @@ namespace Example
         /// <summary>A popup's close button (PopupPanel.hidePanel).</summary>
         public static Button Closes(PopupPanel popup, float x, float y)
         {
-            Button b = Btn("ButtonClose", popup.contentNode.transform, x, y, null, popup, "hidePanel");
+            Button b = Btn("ButtonClose", popup.transform, x, y, null, popup, "hidePanel");
             Size(b, 120f, 120f);
             Caption(b, "X");
             return b;
+        }
+
+        /// <summary>
+        /// A paged scroll view: HorizontalScrollSnap (its ScrollRect comes with it) over Pages, one
+        /// view of width w a page, with its Bullets under the same parent at bulletY.
+        /// </summary>
+        public static HorizontalScrollSnap ScrollSnap(string name, Transform parent, float y, float w, float h, int screens, float bulletY)
+        {
+            HorizontalScrollSnap snap = Rect(name, parent, 0f, y, w, h).gameObject.AddComponent<HorizontalScrollSnap>();
+            snap.ScreensContainer = Rect("Pages", snap.transform, 0f, 0f, w * screens, h);
+            snap.Screens = screens;
+            snap.BulletContainer = Rect("Bullets", parent, 0f, bulletY, 300f, 40f);
+            return snap;
         }
 
         /// <summary>Resizes a UI component's RectTransform.</summary>

@@ -13,10 +13,8 @@ namespace Example
         {
             EngineHost.RegisterPrefab("Prefabs/DialogModals/DialogModal_Single", () => Modal("DialogModal_Single", new[] { "OK" }));
             EngineHost.RegisterPrefab("Prefabs/DialogModals/DialogModal_Dual", () => Modal("DialogModal_Dual", new[] { "NO", "YES" }));
-            EngineHost.RegisterPrefab(SystemModalPath, SystemModal);
+            EngineHost.RegisterPrefab("Prefabs/DialogModals/SystemModal", SystemModal);
         }
-
-        public const string SystemModalPath = "Prefabs/DialogModals/SystemModal";
 
         /// <summary>
         /// A modal: background, title, body and one button per caption, each DialogButton wired
@@ -26,11 +24,8 @@ namespace Example
         {
             Image bg = Ui.Panel(name, null, 0f, 0f, 900f, 700f, Ui.Rgb(0xECF0F1), "dialog_bg");
             DialogBox box = bg.gameObject.AddComponent<DialogBox>();
-            box.background = bg;
             box.titleLabel = Ui.Label("Title", bg.transform, string.Empty, 0f, 250f, 800f, 100f, 56);
             box.bodyLabel = Ui.Label("Body", bg.transform, string.Empty, 0f, 40f, 800f, 300f, 40);
-            box.titleLabel.color = Ui.Rgb(0x2C3E50);
-            box.bodyLabel.color = Ui.Rgb(0x34495E);
             box.button = new DialogButton[captions.Length];
             float step = 380f;
             float x0 = -(captions.Length - 1) * step / 2f;
@@ -38,7 +33,6 @@ namespace Example
             {
                 DialogButton db = Ui.Btn<DialogButton>("DialogButton" + i, bg.transform, x0 + i * step, -250f, null);
                 db.buttonIndex = i;
-                db.parent = box;
                 db.buttonText = captions[i];
                 db.buttonLabel = Ui.Label("Label", db.transform, captions[i], 0f, 0f, 280f, 100f, 40);
                 box.button[i] = db;

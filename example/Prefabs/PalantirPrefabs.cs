@@ -26,7 +26,6 @@ namespace Example
             Image banner = Ui.Panel("Banner", root, 0f, -2200f, 960f, 1600f, Ui.Rgb(0xFDFEFE), "appwall_bg");
             wall.bannerRectTransform = banner.rectTransform;
             wall.headerText = Ui.Label("Header", banner.transform, "More Games", 0f, 700f, 900f, 120f, 56);
-            wall.headerText.color = Ui.Rgb(0x2C3E50);
             RectTransform content = Ui.Rect("Content", banner.transform, 0f, 0f, 900f, 1200f);
             wall.contentVerticalLayoutGroup = content.gameObject.AddComponent<VerticalLayoutGroup>();
             wall.contentContentSizeFitter = content.gameObject.AddComponent<ContentSizeFitter>();
@@ -38,17 +37,15 @@ namespace Example
 
         static GameObject AppWallNode()
         {
-            Button b = Ui.Btn("PalantirAppWallNode", null, 0f, 0f, 900f, 220f, Ui.Rgb(0xEBF5FB));
-            PalantirAppWallNode node = b.gameObject.AddComponent<PalantirAppWallNode>();
-            Ui.Wire(b, node, "OnClick");
-            node.appIcon = Ui.Rect("Icon", b.transform, -340f, 0f, 180f, 180f).gameObject.AddComponent<RawImage>();
-            node.appTitle = Ui.Label("Title", b.transform, string.Empty, 80f, 40f, 600f, 80f, 44);
-            node.appDesc = Ui.Label("Description", b.transform, string.Empty, 80f, -50f, 600f, 80f, 32);
-            node.appTitle.color = Ui.Rgb(0x2C3E50);
-            node.appDesc.color = Ui.Rgb(0x566573);
-            node.badgeContainer = Ui.Rect("Badge", b.transform, 380f, 80f, 120f, 60f);
-            node.badgeIcon = Ui.Img(node.badgeContainer.gameObject, Color.white);
-            return b.gameObject;
+            PalantirAppWallNode node = Ui.Btn<PalantirAppWallNode>("PalantirAppWallNode", null, 0f, 0f, null);
+            Ui.Size(node, 900f, 220f);
+            Transform b = node.transform;
+            node.appIcon = Ui.Rect("Icon", b, -340f, 0f, 180f, 180f).gameObject.AddComponent<RawImage>();
+            node.appTitle = Ui.Label("Title", b, string.Empty, 80f, 40f, 600f, 80f, 44);
+            node.appDesc = Ui.Label("Description", b, string.Empty, 80f, -50f, 600f, 80f, 32);
+            node.badgeContainer = Ui.Rect("Badge", b, 380f, 80f, 120f, 60f);
+            node.badgeIcon = node.badgeContainer.gameObject.AddComponent<Image>();
+            return node.gameObject;
         }
 
         static GameObject Interstitial()
@@ -61,9 +58,7 @@ namespace Example
             unit.bannerRectTransform = banner;
             RectTransform bannerImage = Ui.Rect("ButtonInterstitialBanner", banner, 0f, 0f, 960f, 1440f);
             unit.banner = bannerImage.gameObject.AddComponent<RawImage>();
-            Button bannerButton = bannerImage.gameObject.AddComponent<Button>();
-            bannerButton.targetGraphic = unit.banner;
-            Ui.Wire(bannerButton, unit, "OnBannerClick");
+            Ui.Wire(bannerImage.gameObject.AddComponent<Button>(), unit, "OnBannerClick");
             Ui.Caption(Ui.Btn("ButtonCloseInterstitial", banner, 420f, 660f, null, unit, "hide"), "X");
             return root.gameObject;
         }

@@ -12,7 +12,7 @@ namespace Example
         {
             EngineHost.RegisterPrefab("Prefabs/Game/Puzzles/TouchTrigger", TouchTrigger);
             EngineHost.RegisterPrefab("Prefabs/Game/Puzzles/Tile", Tile);
-            EngineHost.RegisterPrefab("Prefabs/Game/Puzzles/TileColourBank", () => ColourBank("TileColourBank", 0));
+            EngineHost.RegisterPrefab("Prefabs/Game/Puzzles/TileColourBank", () => ColourBank(0));
             EngineHost.RegisterPrefab("Prefabs/Game/AudioBank", AudioBank);
         }
 
@@ -28,13 +28,12 @@ namespace Example
             box.size = new Vector2(1.2f, 1.2f);
             TouchTrigger trigger = go.AddComponent<TouchTrigger>();
             trigger.mask = Ui.SpriteObj("Mask", go.transform, Color.gray, "grid_box", 1);
-            trigger.mask.transform.localScale = new Vector3(1.2f, 1.2f, 1f);
             return go;
         }
 
         /// <summary>
-        /// A tile: outer and inner sprites and the value label (TextMesh with its renderer and the
-        /// game's SortingLayer). No collider: touches go to the cell under it.
+        /// A tile: outer and inner sprites and the value label (TextMesh, which brings its renderer,
+        /// and the game's SortingLayer on the default layer). No collider: touches go to the cell under it.
         /// </summary>
         static GameObject Tile()
         {
@@ -48,23 +47,15 @@ namespace Example
             tile.mask = 1 << Ui.TriggerLayer;
 
             GameObject label = Ui.Obj("Label", go.transform);
-            label.AddComponent<MeshRenderer>();
-            TextMesh text = label.AddComponent<TextMesh>();
-            text.text = "1";
-            text.fontSize = 64;
-            text.anchor = TextAnchor.MiddleCenter;
-            text.font = Ui.Font;
-            global::SortingLayer sorting = label.AddComponent<global::SortingLayer>();
-            sorting.sortLayerName = "Default";
-            sorting.sortLayerOrder = 13;
-            tile.tileLabel = text;
+            tile.tileLabel = label.AddComponent<TextMesh>();
+            label.AddComponent<global::SortingLayer>().sortLayerOrder = 13;
             return go;
         }
 
         /// <summary>A TileColourBank with theme themeId's colours (the prefab uses theme 0's).</summary>
-        public static GameObject ColourBank(string name, int themeId)
+        public static GameObject ColourBank(int themeId)
         {
-            GameObject go = Ui.Obj(name);
+            GameObject go = Ui.Obj("TileColourBank");
             TileColourBank bank = go.AddComponent<TileColourBank>();
             bank.colorList = ThemePrefabs.TileColours(themeId);
             bank.innerWidth = 0.87f;

@@ -26,15 +26,9 @@ namespace Example
                 for (int e = 0; e < Effects.Length; e++)
                 {
                     string name = id + "_Efx_" + Effects[e];
-                    EngineHost.RegisterPrefab(EffectPath(name), () => Effect(name));
+                    EngineHost.RegisterPrefab("Prefabs/Efx/" + name, () => Effect(name));
                 }
             }
-        }
-
-        /// <summary>Where an effect prefab lives; the pool loads it by this path.</summary>
-        public static string EffectPath(string name)
-        {
-            return "Prefabs/Efx/" + name;
         }
 
         static GameObject Theme(int id)
@@ -47,7 +41,7 @@ namespace Example
             theme.gridBox2 = Hsv(h, 0.20f, dark ? 0.32f : 0.85f);
             theme.powerupButtonAvailable = Hsv(h, 0.7f, 0.9f);
             theme.powerupButtonUnavailable = Hsv(h, 0.1f, 0.5f);
-            GameObject bank = PuzzlePrefabs.ColourBank("TileColourBank", id);
+            GameObject bank = PuzzlePrefabs.ColourBank(id);
             bank.transform.SetParent(go.transform, false);
             theme.tileColourBank = bank.GetComponent<TileColourBank>();
             return go;
@@ -74,18 +68,16 @@ namespace Example
             return list;
         }
 
-        /// <summary>A particle effect: ParticleSystem with the game's ParticleSortingLayer.</summary>
+        /// <summary>
+        /// A particle effect: a one-second ParticleSystem (not looping, its renderer comes with it) with
+        /// the game's ParticleSortingLayer on the default layer.
+        /// </summary>
         static GameObject Effect(string name)
         {
             GameObject go = Ui.Obj(name);
-            go.AddComponent<ParticleSystemRenderer>();
-            ParticleSystem ps = go.AddComponent<ParticleSystem>();
-            ParticleSystem.MainModule main = ps.main;
+            ParticleSystem.MainModule main = go.AddComponent<ParticleSystem>().main;
             main.duration = 1f;
-            main.loop = false;
-            ParticleSortingLayer sorting = go.AddComponent<ParticleSortingLayer>();
-            sorting.sortLayerName = "Default";
-            sorting.sortLayerOrder = 20;
+            go.AddComponent<ParticleSortingLayer>().sortLayerOrder = 20;
             return go;
         }
 

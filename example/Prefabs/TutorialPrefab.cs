@@ -10,42 +10,13 @@ namespace Example
     /// </summary>
     public static class TutorialPrefab
     {
-        /// <summary>One step as the designer filled it in; its text is the sheet's TutStepNN.</summary>
-        struct Step
-        {
-            public float start, end;
-            public int cell;      // cell the step's action taps (pointer and mask), -1 none
-            public int powerup;   // power-up button the action presses (0 bomb, 1 clone, 2 refresh), -1 none
-
-            public Step(float start, float end, int cell = -1, int powerup = -1)
-            {
-                this.start = start;
-                this.end = end;
-                this.cell = cell;
-                this.powerup = powerup;
-            }
-        }
-
         // The actions (TutorialManager.executeStepAction): 1 tap 6, 2 tap 9, 3 tap 3, 4 tap 2, 5 tap 6,
         // 6 bomb, 7 tap 0, 8 refresh, 10 tap 5, 11 tap 9, 12 clone, 13 tap 9, 14 tap 5, 15 end.
-        static readonly Step[] steps =
-        {
-            new Step(0.3f, 1.7f, 6),
-            new Step(0.3f, 1.7f, 9),
-            new Step(0.3f, 1.7f, 3),
-            new Step(0.3f, 1.7f, 2),
-            new Step(0.3f, 1.7f, 6),
-            new Step(0.3f, 1.7f, -1, 0),
-            new Step(0.3f, 1.7f, 0),
-            new Step(0.3f, 1.7f, -1, 2),
-            new Step(0.3f, 1.7f),
-            new Step(0.3f, 1.7f, 5),
-            new Step(0.3f, 1.7f, 9),
-            new Step(0.3f, 1.7f, -1, 1),
-            new Step(0.3f, 1.7f, 9),
-            new Step(0.3f, 1.7f, 5),
-            new Step(0.3f, 1.7f),
-        };
+        // Each step as the designer filled it in (its text is the sheet's TutStepNN, its delays 0.3 s
+        // and 1.7 s): the cell its action taps (pointer and mask), -1 none, and the power-up button
+        // it presses (0 bomb, 1 clone, 2 refresh), -1 none.
+        static readonly int[] cells = { 6, 9, 3, 2, 6, -1, 0, -1, -1, 5, 9, -1, 9, 5, -1 };
+        static readonly int[] powerups = { -1, -1, -1, -1, -1, 0, -1, 2, -1, -1, -1, 1, -1, -1, -1 };
 
         public static void Register()
         {
@@ -68,39 +39,38 @@ namespace Example
                 Ui.Panel("CutOutBottom", root, 0f, -700f, 1080f, 520f, new Color(0f, 0f, 0f, 0f)),
             };
 
-            manager.tutorialSteps = new TutorialStep[steps.Length];
-            for (int i = 0; i < steps.Length; i++)
+            manager.tutorialSteps = new TutorialStep[cells.Length];
+            for (int i = 0; i < cells.Length; i++)
             {
-                manager.tutorialSteps[i] = BuildStep(root, i + 1, steps[i]);
+                manager.tutorialSteps[i] = BuildStep(root, i + 1, cells[i], powerups[i]);
             }
             return root.gameObject;
         }
 
-        static TutorialStep BuildStep(Transform parent, int number, Step s)
+        static TutorialStep BuildStep(Transform parent, int number, int cell, int powerup)
         {
             RectTransform rt = Ui.Rect("Step" + number.ToString("00"), parent, 0f, 0f, 1080f, 1920f);
             TutorialStep step = rt.gameObject.AddComponent<TutorialStep>();
             step.canvasGroup = rt.gameObject.AddComponent<CanvasGroup>();
-            step.startDelay = s.start;
-            step.endDelay = s.end;
+            step.startDelay = 0.3f;
+            step.endDelay = 1.7f;
             step.isAuto = true;
 
             Image bubble = Ui.Panel("Bubble", rt, 0f, 720f, 960f, 240f, Ui.Rgb(0xFFFFFF, 0.95f), "speech_bubble");
-            Text text = Ui.LocLabel("Text", bubble.transform, "TutStep" + number.ToString("00"), 0f, 0f, 900f, 220f, 40);
-            text.color = Ui.Rgb(0x2C3E50);
+            Ui.LocLabel("Text", bubble.transform, "TutStep" + number.ToString("00"), 0f, 0f, 900f, 220f, 40);
 
-            if (s.cell >= 0)
+            if (cell >= 0)
             {
-                Vector2 at = Layout.CellOnCanvas(s.cell);
+                Vector2 at = Layout.CellOnCanvas(cell);
                 step.showMask = true;
                 step.maskPos = at;
                 step.maskSize = new Vector2(260f, 260f);
                 step.maskLingerTime = 1f;
                 Pointer(rt, at);
             }
-            if (s.powerup >= 0)
+            if (powerup >= 0)
             {
-                Image glow = Ui.Panel("Highlight", rt, Layout.PowerupX[s.powerup], Layout.PowerupY, 220f, 220f, Ui.Rgb(0xF9E79F, 0.7f), "highlight");
+                Image glow = Ui.Panel("Highlight", rt, Layout.PowerupX[powerup], Layout.PowerupY, 220f, 220f, Ui.Rgb(0xF9E79F, 0.7f), "highlight");
                 glow.gameObject.AddComponent<TutorialHighlighter>();
             }
             rt.gameObject.SetActive(false);

@@ -14,7 +14,8 @@ namespace Example
             EngineHost.RegisterPrefab("Prefabs/UI/NotificationBar", NotificationBar);
             EngineHost.RegisterPrefab("Prefabs/UI/ScrollPanelBullet", ScrollPanelBullet);
             EngineHost.RegisterPrefab("Prefabs/UI/BadgeAlert_01", BadgeAlert);
-            EngineHost.RegisterPrefab("Prefabs/UI/LeaderboardPage", LeaderboardPage);
+            // A page of three rows; its width is what the scroll panel lays pages out by.
+            EngineHost.RegisterPrefab("Prefabs/UI/LeaderboardPage", () => Ui.Rect("LeaderboardPage", null, 0f, 0f, 900f, 420f).gameObject);
             EngineHost.RegisterPrefab("Prefabs/UI/LeaderboardEntry", LeaderboardEntry);
             EngineHost.RegisterPrefab("Prefabs/UI/LeaderboardCrown", () => Ui.Panel("LeaderboardCrown", null, 0f, 0f, 80f, 60f, Ui.Rgb(0xF1C40F), "crown").gameObject);
             EngineHost.RegisterPrefab("Prefabs/UI/ButtonLeaderboardAddFriends", AddFriends);
@@ -43,23 +44,13 @@ namespace Example
             return badge.gameObject;
         }
 
-        /// <summary>A page of three rows; its width is what the scroll panel lays pages out by.</summary>
-        static GameObject LeaderboardPage()
-        {
-            RectTransform page = Ui.Rect("LeaderboardPage", null, 0f, 0f, 900f, 420f);
-            VerticalLayoutGroup layout = page.gameObject.AddComponent<VerticalLayoutGroup>();
-            layout.spacing = 15f;
-            return page.gameObject;
-        }
-
-        /// <summary>A row: picture, name, tile value and score; the crown goes beside the score.</summary>
+        /// <summary>A row: picture, tile value and score; the crown goes beside the score.</summary>
         static GameObject LeaderboardEntry()
         {
             Image bg = Ui.Panel("LeaderboardEntry", null, 0f, 0f, 900f, 120f, Ui.Rgb(0x34495E), "leaderboard_entry");
             LeaderboardEntry entry = bg.gameObject.AddComponent<LeaderboardEntry>();
             RectTransform pic = Ui.Rect("Picture", bg.transform, -380f, 0f, 100f, 100f);
             entry.image = pic.gameObject.AddComponent<RawImage>();
-            entry.userName = Ui.Label("Name", bg.transform, string.Empty, -100f, 25f, 360f, 60f, 32);
             entry.tileValue = Ui.Label("TileValue", bg.transform, "0", -100f, -30f, 200f, 60f, 40);
             RectTransform scoreGroup = Ui.Rect("ScoreGroup", bg.transform, 280f, 0f, 300f, 100f);
             entry.score = Ui.Label("Score", scoreGroup, "0", 0f, 0f, 300f, 80f, 40);
@@ -71,7 +62,6 @@ namespace Example
         {
             ButtonInviteFriends invite = Ui.Btn<ButtonInviteFriends>("ButtonLeaderboardAddFriends", null, 0f, 0f, "LabelInvite");
             invite.inviteImage = Ui.Spr("invite_image");
-            invite.isMainLBFooterButton = false;
             return invite.gameObject;
         }
     }

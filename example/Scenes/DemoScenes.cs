@@ -16,35 +16,31 @@ namespace Example
         public static void Loader()
         {
             RectTransform dialogRoot;
-            Camera cam;
-            RectTransform ui = SceneKit.Basics(out dialogRoot, out cam);
+            SceneKit.Basics(out dialogRoot);
             Ui.Obj("MainLoader").AddComponent<MainLoader>();
             LocalizationManager lm = Ui.Obj("LocalizationManager").AddComponent<LocalizationManager>();
             lm.tmpFont = new TMP_FontAsset("SDF_English");
-            Ui.Label("LoadingLabel", ui, "Loading...", 0f, 0f, 600f, 100f, 48);
         }
 
         /// <summary>Test: the script that loads player data, shows two dialogs and a timed system message.</summary>
         public static void Test()
         {
-            RectTransform dialogRoot;
-            Camera cam;
-            RectTransform ui = SceneKit.Basics(out dialogRoot, out cam);
-            Ui.Obj("Test").AddComponent<Test>();
-            SharedPanels.GoTo("ButtonMenu", SceneKit.ContentRoot("Content", ui), 0f, -800f, "LabelMainMenu", AppConfig.SCENE_NAME_MENU);
+            Demo("Test").AddComponent<Test>();
         }
 
-        /// <summary>Benchmark03: spawns its twelve TextMeshPro labels at the origin.</summary>
+        /// <summary>Benchmark03: spawns its twelve TextMeshPro labels (its defaults) at the origin.</summary>
         public static void Benchmark03()
         {
+            Demo("Benchmark03").AddComponent<Benchmark03>().TheFont = Ui.Font;
+        }
+
+        /// <summary>The basics and a ButtonMenu back to Menu, then the object for the demo script.</summary>
+        static GameObject Demo(string name)
+        {
             RectTransform dialogRoot;
-            Camera cam;
-            RectTransform ui = SceneKit.Basics(out dialogRoot, out cam);
-            Benchmark03 bench = Ui.Obj("Benchmark03").AddComponent<Benchmark03>();
-            bench.SpawnType = 0;
-            bench.NumberOfNPC = 12;
-            bench.TheFont = Ui.Font;
+            RectTransform ui = SceneKit.Basics(out dialogRoot);
             SharedPanels.GoTo("ButtonMenu", SceneKit.ContentRoot("Content", ui), 0f, -800f, "LabelMainMenu", AppConfig.SCENE_NAME_MENU);
+            return Ui.Obj(name);
         }
     }
 }

@@ -14,12 +14,11 @@ namespace Example
         public static void Build()
         {
             RectTransform dialogRoot;
-            Camera cam;
-            RectTransform ui = SceneKit.Basics(out dialogRoot, out cam);
+            RectTransform ui = SceneKit.Basics(out dialogRoot);
             PuzzleGameManager gm = Ui.Obj("PuzzleGameManager").AddComponent<PuzzleGameManager>();
             gm.mainUiCanvas = ui.GetComponent<CanvasGroup>();
 
-            World(gm, cam);
+            World(gm);
             RectTransform hud = SceneKit.ContentRoot("HUD", ui);
             Scores(gm, hud);
             Powerups(gm, hud);
@@ -33,9 +32,9 @@ namespace Example
 
         /// <summary>
         /// The world objects under a content root (LoadTheme reaches the cells and tiles): the grid,
-        /// the queue, touch routing and the effect pool.
+        /// the queue, touch routing (through the main camera) and the effect pool.
         /// </summary>
-        static void World(PuzzleGameManager gm, Camera cam)
+        static void World(PuzzleGameManager gm)
         {
             GameObject world = Ui.Obj("GameWorld");
             world.tag = "Content Root";
@@ -56,7 +55,6 @@ namespace Example
 
             EventManager events = Ui.Obj("EventManager", world.transform).AddComponent<EventManager>();
             events.layerMask = 1 << Ui.TriggerLayer;
-            events.eventCamera = cam;
 
             Ui.Obj("ThemeParticlePooler", world.transform).AddComponent<ThemeParticlePooler>();
         }
@@ -92,23 +90,15 @@ namespace Example
         }
 
         /// <summary>
-        /// The reward meter: a slider, the star, three reward icons parked off screen, the input
-        /// dimmer and its own canvas (brought in front while it plays).
+        /// The reward meter: a slider (0 to 1), the star, three reward icons parked off screen, the
+        /// input dimmer and its own canvas (brought in front while it plays).
         /// </summary>
         static void Meter(PuzzleGameManager gm, Transform hud)
         {
             RectTransform rt = Ui.Rect("RewardMeter", hud, 0f, 740f, 900f, 80f);
             RewardMeter meter = rt.gameObject.AddComponent<RewardMeter>();
             meter.parentCanvas = rt.gameObject.AddComponent<Canvas>();
-            meter.meterType = RewardMeter.MeterType.TILE_VALUE;
-
-            RectTransform sliderRt = Ui.Rect("Meter", rt, 0f, 0f, 800f, 40f);
-            Ui.Img(sliderRt.gameObject, Ui.Rgb(0x5D6D7E));
-            Slider slider = sliderRt.gameObject.AddComponent<Slider>();
-            slider.minValue = 0f;
-            slider.maxValue = 1f;
-            slider.value = 0f;
-            meter.meter = slider;
+            meter.meter = Ui.Rect("Meter", rt, 0f, 0f, 800f, 40f).gameObject.AddComponent<Slider>();
 
             meter.starIcon = Ui.Panel("StarIcon", rt, 430f, 0f, 100f, 100f, Color.white, "star_lowres");
             meter.altStarIconHiRes = Ui.Spr("star_hires");
@@ -143,7 +133,7 @@ namespace Example
         static void Options(PuzzleGameManager gm, Transform hud, Transform dialogRoot)
         {
             PopupPanel options = Ui.Popup("OptionsPopup", dialogRoot, 800f, 1300f);
-            Transform content = options.contentNode.transform;
+            Transform content = options.transform;
             Ui.LocLabel("Title", content, "LabelOptions", 0f, 560f, 600f, 100f, 56);
             Ui.Btn<ButtonRestartGame>("ButtonRestart", content, 0f, 380f, "LabelRestart");
             Ui.Btn<ButtonTutorial>("ButtonTutorial", content, 0f, 220f, "LabelTutorial");
@@ -177,8 +167,8 @@ namespace Example
             gm.gameOverPanel = panel.rectTransform;
             gm.gameOverResultsBlurb = Ui.Label("ResultsBlurb", p, string.Empty, 0f, 760f, 1000f, 140f, 88);
             gm.screenshotImage = Ui.Rect("Screenshot", p, 0f, 220f, 800f, 800f).gameObject.AddComponent<RawImage>();
-            gm.gameOverCelebrationEfx1 = Celebration("CelebrationEfx1", p);
-            gm.gameOverCelebrationEfx2 = Celebration("CelebrationEfx2", p);
+            gm.gameOverCelebrationEfx1 = Ui.Obj("CelebrationEfx1", p).AddComponent<ParticleSystem>();
+            gm.gameOverCelebrationEfx2 = Ui.Obj("CelebrationEfx2", p).AddComponent<ParticleSystem>();
             Ui.Btn<ButtonShareScreenshot>("ButtonShareScreenshot", p, -250f, -360f, "LabelShare");
             Headstart(p, 250f, -360f, true);
             ButtonRestartGame restart = Ui.Btn<ButtonRestartGame>("ButtonRestart", p, -250f, -560f, "LabelRestart");
@@ -187,37 +177,27 @@ namespace Example
             panel.gameObject.SetActive(false);
         }
 
-        static ParticleSystem Celebration(string name, Transform parent)
-        {
-            GameObject go = Ui.Obj(name, parent);
-            go.AddComponent<ParticleSystemRenderer>();
-            return go.AddComponent<ParticleSystem>();
-        }
-
         /// <summary>
         /// The headstart drawer (Menu has the large one, the results panel the mini one): the
         /// button grows to show the offer; a second press plays the rewarded ad.
         /// </summary>
-        public static ButtonHeadstart Headstart(Transform parent, float x, float y, bool mini)
+        public static void Headstart(Transform parent, float x, float y, bool mini)
         {
             ButtonHeadstart hs = Ui.Btn<ButtonHeadstart>("ButtonHeadstart", parent, x, y, "LabelHeadstart");
             Ui.Size(hs, 540f, 128f);
             hs.isMiniVersion = mini;
             Transform t = hs.transform;
             hs.imageBandRectTransform = Ui.Rect("ImageBand", t, 0f, 0f, 540f, 107f);
-            hs.small = Ui.Rect("Small", hs.imageBandRectTransform, 0f, 0f, 100f, 100f);
-            hs.smallCanvasGroup = hs.small.gameObject.AddComponent<CanvasGroup>();
-            hs.large = Ui.Rect("Large", hs.imageBandRectTransform, 0f, 0f, 160f, 160f);
-            hs.largeCanvasGroup = hs.large.gameObject.AddComponent<CanvasGroup>();
+            RectTransform large = Ui.Rect("Large", hs.imageBandRectTransform, 0f, 0f, 160f, 160f);
+            hs.largeCanvasGroup = large.gameObject.AddComponent<CanvasGroup>();
             hs.largeCanvasGroup.alpha = 0f;
-            hs.smallArrow = Ui.Panel("SmallArrow", hs.small, 0f, 0f, 60f, 60f, Color.white, "arrow_small").rectTransform;
-            hs.largeArrow = Ui.Panel("LargeArrow", hs.large, 270f, 0f, 120f, 120f, Color.white, "arrow_large").rectTransform;
-            hs.textBandRectTransform = Ui.Rect("TextBand", t, 0f, -100f, 540f, 120f);
-            hs.textBandCanvasGroup = hs.textBandRectTransform.gameObject.AddComponent<CanvasGroup>();
+            hs.smallArrow = Ui.Panel("SmallArrow", hs.imageBandRectTransform, 0f, 0f, 60f, 60f, Color.white, "arrow_small").rectTransform;
+            hs.largeArrow = Ui.Panel("LargeArrow", large, 270f, 0f, 120f, 120f, Color.white, "arrow_large").rectTransform;
+            RectTransform textBand = Ui.Rect("TextBand", t, 0f, -100f, 540f, 120f);
+            hs.textBandCanvasGroup = textBand.gameObject.AddComponent<CanvasGroup>();
             hs.textBandCanvasGroup.alpha = 0f;
-            Ui.LocLabel("Info", hs.textBandRectTransform, "LabelHeadstartInfo", 0f, 0f, 520f, 110f, 28);
+            Ui.LocLabel("Info", textBand, "LabelHeadstartInfo", 0f, 0f, 520f, 110f, 28);
             hs.alertBadge = Ui.Panel("AlertBadge", t, 250f, 50f, 60f, 60f, Ui.Rgb(0xE74C3C), "badge_alert");
-            return hs;
         }
 
         /// <summary>
@@ -226,13 +206,8 @@ namespace Example
         /// </summary>
         static void Share(PuzzleGameManager gm, Transform ui)
         {
-            GameObject camObj = Ui.Obj("ShareCamera");
-            camObj.transform.position = new Vector3(0f, 0f, -10f);
-            Camera shareCam = camObj.AddComponent<Camera>();
-            shareCam.orthographic = true;
-            shareCam.orthographicSize = 5f;
-            camObj.SetActive(false);
-            gm.shareCam = shareCam;
+            gm.shareCam = Ui.Obj("ShareCamera").AddComponent<Camera>();
+            gm.shareCam.gameObject.SetActive(false);
 
             RectTransform bg = Ui.Rect("ShareBackgroundCanvasHidden", ui, 0f, 0f, 1080f, 1920f);
             gm.shareBackgroundCanvasHidden = bg.gameObject.AddComponent<Canvas>();

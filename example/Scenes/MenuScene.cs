@@ -15,8 +15,7 @@ namespace Example
         public static void Build()
         {
             RectTransform dialogRoot;
-            Camera cam;
-            RectTransform ui = SceneKit.Basics(out dialogRoot, out cam);
+            RectTransform ui = SceneKit.Basics(out dialogRoot);
             RectTransform content = SceneKit.ContentRoot("MenuContent", ui);
 
             Logo(content);
@@ -32,7 +31,6 @@ namespace Example
         {
             RectTransform group = Ui.Rect("MenuElements", content, 0f, 0f, 1080f, 1920f);
             MainMenuManager menu = group.gameObject.AddComponent<MainMenuManager>();
-            menu.uiElementsCanvasGroup = group.gameObject.AddComponent<CanvasGroup>();
             menu.logoEng = Ui.Panel("LogoEng", group, 0f, 720f, 800f, 300f, Color.white, "logo_eng").rectTransform;
             menu.logoNonEng = Ui.Panel("LogoNonEng", group, 0f, 720f, 800f, 300f, Color.white, "logo_non_eng").rectTransform;
             menu.logoNonEngSubText = Ui.Rect("LogoNonEngSubText", menu.logoNonEng, 0f, -160f, 800f, 80f);
@@ -82,18 +80,7 @@ namespace Example
             LeaderboardScrollPanel board = frame.gameObject.AddComponent<LeaderboardScrollPanel>();
             Ui.LocLabel("Title", frame.transform, "LabelLeaderboard", 0f, 240f, 600f, 70f, 40);
 
-            RectTransform view = Ui.Rect("LeaderboardScroll", frame.transform, 0f, -10f, 900f, 420f);
-            ScrollRect scroll = view.gameObject.AddComponent<ScrollRect>();
-            scroll.horizontal = true;
-            scroll.vertical = false;
-            RectTransform pages = Ui.Rect("Pages", view, 0f, 0f, 900f, 420f);
-            scroll.content = pages;
-            HorizontalScrollSnap snap = view.gameObject.AddComponent<HorizontalScrollSnap>();
-            snap.ScreensContainer = pages;
-            snap.Screens = 1;
-            snap.StartingScreen = 1;
-            snap.BulletContainer = Ui.Rect("Bullets", frame.transform, 0f, -250f, 300f, 40f);
-            board.scrollSnap = snap;
+            board.scrollSnap = Ui.ScrollSnap("LeaderboardScroll", frame.transform, -10f, 900f, 420f, 1, -250f);
 
             board.messagePanel = Ui.Panel("MessagePanel", frame.transform, 0f, 0f, 900f, 300f, Ui.Rgb(0x2C3E50));
             board.messageText = Ui.Label("MessageText", board.messagePanel.transform, string.Empty, 0f, 0f, 860f, 260f, 36);
@@ -106,7 +93,7 @@ namespace Example
         static void Language(Transform content, Transform dialogRoot)
         {
             PopupPanel popup = Ui.Popup("LanguagePopup", dialogRoot, 800f, 1300f);
-            Transform list = popup.contentNode.transform;
+            Transform list = popup.transform;
             Ui.LocLabel("Title", list, "LabelLanguage", 0f, 560f, 600f, 100f, 56);
             string[] keys = { "English", "SimplifiedChinese", "TraditionalChinese", "Korean", "Japanese", "German" };
             string[] captions = { "ENGLISH", "简体中文", "繁體中文", "한국어", "日本語", "Deutsch" };
@@ -127,7 +114,7 @@ namespace Example
         static void CrossPromo(Transform content, Transform dialogRoot)
         {
             PopupPanel loading = Ui.Popup("MoreAppsLoaderPopup", dialogRoot, 600f, 300f);
-            Ui.LocLabel("Text", loading.contentNode.transform, "LabelLoading", 0f, 0f, 560f, 200f, 48);
+            Ui.LocLabel("Text", loading.transform, "LabelLoading", 0f, 0f, 560f, 200f, 48);
 
             DrararioWidget widget = Ui.Obj("DrararioWidget", content).AddComponent<DrararioWidget>();
             widget.moreAppsLoaderPanel = loading;

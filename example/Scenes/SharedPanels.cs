@@ -32,30 +32,18 @@ namespace Example
         public static PopupPanel ThemeShop(Transform dialogRoot)
         {
             PopupPanel popup = Ui.Popup("ThemeShopPopup", dialogRoot, 1000f, 1700f);
-            Transform content = popup.contentNode.transform;
+            Transform content = popup.transform;
             Ui.LocLabel("Title", content, "LabelThemeShop", 0f, 760f, 800f, 100f, 60);
 
             ThemePickerPanel picker = content.gameObject.AddComponent<ThemePickerPanel>();
             picker.iconPadlock = Ui.Spr("icon_padlock");
             picker.iconTick = Ui.Spr("icon_tick");
-
-            RectTransform view = Ui.Rect("ThemeScroll", content, 0f, 250f, PageWidth, 700f);
-            ScrollRect scroll = view.gameObject.AddComponent<ScrollRect>();
-            scroll.horizontal = true;
-            scroll.vertical = false;
-            RectTransform pages = Ui.Rect("Pages", view, 0f, 0f, PageWidth * 3f, 700f);
-            scroll.content = pages;
-            HorizontalScrollSnap snap = view.gameObject.AddComponent<HorizontalScrollSnap>();
-            snap.ScreensContainer = pages;
-            snap.Screens = 3;
-            snap.StartingScreen = 1;
-            snap.BulletContainer = Ui.Rect("Bullets", content, 0f, -150f, 300f, 40f);
-            picker.scrollSnap = snap;
+            picker.scrollSnap = Ui.ScrollSnap("ThemeScroll", content, 250f, PageWidth, 700f, 3, -150f);
 
             for (int id = 0; id < cardKinds.Length; id++)
             {
                 float x = (id / 3) * PageWidth - PageWidth + (id % 3 - 1) * 310f;
-                ThemeCard(pages, id, cardKinds[id], x, 0f);
+                ThemeCard(picker.scrollSnap.ScreensContainer, id, cardKinds[id], x);
             }
 
             ButtonVipBundle vip = Ui.Btn<ButtonVipBundle>("ButtonVipBundle", content, 0f, -350f, "LabelVipBundle");
@@ -70,51 +58,45 @@ namespace Example
             return popup;
         }
 
-        static ButtonThemePack ThemeCard(Transform parent, int id, ButtonThemePack.ThemePackCategory kind, float x, float y)
+        static void ThemeCard(Transform parent, int id, ButtonThemePack.ThemePackCategory kind, float x)
         {
-            ButtonThemePack card = Ui.Btn<ButtonThemePack>("ButtonTheme_" + id, parent, x, y, null);
+            ButtonThemePack card = Ui.Btn<ButtonThemePack>("ButtonTheme_" + id, parent, x, 0f, null);
             Ui.Size(card, 290f, 560f);
-            card.GetComponent<Image>().color = ThemePrefabs.Hsv(0.1f * id, 0.2f, 0.95f);
             card.themeId = id;
             card.category = kind;
             card.previewImage = Ui.Panel("Preview", card.transform, 0f, 120f, 260f, 166f, ThemePrefabs.Hsv(0.1f * id, 0.5f, 0.9f), "theme_preview_" + id);
             card.themeNameLabel = Ui.Label("Name", card.transform, string.Empty, 0f, -20f, 260f, 70f, 32);
-            card.themeNameLabel.color = Ui.Rgb(0x2C3E50);
             card.defaultCtaSprite = Ui.Spr("cta_default");
             card.selectedCtaSprite = Ui.Spr("cta_selected");
             card.ctaButton = Ui.Panel("Cta", card.transform, 0f, -200f, 240f, 100f, Color.white, "cta_default");
             card.ctaLabel = Ui.Label("CtaLabel", card.ctaButton.transform, string.Empty, 0f, 0f, 220f, 90f, 36);
             card.ctaIcon = Ui.Panel("CtaIcon", card.ctaButton.transform, 0f, 0f, 64f, 64f, Color.white, "icon_tick");
-            return card;
         }
 
         /// <summary>The sound toggle (ButtonToggleAudio on the SFX setting), its image showing on or off.</summary>
-        public static ButtonToggleAudio SoundToggle(Transform parent, float x, float y)
+        public static void SoundToggle(Transform parent, float x, float y)
         {
             ButtonToggleAudio toggle = Ui.Btn<ButtonToggleAudio>("ButtonSFX", parent, x, y, "LabelSound");
             toggle.audioType = AudioType.SFX;
             toggle.buttonImage = toggle.GetComponent<Image>();
             toggle.imageOn = Ui.Spr("icon_sound_on");
             toggle.imageOff = Ui.Spr("icon_sound_off");
-            return toggle;
         }
 
         /// <summary>A ButtonGoToScene: the generic click sound, then MainLoader swaps to scene.</summary>
-        public static ButtonGoToScene GoTo(string name, Transform parent, float x, float y, string caption, string scene)
+        public static void GoTo(string name, Transform parent, float x, float y, string caption, string scene)
         {
-            ButtonGoToScene go = Ui.Btn<ButtonGoToScene>(name, parent, x, y, caption);
-            go.goToScene = scene;
-            return go;
+            Ui.Btn<ButtonGoToScene>(name, parent, x, y, caption).goToScene = scene;
         }
 
         /// <summary>
         /// ButtonDebug (carrying ButtonDebug, so its methods can be sent to it by name) opens the
         /// debug panel, whose buttons call one ButtonDebug method each.
         /// </summary>
-        public static ButtonDebug DebugButton(Transform parent, float x, float y, Transform dialogRoot, bool inGame)
+        public static void DebugButton(Transform parent, float x, float y, Transform dialogRoot, bool inGame)
         {
             PopupPanel panel = Ui.Popup("DebugPopup", dialogRoot, 900f, 1600f);
-            Transform content = panel.contentNode.transform;
+            Transform content = panel.transform;
             Ui.LocLabel("Title", content, "LabelDebug", 0f, 720f, 600f, 100f, 56);
 
             string[][] rows =
@@ -139,15 +121,12 @@ namespace Example
                 {
                     continue;   // needs the Game scene's PuzzleGameManager
                 }
-                Button b = Ui.Btn(row[0], content, (i % 2 == 0) ? -200f : 200f, y0 - (i / 2) * 150f);
-                Ui.Label("Label", b.transform, row[1], 0f, 0f, 280f, 100f, 32);
-                ButtonDebug debug = b.gameObject.AddComponent<ButtonDebug>();
-                Ui.Wire(b, debug, row[2], row[3]);
+                ButtonDebug debug = Ui.Btn<ButtonDebug>(row[0], content, (i % 2 == 0) ? -200f : 200f, y0 - (i / 2) * 150f, null, row[2], row[3]);
+                Ui.Caption(debug, row[1]);
             }
             Ui.Closes(panel, 380f, 720f);
 
-            Button opener = Ui.Opens("ButtonDebug", parent, x, y, "LabelDebug", panel);
-            return opener.gameObject.AddComponent<ButtonDebug>();
+            Ui.Opens("ButtonDebug", parent, x, y, "LabelDebug", panel).gameObject.AddComponent<ButtonDebug>();
         }
     }
 }

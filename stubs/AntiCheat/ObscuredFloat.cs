@@ -1,9 +1,7 @@
-// Stand-in for Anti-Cheat Toolkit's ObscuredFloat (CodeStage.AntiCheat.ObscuredTypes): a plain float with the conversions and operators the scripts use.
-using System;
-
+// Stand-in for Anti-Cheat Toolkit's ObscuredFloat (CodeStage.AntiCheat.ObscuredTypes): a plain float with the conversions the scripts use.
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
-    public struct ObscuredFloat : IEquatable<ObscuredFloat>, IComparable<ObscuredFloat>
+    public struct ObscuredFloat
     {
         private float value;
 
@@ -22,52 +20,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return value.value;
         }
 
-        public static ObscuredFloat operator ++(ObscuredFloat input)
-        {
-            return new ObscuredFloat(input.value + 1f);
-        }
-
-        public static ObscuredFloat operator --(ObscuredFloat input)
-        {
-            return new ObscuredFloat(input.value - 1f);
-        }
-
-        public bool Equals(ObscuredFloat other)
-        {
-            return value.Equals(other.value);
-        }
-
-        public override bool Equals(object obj)
-        {
-            if (obj is ObscuredFloat)
-            {
-                return Equals((ObscuredFloat)obj);
-            }
-            if (obj is float)
-            {
-                return value.Equals((float)obj);
-            }
-            return false;
-        }
-
-        public int CompareTo(ObscuredFloat other)
-        {
-            return value.CompareTo(other.value);
-        }
-
-        public override int GetHashCode()
-        {
-            return value.GetHashCode();
-        }
-
         public override string ToString()
         {
             return value.ToString();
-        }
-
-        public string ToString(string format)
-        {
-            return value.ToString(format);
         }
     }
 }

@@ -1,9 +1,7 @@
 // Stand-in for Anti-Cheat Toolkit's ObscuredInt (CodeStage.AntiCheat.ObscuredTypes): a plain int with the conversions and operators the scripts use.
-using System;
-
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
-    public struct ObscuredInt : IEquatable<ObscuredInt>, IComparable<ObscuredInt>
+    public struct ObscuredInt
     {
         private int value;
 
@@ -32,42 +30,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return new ObscuredInt(input.value - 1);
         }
 
-        public bool Equals(ObscuredInt other)
-        {
-            return value == other.value;
-        }
-
-        public override bool Equals(object obj)
-        {
-            if (obj is ObscuredInt)
-            {
-                return Equals((ObscuredInt)obj);
-            }
-            if (obj is int)
-            {
-                return value == (int)obj;
-            }
-            return false;
-        }
-
-        public int CompareTo(ObscuredInt other)
-        {
-            return value.CompareTo(other.value);
-        }
-
-        public override int GetHashCode()
-        {
-            return value.GetHashCode();
-        }
-
         public override string ToString()
         {
             return value.ToString();
-        }
-
-        public string ToString(string format)
-        {
-            return value.ToString(format);
         }
     }
 }

@@ -21,7 +21,6 @@ namespace DG.Tweening
     // Every update type runs in the engine's tween step; only the independent flag matters here.
     public enum UpdateType
     {
-        Normal,
         Late
     }
 

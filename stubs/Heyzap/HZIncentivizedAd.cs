@@ -1,72 +1,30 @@
-// Stand-in for Heyzap's HZIncentivizedAd (Heyzap ads SDK): a fetched rewarded video is ready at once; showing it consumes it, prints it and reports show, then (after the video's time) completion and hide, to the display listener.
-using UnityEngine;
-
+// Stand-in for Heyzap's HZIncentivizedAd (Heyzap ads SDK): a fetched rewarded video is ready at once; showing it consumes it, prints it and reports show, then (after the video's time) completion and hide, to the display listener (HZAdPlayback does the work).
 namespace Heyzap
 {
     public static class HZIncentivizedAd
     {
         public delegate void AdDisplayListener(string adState, string adTag);
 
-        private const string TAG = "default";
-        private const float AD_DURATION_SECS = 3f;
-
-        private static AdDisplayListener displayListener;
-        private static bool isReady;
-
-        static HZIncentivizedAd()
-        {
-            EngineHost.onReset += () =>
-            {
-                displayListener = null;
-                isReady = false;
-            };
-        }
+        private static readonly HZAdPlayback ad = new HZAdPlayback("rewarded video", 3f, "rewarded video watched to the end", "incentivized_result_complete", "hide");
 
         public static void SetDisplayListener(AdDisplayListener listener)
         {
-            displayListener = listener;
+            ad.SetDisplayListener(listener == null ? null : new System.Action<string, string>(listener));
         }
 
         public static void Fetch()
         {
-            if (isReady)
-            {
-                return;
-            }
-            isReady = true;
-            EngineHost.Print("ad: rewarded video ready");
-            report("available");
+            ad.Fetch();
         }
 
         public static bool IsAvailable()
         {
-            return isReady;
+            return ad.IsAvailable();
         }
 
         public static void Show()
         {
-            if (!isReady)
-            {
-                EngineHost.Print("ad: rewarded video not ready");
-                return;
-            }
-            isReady = false;
-            EngineHost.Print("ad: rewarded video showing");
-            report("show");
-            HZAdPlayback.Play(AD_DURATION_SECS, () =>
-            {
-                EngineHost.Print("ad: rewarded video watched to the end");
-                report("incentivized_result_complete");
-                report("hide");
-            });
-        }
-
-        private static void report(string adState)
-        {
-            if (displayListener != null)
-            {
-                displayListener(adState, TAG);
-            }
+            ad.Show();
         }
     }
 }

@@ -13,8 +13,6 @@ namespace PlayFab.ClientModels
     public class LoginResult
     {
         public string PlayFabId;
-        public string SessionTicket;
-        public bool NewlyCreated;
     }
 
     public class StatisticUpdate
@@ -43,7 +41,6 @@ namespace PlayFab.ClientModels
         public string PlayFabId;
         public string DisplayName;
         public int StatValue;
-        public int Position;
     }
 
     public class GetLeaderboardResult
@@ -58,13 +55,11 @@ namespace PlayFab.ClientModels
     public class UserFacebookInfo
     {
         public string FacebookId;
-        public string FullName;
     }
 
     public class FriendInfo
     {
         public string FriendPlayFabId;
-        public string TitleDisplayName;
         public UserFacebookInfo FacebookInfo;
     }
 

@@ -24,7 +24,6 @@ namespace PlayFab
             public string playFabId;
             public string displayName;
             public string facebookId;
-            public string facebookName;
             public Dictionary<string, int> statistics = new Dictionary<string, int>();
         }
 
@@ -72,7 +71,6 @@ namespace PlayFab
             }
 
             Player player;
-            bool created = false;
             if (!players.TryGetValue(request.AccessToken, out player))
             {
                 if (!request.CreateAccount)
@@ -81,10 +79,9 @@ namespace PlayFab
                 }
                 player = new Player { playFabId = (0xA000000000000000UL + (ulong)players.Count + 1).ToString("X16") };
                 players.Add(request.AccessToken, player);
-                created = true;
             }
             current = player;
-            return new Answer<LoginResult> { result = new LoginResult { PlayFabId = player.playFabId, SessionTicket = player.playFabId + "-" + titleId, NewlyCreated = created } };
+            return new Answer<LoginResult> { result = new LoginResult { PlayFabId = player.playFabId } };
         }
 
         /// <summary>
@@ -125,7 +122,7 @@ namespace PlayFab
             List<PlayerLeaderboardEntry> board = new List<PlayerLeaderboardEntry>();
             foreach (Player p in everyone.OrderByDescending(p => statistic(p, request.StatisticName)))
             {
-                board.Add(new PlayerLeaderboardEntry { PlayFabId = p.playFabId, DisplayName = p.displayName, StatValue = statistic(p, request.StatisticName), Position = board.Count });
+                board.Add(new PlayerLeaderboardEntry { PlayFabId = p.playFabId, DisplayName = p.displayName, StatValue = statistic(p, request.StatisticName) });
             }
             if (request.MaxResultsCount > 0 && board.Count > request.MaxResultsCount)
             {
@@ -147,9 +144,9 @@ namespace PlayFab
                 UserFacebookInfo facebook = null;
                 if (!string.IsNullOrEmpty(p.facebookId))
                 {
-                    facebook = new UserFacebookInfo { FacebookId = p.facebookId, FullName = p.facebookName };
+                    facebook = new UserFacebookInfo { FacebookId = p.facebookId };
                 }
-                friends.Add(new FriendInfo { FriendPlayFabId = p.playFabId, TitleDisplayName = p.displayName, FacebookInfo = facebook });
+                friends.Add(new FriendInfo { FriendPlayFabId = p.playFabId, FacebookInfo = facebook });
             }
             return new Answer<GetFriendsListResult> { result = new GetFriendsListResult { Friends = friends } };
         }
@@ -181,7 +178,7 @@ namespace PlayFab
             {
                 foreach (JsonElement f in doc.RootElement.GetProperty("friends").EnumerateArray())
                 {
-                    Player p = new Player { playFabId = text(f, "playFabId"), displayName = text(f, "displayName"), facebookId = text(f, "facebookId"), facebookName = text(f, "facebookName") };
+                    Player p = new Player { playFabId = text(f, "playFabId"), displayName = text(f, "displayName"), facebookId = text(f, "facebookId") };
                     JsonElement stats;
                     if (f.TryGetProperty("statistics", out stats))
                     {

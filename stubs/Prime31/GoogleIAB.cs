@@ -100,7 +100,7 @@ namespace Prime31
             }
         }
 
-        // catalogue.csv: one product a line, "productId,title,price", after a header line.
+        // catalogue.csv: one product a line, "productId,title,price", after a header line (the title is not used).
         private static Dictionary<string, GoogleSkuInfo> loadCatalogue()
         {
             if (catalogue == null)
@@ -113,7 +113,7 @@ namespace Prime31
                     string[] cells = lines[i].Split(',');
                     if (cells.Length >= 3)
                     {
-                        catalogue[cells[0].Trim()] = new GoogleSkuInfo(cells[0].Trim(), cells[1].Trim(), cells[2].Trim());
+                        catalogue[cells[0].Trim()] = new GoogleSkuInfo(cells[0].Trim(), cells[2].Trim());
                     }
                 }
             }

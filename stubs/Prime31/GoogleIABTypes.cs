@@ -14,13 +14,11 @@ namespace Prime31
     public class GoogleSkuInfo
     {
         public string productId;
-        public string title;
         public string price;
 
-        public GoogleSkuInfo(string productId, string title, string price)
+        public GoogleSkuInfo(string productId, string price)
         {
             this.productId = productId;
-            this.title = title;
             this.price = price;
         }
     }

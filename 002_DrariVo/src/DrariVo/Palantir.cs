@@ -28,7 +28,7 @@ namespace DrariVo {
 			public List<string> order = new List<string>();
 		}
 
-		public const string CONFIG_URL_ENV = "PALANTIR_CONFIG_URL";
+		const string CONFIG_URL_ENV = "PALANTIR_CONFIG_URL";
 		public const string PREFAB_INTERSTITIAL = "PalantirInterstitial";
 		public const string PREFAB_APP_WALL = "PalantirAppWall";
 

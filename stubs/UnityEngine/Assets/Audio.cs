@@ -5,8 +5,7 @@ namespace UnityEngine
     public enum AudioRolloffMode
     {
         Logarithmic,
-        Linear,
-        Custom
+        Linear
     }
 
     public class AudioClip : Object
@@ -26,7 +25,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
         public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
 

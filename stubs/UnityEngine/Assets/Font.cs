@@ -1,10 +1,8 @@
-// Stand-in for Unity's Font and Material (UnityEngine): named assets; a font carries its material, a material its colour.
+// Stand-in for Unity's Font and Material (UnityEngine): named assets; a font carries its material.
 namespace UnityEngine
 {
     public class Material : Object
     {
-        public Color color = Color.white;
-
         public Material(string name)
         {
             this.name = name;

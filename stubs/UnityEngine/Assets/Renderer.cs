@@ -4,16 +4,9 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
         public string sortingLayerName = "Default";
         public int sortingOrder;
         public Material sharedMaterial;
-
-        public Material material
-        {
-            get { return sharedMaterial; }
-            set { sharedMaterial = value; }
-        }
 
         public virtual Bounds bounds
         {

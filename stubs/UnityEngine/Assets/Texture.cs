@@ -16,8 +16,7 @@ namespace UnityEngine
     public enum FilterMode
     {
         Point,
-        Bilinear,
-        Trilinear
+        Bilinear
     }
 
     public class Texture : Object
@@ -158,17 +157,10 @@ namespace UnityEngine
             EngineHost.onReset += () => { active = null; };
         }
 
-        public int depth;
-
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
-        }
-
-        public void Release()
-        {
         }
     }
 }

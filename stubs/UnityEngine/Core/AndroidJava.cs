@@ -3,11 +3,8 @@ namespace UnityEngine
 {
     public class AndroidJavaClass
     {
-        public readonly string className;
-
         public AndroidJavaClass(string className)
         {
-            this.className = className;
         }
 
         public T CallStatic<T>(string methodName, params object[] args)

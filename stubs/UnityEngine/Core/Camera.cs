@@ -8,7 +8,6 @@ namespace UnityEngine
         public bool orthographic = true;
         public float orthographicSize = 5f;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
-        public Color backgroundColor;
         public RenderTexture targetTexture;
         internal int renderCount;
 
@@ -100,9 +99,7 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 p)
         {
-            Vector3 origin = ScreenToWorldPoint(new Vector3(p.x, p.y, 0f));
-            Vector3 direction = transform.TransformDirection(Vector3.forward);
-            return new Ray(origin, direction);
+            return new Ray();
         }
     }
 }

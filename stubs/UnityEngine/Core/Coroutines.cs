@@ -12,8 +12,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
-        internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal int waitFrame;
@@ -44,7 +42,7 @@ namespace UnityEngine
     {
         private static readonly List<Coroutine> running = new List<Coroutine>();
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -57,8 +55,6 @@ namespace UnityEngine
             }
             Coroutine co = new Coroutine();
             co.owner = owner;
-            co.root = routine;
-            co.methodName = methodName;
             co.stack.Push(routine);
             running.Add(co);
             Advance(co);
@@ -170,36 +166,6 @@ namespace UnityEngine
                 if (Ready(co, endOfFrame))
                 {
                     Advance(co);
-                }
-            }
-        }
-
-        internal static void Stop(MonoBehaviour owner, Coroutine co)
-        {
-            if (co != null && co.owner == owner)
-            {
-                Finish(co);
-            }
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in running.ToArray())
-            {
-                if (co.owner == owner && co.root == routine)
-                {
-                    Finish(co);
-                }
-            }
-        }
-
-        internal static void Stop(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine co in running.ToArray())
-            {
-                if (co.owner == owner && co.methodName == methodName)
-                {
-                    Finish(co);
                 }
             }
         }

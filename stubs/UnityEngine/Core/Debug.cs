@@ -1,4 +1,4 @@
-// Stand-in for Unity's Debug (UnityEngine): Log/LogWarning print `log: `, LogError/LogException print `error: `.
+// Stand-in for Unity's Debug (UnityEngine): Log prints `log: `, LogError/LogException print `error: `.
 using System;
 
 namespace UnityEngine
@@ -8,21 +8,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             EngineHost.Print("log: " + message);
-        }
-
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            EngineHost.Print("log: " + message);
-        }
-
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
         }
 
         public static void LogError(object message)
@@ -40,11 +25,6 @@ namespace UnityEngine
         {
             EngineHost.Print("error: " + exception.GetType().Name + ": " + exception.Message);
             Console.Error.WriteLine(exception);
-        }
-
-        public static void LogException(Exception exception, Object context)
-        {
-            LogException(exception);
         }
     }
 }

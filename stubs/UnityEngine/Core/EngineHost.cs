@@ -15,7 +15,6 @@ namespace UnityEngine
         public static event Action onReset;
         public static event Action tweenUpdate;
 
-        internal static readonly List<string> sceneNames = new List<string>();
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         private static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
         private static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
@@ -47,7 +46,6 @@ namespace UnityEngine
             Lifecycle.ResetAll();
             Coroutines.Clear();
             scenes.Clear();
-            sceneNames.Clear();
             prefabBuilders.Clear();
             prefabs.Clear();
             pendingScene = null;
@@ -66,10 +64,6 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build)
         {
-            if (!scenes.ContainsKey(name))
-            {
-                sceneNames.Add(name);
-            }
             scenes[name] = build;
         }
 
@@ -109,11 +103,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool HasScene(string name)
-        {
-            return scenes.ContainsKey(name);
-        }
-
         internal static void RequestScene(string name)
         {
             pendingScene = name;
@@ -130,7 +119,7 @@ namespace UnityEngine
                 return;
             }
             Lifecycle.UnloadScene();
-            SceneManager.SetActive(name, sceneNames.IndexOf(name));
+            SceneManager.SetActive(name);
             Time.timeSinceLevelLoadD = 0;
             Lifecycle.BeginBuild(false);
             try
@@ -207,11 +196,6 @@ namespace UnityEngine
         public static void InjectKey(KeyCode key)
         {
             Input.InjectKey(key);
-        }
-
-        public static void InjectMouse(Vector2 position, bool down, bool held, bool up)
-        {
-            Input.InjectMouse(position, down, held, up);
         }
 
         public static IEnumerable<GameObject> AllObjects()

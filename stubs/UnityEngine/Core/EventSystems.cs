@@ -6,25 +6,6 @@ namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour
     {
-        protected virtual void Awake()
-        {
-        }
-
-        protected virtual void OnEnable()
-        {
-        }
-
-        protected virtual void Start()
-        {
-        }
-
-        protected virtual void OnDisable()
-        {
-        }
-
-        protected virtual void OnDestroy()
-        {
-        }
     }
 
     public class BaseEventData
@@ -90,11 +71,6 @@ namespace UnityEngine.EventSystems
             return false;
         }
 
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            return false;
-        }
-
         public void SetSelectedGameObject(GameObject selected)
         {
             SetSelectedGameObject(selected, new BaseEventData(this));
@@ -117,7 +93,7 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        protected override void OnEnable()
+        private void OnEnable()
         {
             systems.Add(this);
             if (current == null)
@@ -126,7 +102,7 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        protected override void OnDisable()
+        private void OnDisable()
         {
             systems.Remove(this);
             if (current == this)

@@ -28,14 +28,6 @@ namespace UnityEngine
             components.Add(transformField);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
-        }
-
         public Transform transform
         {
             get { return transformField; }
@@ -124,19 +116,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in components.ToArray())
-            {
-                if (type.IsInstanceOfType(c) && !c.destroyed)
-                {
-                    list.Add(c);
-                }
-            }
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return GetComponentInChildren<T>(false);
@@ -145,11 +124,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
         }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
@@ -176,11 +150,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            return new List<Component>(Lifecycle.ComponentsInChildren(this, type, includeInactive)).ToArray();
-        }
-
         public T GetComponentInParent<T>()
         {
             return (T)(object)GetComponentInParent(typeof(T));
@@ -203,16 +172,6 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName)
-        {
-            Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             Messages.Send(this, methodName, null, false, options);
@@ -223,63 +182,9 @@ namespace UnityEngine
             Messages.Send(this, methodName, value, true, options);
         }
 
-        public void BroadcastMessage(string methodName)
-        {
-            Messages.Broadcast(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            Messages.Broadcast(this, methodName, parameter, true, SendMessageOptions.RequireReceiver);
-        }
-
         public void BroadcastMessage(string methodName, SendMessageOptions options)
         {
             Messages.Broadcast(this, methodName, null, false, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            Messages.Broadcast(this, methodName, parameter, true, options);
-        }
-
-        public static GameObject Find(string name)
-        {
-            if (name == null)
-            {
-                return null;
-            }
-            string path = name.TrimStart('/');
-            int slash = path.IndexOf('/');
-            string first = slash < 0 ? path : path.Substring(0, slash);
-            foreach (GameObject go in Lifecycle.LiveObjects())
-            {
-                if (!go.activeInHierarchy)
-                {
-                    continue;
-                }
-                if (slash < 0)
-                {
-                    if (go.name == name)
-                    {
-                        return go;
-                    }
-                }
-                else if (go.transform.parent == null && go.name == first)
-                {
-                    Transform t = go.transform.Find(path.Substring(slash + 1));
-                    if (t != null && t.gameObject.activeInHierarchy)
-                    {
-                        return t.gameObject;
-                    }
-                }
-            }
-            return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
         }
 
         public static GameObject FindGameObjectWithTag(string tag)

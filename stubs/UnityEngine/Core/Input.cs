@@ -14,11 +14,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Return = 13,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 
     public struct Touch
@@ -36,12 +32,6 @@ namespace UnityEngine
         private static readonly Dictionary<int, Vector2> lastTouchPositions = new Dictionary<int, Vector2>();
         private static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
         private static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        private static HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
-        private static bool pendingMouse;
-        private static Vector2 pendingMousePosition;
-        private static bool pendingMouseDown, pendingMouseHeld, pendingMouseUp;
-        private static bool mouseDown, mouseHeld, mouseUp;
-        private static Vector3 mousePositionField;
 
         public static bool multiTouchEnabled { get; set; } = true;
 
@@ -50,49 +40,35 @@ namespace UnityEngine
             get { return currentTouches.Count; }
         }
 
-        public static Touch[] touches
-        {
-            get { return currentTouches.ToArray(); }
-        }
-
         public static Touch GetTouch(int index)
         {
             return currentTouches[index];
         }
 
+        // There is no mouse: the host only injects touches and keys.
         public static Vector3 mousePosition
         {
-            get { return mousePositionField; }
+            get { return new Vector3(0f, 0f, 0f); }
         }
 
         public static bool GetMouseButton(int button)
         {
-            return button == 0 && mouseHeld;
+            return false;
         }
 
         public static bool GetMouseButtonDown(int button)
         {
-            return button == 0 && mouseDown;
+            return false;
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return button == 0 && mouseUp;
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return keysDown.Contains(key);
+            return false;
         }
 
         public static bool GetKeyDown(KeyCode key)
         {
             return keysDown.Contains(key);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return keysUp.Contains(key);
         }
 
         internal static void InjectTouch(Vector2 position, TouchPhase phase, int fingerId)
@@ -115,15 +91,6 @@ namespace UnityEngine
             pendingKeys.Add(key);
         }
 
-        internal static void InjectMouse(Vector2 position, bool down, bool held, bool up)
-        {
-            pendingMouse = true;
-            pendingMousePosition = position;
-            pendingMouseDown = down;
-            pendingMouseHeld = held;
-            pendingMouseUp = up;
-        }
-
         internal static void BeginFrame()
         {
             currentTouches.Clear();
@@ -135,25 +102,13 @@ namespace UnityEngine
                 }
             }
             pendingTouches.Clear();
-            keysUp = keysDown;
             keysDown = new HashSet<KeyCode>(pendingKeys);
             pendingKeys.Clear();
-            if (pendingMouse)
-            {
-                mousePositionField = new Vector3(pendingMousePosition.x, pendingMousePosition.y, 0f);
-                mouseDown = pendingMouseDown;
-                mouseHeld = pendingMouseHeld;
-                mouseUp = pendingMouseUp;
-                pendingMouse = false;
-            }
         }
 
         internal static void EndFrame()
         {
             currentTouches.Clear();
-            mouseDown = false;
-            mouseHeld = false;
-            mouseUp = false;
         }
 
         internal static void ResetState()
@@ -163,10 +118,6 @@ namespace UnityEngine
             lastTouchPositions.Clear();
             pendingKeys.Clear();
             keysDown = new HashSet<KeyCode>();
-            keysUp = new HashSet<KeyCode>();
-            pendingMouse = false;
-            mouseDown = mouseHeld = mouseUp = false;
-            mousePositionField = new Vector3(0f, 0f, 0f);
             multiTouchEnabled = true;
         }
     }

@@ -174,11 +174,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void ClearBuilds()
-        {
-            frames.Clear();
-        }
-
         // ---- components ----
 
         internal static RectTransform EnsureRectTransform(GameObject go)
@@ -221,20 +216,14 @@ namespace UnityEngine
             }
             foreach (RequireComponent req in (RequireComponent[])type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                Type t = req.m_Type0;
+                if (t == typeof(RectTransform))
                 {
-                    if (t == null)
-                    {
-                        continue;
-                    }
-                    if (t == typeof(RectTransform))
-                    {
-                        EnsureRectTransform(go);
-                    }
-                    else if (!t.IsAbstract && go.GetComponent(t) == null)
-                    {
-                        go.AddComponent(t);
-                    }
+                    EnsureRectTransform(go);
+                }
+                else if (!t.IsAbstract && go.GetComponent(t) == null)
+                {
+                    go.AddComponent(t);
                 }
             }
             Attach(go, c);

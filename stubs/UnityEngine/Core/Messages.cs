@@ -157,28 +157,6 @@ namespace UnityEngine
             return true;
         }
 
-        internal static IEnumerator InvokeForEnumerator(MonoBehaviour mb, string name, object value)
-        {
-            foreach (MethodInfo m in Find(mb.GetType(), name))
-            {
-                if (!typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-                {
-                    continue;
-                }
-                ParameterInfo[] ps = m.GetParameters();
-                object arg;
-                if (ps.Length == 0)
-                {
-                    return (IEnumerator)Invoke(m, mb, null);
-                }
-                if (TryConvert(value, ps[0].ParameterType, out arg))
-                {
-                    return (IEnumerator)Invoke(m, mb, new object[] { arg });
-                }
-            }
-            return null;
-        }
-
         private static bool SendTo(GameObject go, string name, object value, bool hasValue)
         {
             bool received = false;

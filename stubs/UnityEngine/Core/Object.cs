@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Object: fake-null for destroyed objects, name, Instantiate, Destroy, DontDestroyOnLoad, FindObjectOfType(s).
+// Stand-in for Unity's UnityEngine.Object: fake-null for destroyed objects, name, Instantiate, Destroy, DontDestroyOnLoad, FindObjectOfType.
 using System;
 using System.Collections.Generic;
 
@@ -96,11 +96,6 @@ namespace UnityEngine
             return Cloner.Instantiate(original, null);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent);
-        }
-
         public static void Destroy(Object obj)
         {
             Lifecycle.Destroy(obj);
@@ -137,21 +132,6 @@ namespace UnityEngine
                 return o;
             }
             return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (Object o in Lifecycle.FindObjects(typeof(T)))
-            {
-                list.Add((T)o);
-            }
-            return list.ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(Lifecycle.FindObjects(type)).ToArray();
         }
     }
 }

@@ -3,22 +3,14 @@ using System;
 
 namespace UnityEngine
 {
+    // Nothing reads a ray: 3D raycasts find nothing here.
     public struct Ray
     {
-        public Vector3 origin { get; set; }
-        public Vector3 direction { get; set; }
-
-        public Ray(Vector3 origin, Vector3 direction)
-        {
-            this.origin = origin;
-            this.direction = direction;
-        }
     }
 
     public struct RaycastHit
     {
         public Transform transform { get; internal set; }
-        public Vector3 point { get; internal set; }
     }
 
     public static class Physics

@@ -1,7 +1,5 @@
 // Stand-in for Unity's PlayerPrefs (UnityEngine): a key/value text file, PlayerPrefs.txt, in EngineHost.PersistentDataPath.
-using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -10,10 +8,10 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         private const string FileName = "PlayerPrefs.txt";
-        private static Dictionary<string, object> values;
+        private static Dictionary<string, string> values;
         private static string loadedFrom;
 
-        private static Dictionary<string, object> Values
+        private static Dictionary<string, string> Values
         {
             get
             {
@@ -25,10 +23,10 @@ namespace UnityEngine
             }
         }
 
-        // Each line: kind (i, f, s), a tab, the escaped key, a tab, the escaped value.
+        // Each line: kind (s: strings are all the scripts store), a tab, the escaped key, a tab, the escaped value.
         internal static void Reload()
         {
-            values = new Dictionary<string, object>();
+            values = new Dictionary<string, string>();
             loadedFrom = EngineHost.PersistentDataPath;
             string file = Path.Combine(loadedFrom, FileName);
             if (!File.Exists(file))
@@ -42,20 +40,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                string key = Unescape(parts[1]);
-                string raw = Unescape(parts[2]);
-                switch (parts[0])
-                {
-                    case "i":
-                        values[key] = int.Parse(raw, CultureInfo.InvariantCulture);
-                        break;
-                    case "f":
-                        values[key] = float.Parse(raw, CultureInfo.InvariantCulture);
-                        break;
-                    default:
-                        values[key] = raw;
-                        break;
-                }
+                values[Unescape(parts[1])] = Unescape(parts[2]);
             }
         }
 
@@ -85,17 +70,15 @@ namespace UnityEngine
         public static void Save()
         {
             StringBuilder sb = new StringBuilder();
-            foreach (KeyValuePair<string, object> kv in Values)
+            foreach (KeyValuePair<string, string> kv in Values)
             {
-                string kind = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string raw = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
-                sb.Append(kind).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(raw)).Append('\n');
+                sb.Append("s\t").Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value)).Append('\n');
             }
             File.WriteAllText(Path.Combine(EngineHost.EnsurePersistentDataPath(), FileName), sb.ToString(), new UTF8Encoding(false));
         }
 
         // Unity writes preferences out on its own as well (at quit); here every change is written at once.
-        private static void Set(string key, object value)
+        private static void Set(string key, string value)
         {
             Values[key] = value;
             Save();
@@ -120,37 +103,15 @@ namespace UnityEngine
             Save();
         }
 
-        public static void SetInt(string key, int value)
-        {
-            Set(key, value);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, value);
-        }
-
         public static void SetString(string key, string value)
         {
             Set(key, value ?? "");
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            object v;
-            return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object v;
-            return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
-            object v;
-            return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
+            string v;
+            return Values.TryGetValue(key, out v) ? v : defaultValue;
         }
     }
 }

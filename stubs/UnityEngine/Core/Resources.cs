@@ -9,15 +9,6 @@ namespace UnityEngine
     {
         private readonly byte[] data;
 
-        public TextAsset() : this("")
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            data = Encoding.UTF8.GetBytes(text ?? "");
-        }
-
         internal TextAsset(string name, byte[] data) : base(name)
         {
             this.data = data;

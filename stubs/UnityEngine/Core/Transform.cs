@@ -1,11 +1,10 @@
 // Stand-in for Unity's Transform and RectTransform (UnityEngine): plain parent/child math, no layout engine.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentField;
         internal readonly List<Transform> children = new List<Transform>();
@@ -47,12 +46,6 @@ namespace UnityEngine
             set { localRotationField = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get { return parentField == null ? localScaleField : Vector3.Scale(parentField.lossyScale, localScaleField); }
@@ -75,11 +68,6 @@ namespace UnityEngine
                 }
                 return t;
             }
-        }
-
-        public int childCount
-        {
-            get { return children.Count; }
         }
 
         public void SetParent(Transform p)
@@ -140,11 +128,6 @@ namespace UnityEngine
             return b == 0f ? a : a / b;
         }
 
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (parentField == null)
@@ -174,30 +157,6 @@ namespace UnityEngine
             SetSiblingIndex(int.MaxValue);
         }
 
-        public Transform Find(string name)
-        {
-            string[] parts = name.Split('/');
-            Transform t = this;
-            foreach (string part in parts)
-            {
-                Transform found = null;
-                foreach (Transform c in t.children)
-                {
-                    if (c.owner.name == part)
-                    {
-                        found = c;
-                        break;
-                    }
-                }
-                if (found == null)
-                {
-                    return null;
-                }
-                t = found;
-            }
-            return t;
-        }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 v = localRotationField * Vector3.Scale(p, localScaleField) + localPositionField;
@@ -214,19 +173,9 @@ namespace UnityEngine
             return new Vector3(Div(v.x, localScaleField.x), Div(v.y, localScaleField.y), Div(v.z, localScaleField.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d)
-        {
-            return rotation * d;
-        }
-
         public void Rotate(Vector3 eulers)
         {
             localRotationField = localRotationField * Quaternion.Euler(eulers);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
         }
 
         internal void CopyPlacementFrom(Transform other)

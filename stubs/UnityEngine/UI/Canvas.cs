@@ -6,7 +6,6 @@ namespace UnityEngine
     {
         public string sortingLayerName = "Default";
         public int sortingOrder;
-        public bool overrideSorting;
     }
 
     public class CanvasGroup : Behaviour
@@ -14,7 +13,6 @@ namespace UnityEngine
         [SerializeField]
         private float m_Alpha = 1f;
 
-        public bool interactable = true;
         public bool blocksRaycasts = true;
 
         public float alpha

@@ -1,12 +1,10 @@
-// Stand-in for Unity's Graphic and MaskableGraphic (UnityEngine.UI): the base of UI visuals, holding colour and raycast target.
+// Stand-in for Unity's Graphic and MaskableGraphic (UnityEngine.UI): the base of UI visuals, holding colour.
 namespace UnityEngine.UI
 {
     public abstract class Graphic : UnityEngine.EventSystems.UIBehaviour
     {
         [SerializeField]
         private Color m_Color = Color.white;
-
-        public bool raycastTarget = true;
 
         public virtual Color color
         {

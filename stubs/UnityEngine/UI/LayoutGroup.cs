@@ -1,17 +1,8 @@
-// Stand-in for Unity's layout components (UnityEngine.UI): LayoutGroup, VerticalLayoutGroup and ContentSizeFitter, switched on and off
+// Stand-in for Unity's layout components (UnityEngine.UI): VerticalLayoutGroup and ContentSizeFitter, switched on and off
 // by the scripts; nothing is laid out since nothing is drawn.
 namespace UnityEngine.UI
 {
-    public abstract class LayoutGroup : UnityEngine.EventSystems.UIBehaviour
-    {
-    }
-
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        public float spacing;
-    }
-
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    public class VerticalLayoutGroup : UnityEngine.EventSystems.UIBehaviour
     {
     }
 

@@ -1,11 +1,9 @@
-// Stand-in for Unity's ScrollRect (UnityEngine.UI): holds its content, axes, inertia and normalised position.
+// Stand-in for Unity's ScrollRect (UnityEngine.UI): holds its horizontal flag, inertia and normalised position.
 namespace UnityEngine.UI
 {
     public class ScrollRect : UnityEngine.EventSystems.UIBehaviour
     {
-        public RectTransform content;
         public bool horizontal = true;
-        public bool vertical = true;
         public bool inertia = true;
 
         [SerializeField]

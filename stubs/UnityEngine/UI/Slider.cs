@@ -1,4 +1,4 @@
-// Stand-in for Unity's Slider (UnityEngine.UI): a value kept between minValue and maxValue.
+// Stand-in for Unity's Slider (UnityEngine.UI): a value kept between its minimum and maximum (0 and 1).
 namespace UnityEngine.UI
 {
     public class Slider : Selectable
@@ -12,18 +12,6 @@ namespace UnityEngine.UI
 
         public bool wholeNumbers;
 
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; this.value = m_Value; }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set { m_MaxValue = value; this.value = m_Value; }
-        }
-
         public float value
         {
             get { return m_Value; }
@@ -32,12 +20,6 @@ namespace UnityEngine.UI
                 float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
                 m_Value = wholeNumbers ? Mathf.Round(v) : v;
             }
-        }
-
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, m_Value); }
-            set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Bounds (UnityEngine): an axis-aligned box by centre and size.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -43,18 +42,6 @@ namespace UnityEngine
         {
             Encapsulate(bounds.min);
             Encapsulate(bounds.max);
-        }
-
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min;
-            Vector3 hi = max;
-            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", center, extents);
         }
     }
 }

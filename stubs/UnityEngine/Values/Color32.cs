@@ -1,6 +1,5 @@
-// Stand-in for Unity's Color32 (UnityEngine): an RGBA byte colour, convertible to and from Color.
+// Stand-in for Unity's Color32 (UnityEngine): an RGBA byte colour, convertible to Color.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -18,21 +17,6 @@ namespace UnityEngine
             this.g = g;
             this.b = b;
             this.a = a;
-        }
-
-        public static implicit operator Color32(Color c)
-        {
-            return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-        }
-
-        private static byte ToByte(float f)
-        {
-            return (byte)Math.Round(Mathf.Clamp01(f) * 255f);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})", r, g, b, a);
         }
     }
 }

@@ -3,7 +3,6 @@ namespace UnityEngine.iOS
 {
     public enum NotificationType
     {
-        None = 0,
         Badge = 1
     }
 

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -21,7 +22,7 @@ namespace Example
         /// <summary>Name of the scene loaded last.</summary>
         public static string CurrentScene { get; private set; }
 
-        /// <summary>Registers every scene and prefab with the engine.</summary>
+        /// <summary>Registers every scene, prefab and font asset with the engine.</summary>
         public static void Register()
         {
             EngineHost.RegisterScene("Loader", DemoScenes.Loader);
@@ -36,6 +37,12 @@ namespace Example
             DialogPrefabs.Register();
             UiPrefabs.Register();
             PalantirPrefabs.Register();
+
+            // The font assets LocalizationManager loads, one a language: blank placeholders.
+            foreach (string language in new[] { "English", "SimplifiedChinese", "TraditionalChinese", "Korean", "Japanese", "German" })
+            {
+                EngineHost.RegisterAsset("Fonts/SDF_" + language, new TMP_FontAsset("SDF_" + language));
+            }
         }
 
         /// <summary>
@@ -182,7 +189,7 @@ namespace Example
         /// <summary>
         /// click NAME: the first active object so named; its Button's onClick (as wired in the
         /// scene), else OnClick by message. click NAME METHOD [ARG]: METHOD by message, ARG an int
-        /// when it parses. One frame runs after.
+        /// when it parses. One frame runs after. Refused outside the Dialog Root while a dimmer blocks.
         /// </summary>
         static void Click(string[] a)
         {
@@ -190,6 +197,11 @@ namespace Example
             if (go == null)
             {
                 EngineHost.Print("no receiver");
+                return;
+            }
+            if (EventSystem.current != null && EventSystem.current.IsPointerOverGameObject() && !InDialogRoot(go.transform))
+            {
+                EngineHost.Print("blocked");
                 return;
             }
             if (a.Length == 2)
@@ -345,6 +357,18 @@ namespace Example
                     EngineHost.Print(go.name);
                 }
             }
+        }
+
+        static bool InDialogRoot(Transform t)
+        {
+            for (; t != null; t = t.parent)
+            {
+                if (t.gameObject.tag == "Dialog Root")
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         static GameObject FindActive(string name)

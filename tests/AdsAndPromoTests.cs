@@ -61,12 +61,9 @@ public class AdsAndPromoTests : HostTest
         pdm.savePlayerData();
         restartHost();
 
-        // first click opens the drawer; the second finds no video ready yet: a dialog, and a fetch
-        string[] lines = run("click ButtonHeadstart", "click ButtonHeadstart", "wait 1", "texts");
-        Assert.True(printed(lines, "ad: rewarded video ready"));
-        Assert.Contains(lines, l => l.EndsWith("/Body: " + LocalizationManager.Instance.getText("DiagNoAdFill")));
-
-        lines = run("click DialogButton0", "click ButtonHeadstart", "wait 1");
+        // the start fetched the video: the first click opens the drawer, the second plays it
+        Assert.Contains("ad: started", EngineHost.Lines);
+        string[] lines = run("click ButtonHeadstart", "click ButtonHeadstart", "wait 1");
         Assert.True(printed(lines, "ad: rewarded video showing"));
         Assert.False(printed(lines, "scene: Game"));
 

@@ -62,7 +62,7 @@ public class GameOverTests : HostTest
         Assert.True(printed(lines, "facebook: postScore " + score + " refused"));
         Assert.False(printed(lines, "log: PlayFab statistics posted"));
 
-        lines = run("click ButtonMenu", "wait 1", "click ButtonLeaderboards");
+        lines = run("click DialogButton0", "wait 1", "click ButtonMenu", "wait 1", "click ButtonLeaderboards");
         Assert.Contains(lines, l => l.StartsWith("overlay: leaderboard") && l.EndsWith("submitted: " + score));
 
         run("click ButtonFacebookLogin", "click ButtonPlay", "wait 1");
@@ -80,20 +80,21 @@ public class GameOverTests : HostTest
         Assert.True(printed(lines, "analytics: DrararioX Interstitial Show"));
         Assert.Contains(run("texts"), l => l.EndsWith("Title: Rate Us!"));
 
-        // round 2: the cross-promo waits its time between interstitials, Heyzap's is fetched
+        // round 2: the cross-promo waits its time between interstitials; Heyzap's, fetched at the
+        // start, stops game time while it shows
         run("click DialogButton0", "click ButtonCloseInterstitial", "click ButtonRestart", "wait 1");
-        lines = playToGameOver();
-        Assert.True(printed(lines, "ad: interstitial ready"));
+        lines = playToGameOver("wait 2.5");
+        Assert.Contains("ad: interstitial showing", lines);
         Assert.False(printed(lines, "analytics: DrararioX Interstitial Show"));
-        Assert.DoesNotContain(run("texts"), l => l.EndsWith("Title: Rate Us!"));
-
-        // round 3: Heyzap's interstitial stops game time while it shows
-        run("click ButtonRestart", "wait 1");
-        Assert.Contains("ad: interstitial showing", playToGameOver("wait 2.5"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Contains("ad: interstitial closed", run("wait 2"));
         Assert.Equal(1f, Time.timeScale);
-        Assert.Contains(run("wait 4", "texts"), l => l.EndsWith("Title: Rate Us!"));
+        Assert.DoesNotContain(run("wait 4", "texts"), l => l.EndsWith("Title: Rate Us!"));
+
+        // round 3: none is ready, so Heyzap's is fetched for a later round
+        run("click ButtonRestart", "wait 1");
+        Assert.True(printed(playToGameOver(), "ad: interstitial ready"));
+        Assert.Contains(run("texts"), l => l.EndsWith("Title: Rate Us!"));
     }
 
     [Fact]

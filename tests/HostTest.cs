@@ -28,6 +28,7 @@ public abstract class HostTest : IDisposable
 
     public void Dispose()
     {
+        Environment.SetEnvironmentVariable("DEVELOPMENT_BUILD", null);
         EngineHost.Reset();
         Directory.Delete(dataPath, true);
     }
@@ -48,6 +49,13 @@ public abstract class HostTest : IDisposable
     {
         EngineHost.Reset();
         Host.Boot();
+    }
+
+    /// <summary>Starts the engine again as a development build, which has the debug UI.</summary>
+    protected void restartAsDevelopmentBuild()
+    {
+        Environment.SetEnvironmentVariable("DEVELOPMENT_BUILD", "1");
+        restartHost();
     }
 
     protected static bool printed(string[] lines, string start)

@@ -1,6 +1,7 @@
 using System.Linq;
 using DG.Tweening;
 using Example;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -83,7 +84,7 @@ public class MenuAndUiTests : HostTest
     }
 
     [Fact]
-    public void popupsShowHideAndTheBackKeyClosesThemBeforeADialog()
+    public void popupsShowHideAndTheBackKeyClosesTheDialogOverThemFirst()
     {
         // A hidden popup's button cannot be pressed.
         Assert.Contains("no receiver", run("click ButtonLanguage_German"));
@@ -94,24 +95,34 @@ public class MenuAndUiTests : HostTest
         run("click ButtonClose", "wait 0.5");
         Assert.False(shown("LanguagePopup"));
 
-        run("click ButtonTutorial", "click ButtonDebug", "wait 0.5");
-        Assert.True(shown("DebugPopup"));
-        run("back", "wait 0.5");
-        Assert.False(shown("DebugPopup"));
-        Assert.Equal(1, DialogManager.Instance.getDialogCount());
+        skipTutorial();
+        run("click ButtonPlay", "wait 1", "click ButtonOptions", "wait 0.5", "click ButtonRestart", "wait 0.5");
         run("back", "wait 0.5");
         Assert.Equal(0, DialogManager.Instance.getDialogCount());
-
-        skipTutorial();
-        run("click ButtonPlay", "wait 1", "click ButtonOptions", "wait 0.5");
         Assert.True(shown("OptionsPopup"));
         run("back", "wait 0.5");
         Assert.False(shown("OptionsPopup"));
     }
 
     [Fact]
-    public void languageIsSavedAndTextsLogoAndCrossPromoFollowIt()
+    public void aShownDialogTakesThePointerFromTheButtonsAndTheBoardUnderIt()
     {
+        Assert.Contains("blocked", run("click ButtonFacebookOptions", "wait 0.5", "click ButtonThemeShop", "wait 0.5"));
+        Assert.False(shown("ThemeShopPopup"));
+        run("click DialogButton0", "wait 1", "click ButtonThemeShop", "wait 0.5");
+        Assert.True(shown("ThemeShopPopup"));
+
+        skipTutorial();
+        run("click ButtonPlay", "wait 1", "click ButtonOptions", "wait 0.5", "click ButtonRestart", "wait 0.5");
+        Assert.Equal(". . . .", run("tap 0", "show")[2]);
+        run("click DialogButton0", "wait 1", "tap 0");
+        Assert.NotEqual(". . . .", run("show")[1]);
+    }
+
+    [Fact]
+    public void languageIsSavedAndTextsFontLogoAndCrossPromoFollowIt()
+    {
+        Assert.DoesNotContain(EngineHost.Lines, l => l.Contains("Cannot find font asset"));
         string[] lines = run("click ButtonLanguage", "wait 0.5", "click ButtonLanguage_German", "wait 0.5", "texts");
         Assert.Contains("UI Root/MenuContent/ButtonPlay/Label: SPIELEN", lines);
         Assert.Contains("UI Root/MenuContent/ButtonLanguage/Label: Deutsch", lines);
@@ -119,18 +130,21 @@ public class MenuAndUiTests : HostTest
         Assert.True(shown("LogoEng"));
 
         lines = run("click ButtonLanguage", "wait 0.5", "click ButtonLanguage_Korean", "wait 0.5", "texts");
+        Assert.Contains("UI Root/MenuContent/ButtonPlay/Label: 플레이", lines);
         Assert.Contains("UI Root/MenuContent/ButtonLanguage/Label: 한국어", lines);
+        Assert.Equal("SDF_Korean", find("LogoNonEngSubText").GetComponent<TextMeshProUGUI>().font.name);
         Assert.True(shown("LogoNonEng"));
         Assert.False(shown("LogoEng"));
         Assert.Contains(lines, l => l.StartsWith("log: Palantir: Loading banner") && l.EndsWith("_ko.png"));
 
         restartHost();
-        Assert.Equal("Korean", PlayerDataManager.Instance.playerData.settingLanguage);
         Assert.Equal("Korean", LocalizationManager.Instance.getLanguage());
+        skipTutorial();
+        Assert.Contains("UI Root/HUD/ButtonOptions/Label: 옵션", run("click ButtonPlay", "wait 1", "texts"));
     }
 
     [Fact]
-    public void soundToggleFlipsAndSavesTheSettingOneShotsFollowItAndTheGamePlaysItsAmbientLoop()
+    public void soundToggleFlipsAndSavesTheSettingAndOneShotsAndTheGamesAmbientLoopFollowIt()
     {
         AudioClip click = AudioManager.Instance.getAudioBank().uiGenericButton;
         ButtonToggleAudio toggle = find("ButtonSFX").GetComponent<ButtonToggleAudio>();
@@ -138,14 +152,15 @@ public class MenuAndUiTests : HostTest
         Assert.False(PlayerDataManager.Instance.playerData.settingSFX);
         Assert.Same(toggle.imageOff, toggle.GetComponent<Image>().sprite);
         Assert.Null(AudioManager.playOneShot(click));
+        skipTutorial();
+        run("click ButtonPlay", "wait 1");
+        Assert.False(AudioManager.Instance.getDedicatedClipChannel(AudioManager.DedicatedLoopId.AMBIENT).isPlaying);
 
         restartHost();
         Assert.False(PlayerDataManager.Instance.playerData.settingSFX);
         run("click ButtonSFX");
         Assert.True(PlayerDataManager.Instance.playerData.settingSFX);
         Assert.NotNull(AudioManager.playOneShot(click));
-
-        skipTutorial();
         run("click ButtonPlay", "wait 1");
         Assert.True(AudioManager.Instance.isDedicatedClipPlaying(AudioManager.DedicatedLoopId.AMBIENT));
     }
@@ -153,6 +168,8 @@ public class MenuAndUiTests : HostTest
     [Fact]
     public void debugPanelButtonsDoWhatTheirScriptsSay()
     {
+        Assert.DoesNotContain("ButtonDebug", run("buttons"));
+        restartAsDevelopmentBuild();
         Assert.Contains("no receiver", run("click ButtonDebugAdSuite"));
         run("click ButtonDebug", "wait 0.5", "click ButtonDebugUnlockThemes");
         SecurePlayerData data = PlayerDataManager.Instance.securePlayerData;
@@ -299,6 +316,7 @@ public class MenuAndUiTests : HostTest
     [Fact]
     public void demoScenesShowTheirDialogsTimedMessageAndLabels()
     {
+        restartAsDevelopmentBuild();
         string[] lines = run("click ButtonDebug", "wait 0.5", "click ButtonDebugSceneTest", "wait 1.5", "texts");
         Assert.True(printed(lines, "scene: Test"));
         Assert.Contains(lines, l => l.EndsWith("/Title: Did You Know?"));
@@ -308,7 +326,7 @@ public class MenuAndUiTests : HostTest
         Assert.Contains(lines, l => l.EndsWith("/Title: Tip of the Day"));
         Assert.DoesNotContain(lines, l => l.Contains("SystemModal"));
 
-        lines = run("click ButtonMenu", "wait 0.5", "click ButtonDebug", "wait 0.5", "click ButtonDebugSceneBenchmark", "wait 0.5", "texts");
+        lines = run("click DialogButton0", "wait 1", "click ButtonMenu", "wait 0.5", "click ButtonDebug", "wait 0.5", "click ButtonDebugSceneBenchmark", "wait 0.5", "texts");
         Assert.True(printed(lines, "scene: Benchmark03"));
         TMPro.TextMeshPro[] labels = EngineHost.AllObjects().Select(go => go.GetComponent<TMPro.TextMeshPro>()).Where(t => t != null).ToArray();
         Assert.Equal(12, labels.Count(t => t.text == "@" && t.transform.position == Vector3.zero));

@@ -1,6 +1,6 @@
 /// <summary>
-/// App-wide settings: the scenes the menus move between, the game-services leaderboard ids and
-/// the store page of the app.
+/// App-wide settings: the scenes the menus move between, the game-services leaderboard ids, the
+/// ad network's publisher id and the store page of the app.
 /// </summary>
 public static class AppConfig
 {
@@ -15,6 +15,8 @@ public static class AppConfig
 
     public const string LEADERBOARD_ID_ANDROID = "YOUR_ANDROID_LEADERBOARD_ID";
     public const string LEADERBOARD_ID_IOS = "YOUR_IOS_LEADERBOARD_ID";
+
+    public const string HEYZAP_PUBLISHER_ID = "YOUR_HEYZAP_PUBLISHER_ID";
 
     private const string BUNDLE_ID = "com.examplestudio.cysavia";
     private const string STORE_URL_ANDROID = "https://play.google.com/store/apps/details?id=" + BUNDLE_ID;

@@ -66,15 +66,15 @@ public class DrararioHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs every frame. The Android back key closes the newest popup, or else the top dialog.
+    /// Runs every frame. The Android back key closes the top dialog, or else the newest popup.
     /// </summary>
     public void Update()
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            if (!DialogManager.resolveSecondaryDialogs())
+            if (!DialogManager.Instance.closeTopMostDialog())
             {
-                DialogManager.Instance.closeTopMostDialog();
+                DialogManager.resolveSecondaryDialogs();
             }
         }
     }

@@ -2,15 +2,18 @@ using UnityEngine;
 using Heyzap;
 
 /// <summary>
-/// The start's ad part: the display listeners of the Heyzap interstitial and rewarded video, and
-/// the cross-promo manager.
+/// The start's ad part: the Heyzap SDK, the display listeners of its interstitial and rewarded
+/// video and their first fetch, and the cross-promo manager.
 /// </summary>
 public partial class MainLoader
 {
     private void initAdListeners()
     {
+        HeyzapAds.Start(AppConfig.HEYZAP_PUBLISHER_ID);
         HZInterstitialAd.SetDisplayListener(onInterstitialDisplay);
         HZIncentivizedAd.SetDisplayListener(onIncentivizedDisplay);
+        HZIncentivizedAd.Fetch();
+        HZInterstitialAd.Fetch();
     }
 
     private void initCrossPromo()

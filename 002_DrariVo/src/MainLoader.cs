@@ -18,12 +18,6 @@ public partial class MainLoader : MonoBehaviour
 
     private void Awake()
     {
-        if (instance != null && instance != this)
-        {
-            Destroy(gameObject);
-            return;
-        }
-
         instance = this;
         DontDestroyOnLoad(gameObject);
     }
@@ -40,13 +34,12 @@ public partial class MainLoader : MonoBehaviour
     {
         DOTween.Init();
 
-        PlayerDataManager.Instance.loadPlayerData();
         LocalizationManager.Instance.init();
         SocialNetworkManager.Instance.initListeners();
 
-        // the game's ambient loop, played by PuzzleGameManager when a round starts
+        // the game's ambient loop, played by PuzzleGameManager when a round starts; the sound switch governs SFX
         AudioManager audioManager = AudioManager.Instance;
-        audioManager.setDedicatedClipChannel(AudioManager.DedicatedLoopId.AMBIENT, audioManager.getAudioBank().gameJingle, AudioType.BGM, 1.0f, true);
+        audioManager.setDedicatedClipChannel(AudioManager.DedicatedLoopId.AMBIENT, audioManager.getAudioBank().gameJingle, AudioType.SFX, 1.0f, true);
 
         CashShopManagerGooglePlay.Instance.init();
         initAdListeners();

@@ -18,8 +18,7 @@ namespace Example
             RectTransform dialogRoot;
             SceneKit.Basics(out dialogRoot);
             Ui.Obj("MainLoader").AddComponent<MainLoader>();
-            LocalizationManager lm = Ui.Obj("LocalizationManager").AddComponent<LocalizationManager>();
-            lm.tmpFont = new TMP_FontAsset("SDF_English");
+            Ui.Obj("LocalizationManager").AddComponent<LocalizationManager>();
         }
 
         /// <summary>Test: the script that loads player data, shows two dialogs and a timed system message.</summary>

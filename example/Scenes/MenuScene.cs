@@ -34,8 +34,9 @@ namespace Example
             menu.logoEng = Ui.Panel("LogoEng", group, 0f, 720f, 800f, 300f, Color.white, "logo_eng").rectTransform;
             menu.logoNonEng = Ui.Panel("LogoNonEng", group, 0f, 720f, 800f, 300f, Color.white, "logo_non_eng").rectTransform;
             menu.logoNonEngSubText = Ui.Rect("LogoNonEngSubText", menu.logoNonEng, 0f, -160f, 800f, 80f);
-            TextMeshProUGUI sub = menu.logoNonEngSubText.gameObject.AddComponent<TextMeshProUGUI>();
-            sub.text = "Beyond 14";
+            LocalizedText sub = menu.logoNonEngSubText.gameObject.AddComponent<LocalizedText>();
+            sub.key = "LabelLogoSub";
+            sub.labelTMP = menu.logoNonEngSubText.gameObject.AddComponent<TextMeshProUGUI>();
             menu.logoNonEng.gameObject.SetActive(false);
         }
 

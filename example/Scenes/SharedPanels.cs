@@ -91,10 +91,15 @@ namespace Example
 
         /// <summary>
         /// ButtonDebug (carrying ButtonDebug, so its methods can be sent to it by name) opens the
-        /// debug panel, whose buttons call one ButtonDebug method each.
+        /// debug panel, whose buttons call one ButtonDebug method each. Only in a development build
+        /// (the setting DEVELOPMENT_BUILD=1), as a release build has no debug UI.
         /// </summary>
         public static void DebugButton(Transform parent, float x, float y, Transform dialogRoot, bool inGame)
         {
+            if (System.Environment.GetEnvironmentVariable("DEVELOPMENT_BUILD") != "1")
+            {
+                return;
+            }
             PopupPanel panel = Ui.Popup("DebugPopup", dialogRoot, 900f, 1600f);
             Transform content = panel.transform;
             Ui.LocLabel("Title", content, "LabelDebug", 0f, 720f, 600f, 100f, 56);

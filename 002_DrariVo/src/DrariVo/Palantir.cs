@@ -174,11 +174,7 @@ namespace DrariVo {
 			if (string.IsNullOrEmpty(url) == false) {
 				return url;
 			}
-			var dir = Path.GetDirectoryName(typeof(WWW).Assembly.Location);
-			if (string.IsNullOrEmpty(dir)) {
-				dir = System.AppContext.BaseDirectory;
-			}
-			return new System.Uri(Path.Combine(dir, "Palantir", "config.json")).AbsoluteUri;
+			return new System.Uri(Path.Combine(Application.streamingAssetsPath, "Palantir", "config.json")).AbsoluteUri;
 		}
 
 		IEnumerator loadConfigCoroutine(string configUrl) {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Application and SystemLanguage (UnityEngine): OpenURL prints `url: <address>`.
+// Stand-in for Unity's Application and SystemLanguage (UnityEngine): the data folders; OpenURL prints `url: <address>`.
 using System;
 
 namespace UnityEngine
@@ -20,6 +20,12 @@ namespace UnityEngine
         public static string persistentDataPath
         {
             get { return EngineHost.EnsurePersistentDataPath(); }
+        }
+
+        // The files shipped with the build sit in the program's own folder.
+        public static string streamingAssetsPath
+        {
+            get { return AppContext.BaseDirectory; }
         }
 
         public static void OpenURL(string url)

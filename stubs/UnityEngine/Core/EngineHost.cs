@@ -18,6 +18,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         private static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
         private static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        private static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         private static string pendingScene;
 
         private static string DefaultPersistentDataPath()
@@ -48,6 +49,7 @@ namespace UnityEngine
             scenes.Clear();
             prefabBuilders.Clear();
             prefabs.Clear();
+            assets.Clear();
             pendingScene = null;
             SceneManager.ResetState();
             Time.ResetState();
@@ -71,6 +73,18 @@ namespace UnityEngine
         {
             prefabBuilders[path] = build;
             prefabs.Remove(path);
+        }
+
+        // An asset other than a prefab (a font, say) that the editor's project holds at a Resources path.
+        public static void RegisterAsset(string path, Object asset)
+        {
+            assets[path] = asset;
+        }
+
+        internal static Object LoadAsset(string path)
+        {
+            Object asset;
+            return assets.TryGetValue(path, out asset) ? asset : null;
         }
 
         internal static GameObject LoadPrefab(string path)

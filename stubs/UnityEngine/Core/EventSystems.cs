@@ -65,10 +65,31 @@ namespace UnityEngine.EventSystems
             get { return selected; }
         }
 
-        // No pointer is ever over UI in the stand-in: UI is reached through its components, not hit-tested.
+        // UI is not hit-tested: the pointer is over UI while the scene's full-screen dialog dimmer blocks raycasts.
         public bool IsPointerOverGameObject()
         {
+            foreach (GameObject dimmer in GameObject.FindGameObjectsWithTag("DialogDimmer"))
+            {
+                if (BlocksRaycasts(dimmer.transform))
+                {
+                    return true;
+                }
+            }
             return false;
+        }
+
+        // An object blocks raycasts unless a CanvasGroup on it or above it lets them through.
+        private static bool BlocksRaycasts(Transform t)
+        {
+            for (; t != null; t = t.parent)
+            {
+                CanvasGroup group = t.GetComponent<CanvasGroup>();
+                if (group != null && !group.blocksRaycasts)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         public void SetSelectedGameObject(GameObject selected)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Resources and TextAsset (UnityEngine): prefabs the host registered, text files from EngineHost.ResourcesPath.
+// Stand-in for Unity's Resources and TextAsset (UnityEngine): prefabs and assets the host registered, text files from EngineHost.ResourcesPath.
 using System;
 using System.IO;
 using System.Text;
@@ -43,6 +43,11 @@ namespace UnityEngine
 
         public static Object Load(string path, Type systemTypeInstance)
         {
+            Object asset = EngineHost.LoadAsset(path);
+            if (systemTypeInstance.IsInstanceOfType(asset))
+            {
+                return asset;
+            }
             GameObject prefab = EngineHost.LoadPrefab(path);
             if (prefab != null)
             {

@@ -61,8 +61,8 @@ public class ShareAndNotificationTests : HostTest
     public void remindersAreScheduledTheirIdsSavedAndAllCancelled()
     {
         LocalNotificationsManager notifications = LocalNotificationsManager.Instance;
-        int first = notifications.scheduleNotification("Beyond 14", "Your board is waiting", "Come back", 86400);
-        int second = notifications.scheduleNotification("Beyond 14", "Your board is waiting", "Come back", 259200);
+        int first = notifications.scheduleNotification("Daily puzzle", "Your board is waiting", "Come back", 86400);
+        int second = notifications.scheduleNotification("Daily puzzle", "Your board is waiting", "Come back", 259200);
         Assert.NotEqual(first, second);
         Assert.Contains(EngineHost.Lines, l => l.StartsWith("notification: scheduled " + second + " in 259200s"));
 

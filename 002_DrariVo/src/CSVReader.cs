@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Reads a CSV text asset from Resources into rows keyed by their first column; each row maps
-/// the header names of the other columns to the cell text. Cells may be quoted ("a, b"), with ""
-/// for a quote and line breaks inside the quotes.
+/// the header names of the other columns to the cell text. A cell may be quoted ("a, b") to hold
+/// a comma.
 /// </summary>
 public static class CSVReader
 {
@@ -53,47 +53,25 @@ public static class CSVReader
         StringBuilder cell = new StringBuilder();
         bool inQuotes = false;
 
-        // a leading byte order mark is not part of the first key
-        int start = (text.Length > 0 && text[0] == '\uFEFF') ? 1 : 0;
-
-        for (int i = start; i < text.Length; i++)
+        for (int i = 0; i < text.Length; i++)
         {
             char ch = text[i];
 
-            if (inQuotes)
+            if (ch == '"')
             {
-                if (ch == '"')
-                {
-                    if (i + 1 < text.Length && text[i + 1] == '"')
-                    {
-                        cell.Append('"');
-                        i++;
-                    }
-                    else
-                    {
-                        inQuotes = false;
-                    }
-                }
-                else
-                {
-                    cell.Append(ch);
-                }
+                inQuotes = !inQuotes;
             }
-            else if (ch == '"')
+            else if (inQuotes)
             {
-                inQuotes = true;
+                cell.Append(ch);
             }
             else if (ch == ',')
             {
                 row.Add(cell.ToString());
                 cell.Length = 0;
             }
-            else if (ch == '\r' || ch == '\n')
+            else if (ch == '\n')
             {
-                if (ch == '\r' && i + 1 < text.Length && text[i + 1] == '\n')
-                {
-                    i++;
-                }
                 row.Add(cell.ToString());
                 cell.Length = 0;
                 rows.Add(row);

@@ -67,8 +67,6 @@ public class CashShopManagerGooglePlay : MonoBehaviour
             GoogleIABManager.queryInventoryFailedEvent += onQueryInventoryFailed;
             GoogleIABManager.purchaseSucceededEvent += onPurchaseSucceeded;
             GoogleIABManager.purchaseFailedEvent += onPurchaseFailed;
-            GoogleIABManager.consumePurchaseSucceededEvent += onConsumePurchaseSucceeded;
-            GoogleIABManager.consumePurchaseFailedEvent += onConsumePurchaseFailed;
             listenersAdded = true;
         }
 
@@ -103,11 +101,6 @@ public class CashShopManagerGooglePlay : MonoBehaviour
     //----------------------------------------------------------
     public void purchaseProductWithCallback(string productId, Action<bool, string> callback)
     {
-        if (!billingInitialized)
-        {
-            callback(false, "Store not initialized");
-            return;
-        }
         purchaseCallback = callback;
         GoogleIAB.purchaseProduct(productId);
     }
@@ -158,8 +151,6 @@ public class CashShopManagerGooglePlay : MonoBehaviour
             GoogleIABManager.queryInventoryFailedEvent -= onQueryInventoryFailed;
             GoogleIABManager.purchaseSucceededEvent -= onPurchaseSucceeded;
             GoogleIABManager.purchaseFailedEvent -= onPurchaseFailed;
-            GoogleIABManager.consumePurchaseSucceededEvent -= onConsumePurchaseSucceeded;
-            GoogleIABManager.consumePurchaseFailedEvent -= onConsumePurchaseFailed;
             listenersAdded = false;
         }
     }
@@ -270,15 +261,5 @@ public class CashShopManagerGooglePlay : MonoBehaviour
             purchaseCallback = null;
             callback(false, error);
         }
-    }
-
-    private void onConsumePurchaseSucceeded(GooglePurchase purchase)
-    {
-        Debug.Log("CashShop: consumed " + purchase.productId);
-    }
-
-    private void onConsumePurchaseFailed(string error)
-    {
-        Debug.Log("CashShop: consume failed: " + error);
     }
 }

@@ -38,19 +38,6 @@ public class GameTheme : MonoBehaviour
 
     private static GameTheme loadTheme(int themeId)
     {
-        GameObject themeObj = Resources.Load<GameObject>(THEME_PREFAB_PATH + themeId);
-
-        // fall back to the default theme, which every player owns
-        if (themeObj == null)
-        {
-            DrararioHelper.LogError("Theme prefab not found: " + THEME_PREFAB_PATH + themeId);
-            themeObj = Resources.Load<GameObject>(THEME_PREFAB_PATH + (int)ThemeManager.Theme.Default);
-        }
-
-        if (themeObj == null)
-        {
-            return null;
-        }
-        return themeObj.GetComponent<GameTheme>();
+        return Resources.Load<GameObject>(THEME_PREFAB_PATH + themeId).GetComponent<GameTheme>();
     }
 }

@@ -21,11 +21,9 @@ public class PopupPanel : MonoBehaviour,SecondaryDialog{
 	public void showPanel( ){
 		//in case the popup is still fading out, kill tweening
 		if(contentNodeTweener!=null){ contentNodeTweener.Kill(); }
-		if(dimmerTweener!=null){ dimmerTweener.Kill(); }
 
 		gameObject.SetActive(true);
-		// Registered once, so the back key closes it.
-		DialogManager.unregisterSecondaryDialog(this);
+		// Registered so the back key closes it.
 		DialogManager.registerSecondaryDialog(this);
 
 		canvasGroup.alpha = 0f;

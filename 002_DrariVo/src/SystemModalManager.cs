@@ -53,25 +53,11 @@ public class SystemModalManager : MonoBehaviour
         if (modalInstance == null)
         {
             GameObject dialogRoot = GameObject.FindGameObjectWithTag("Dialog Root");
-            if (dialogRoot == null)
-            {
-                DrararioHelper.LogError("SystemModalManager: no Dialog Root in the scene.");
-                return;
-            }
-
             modalInstance = DrararioHelper.Instance.createGameObjectPrefab(SYSTEM_MODAL_PREFAB, dialogRoot.transform);
-            if (modalInstance == null)
-            {
-                return;
-            }
             modalInstance.transform.localScale = Vector3.one;
         }
 
-        Text label = modalInstance.GetComponentInChildren<Text>();
-        if (label != null)
-        {
-            label.text = message;
-        }
+        modalInstance.GetComponentInChildren<Text>().text = message;
     }
 
     /// <summary>

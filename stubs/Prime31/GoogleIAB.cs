@@ -91,12 +91,10 @@ namespace Prime31
             if (ownedProductIds.Remove(sku))
             {
                 EngineHost.Print("store: consumed " + sku);
-                GoogleIABManager.raiseConsumePurchaseSucceeded(new GooglePurchase(sku));
             }
             else
             {
                 EngineHost.Print("store: consume " + sku + " refused: item not owned");
-                GoogleIABManager.raiseConsumePurchaseFailed("Item not owned");
             }
         }
 

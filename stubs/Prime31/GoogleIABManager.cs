@@ -12,8 +12,6 @@ namespace Prime31
         public static event Action<string> queryInventoryFailedEvent;
         public static event Action<GooglePurchase> purchaseSucceededEvent;
         public static event Action<string, int> purchaseFailedEvent;
-        public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
-        public static event Action<string> consumePurchaseFailedEvent;
 
         internal static void raiseBillingSupported()
         {
@@ -44,22 +42,6 @@ namespace Prime31
             if (purchaseFailedEvent != null)
             {
                 purchaseFailedEvent(error, response);
-            }
-        }
-
-        internal static void raiseConsumePurchaseSucceeded(GooglePurchase purchase)
-        {
-            if (consumePurchaseSucceededEvent != null)
-            {
-                consumePurchaseSucceededEvent(purchase);
-            }
-        }
-
-        internal static void raiseConsumePurchaseFailed(string error)
-        {
-            if (consumePurchaseFailedEvent != null)
-            {
-                consumePurchaseFailedEvent(error);
             }
         }
     }

@@ -49,11 +49,11 @@ namespace PlayFab
         {
             if (string.IsNullOrEmpty(PlayFabSettings.TitleId))
             {
-                return refuse<T>(PlayFabErrorCode.InvalidTitleId, "The title id is not set.");
+                return refuse<T>(PlayFabErrorCode.InvalidTitleId, "no title id");
             }
             if (current == null)
             {
-                return refuse<T>(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method.");
+                return refuse<T>(PlayFabErrorCode.NotAuthenticated, "not logged in");
             }
             return null;
         }
@@ -63,20 +63,16 @@ namespace PlayFab
             string titleId = string.IsNullOrEmpty(request.TitleId) ? PlayFabSettings.TitleId : request.TitleId;
             if (string.IsNullOrEmpty(titleId))
             {
-                return refuse<LoginResult>(PlayFabErrorCode.InvalidTitleId, "The title id is not set.");
+                return refuse<LoginResult>(PlayFabErrorCode.InvalidTitleId, "no title id");
             }
             if (string.IsNullOrEmpty(request.AccessToken))
             {
-                return refuse<LoginResult>(PlayFabErrorCode.InvalidFacebookToken, "The Facebook access token is missing.");
+                return refuse<LoginResult>(PlayFabErrorCode.InvalidFacebookToken, "no access token");
             }
 
             Player player;
             if (!players.TryGetValue(request.AccessToken, out player))
             {
-                if (!request.CreateAccount)
-                {
-                    return refuse<LoginResult>(PlayFabErrorCode.NotAuthenticated, "No account is linked to this Facebook user.");
-                }
                 player = new Player { playFabId = (0xA000000000000000UL + (ulong)players.Count + 1).ToString("X16") };
                 players.Add(request.AccessToken, player);
             }
@@ -106,8 +102,7 @@ namespace PlayFab
         }
 
         /// <summary>
-        /// The player and the friends, highest value of the statistic first (0 for who has none),
-        /// at most MaxResultsCount of them when it is set.
+        /// The player and the friends, highest value of the statistic first (0 for who has none).
         /// </summary>
         internal static Answer<GetLeaderboardResult> getFriendLeaderboard(GetFriendLeaderboardRequest request)
         {
@@ -123,10 +118,6 @@ namespace PlayFab
             foreach (Player p in everyone.OrderByDescending(p => statistic(p, request.StatisticName)))
             {
                 board.Add(new PlayerLeaderboardEntry { PlayFabId = p.playFabId, DisplayName = p.displayName, StatValue = statistic(p, request.StatisticName) });
-            }
-            if (request.MaxResultsCount > 0 && board.Count > request.MaxResultsCount)
-            {
-                board.RemoveRange(request.MaxResultsCount, board.Count - request.MaxResultsCount);
             }
             return new Answer<GetLeaderboardResult> { result = new GetLeaderboardResult { Leaderboard = board } };
         }

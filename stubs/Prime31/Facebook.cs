@@ -45,51 +45,32 @@ namespace Prime31
         }
 
         /// <summary>
-        /// Answers "me" (with an optional "?fields=a,b") from the profile file, as a
+        /// Answers "me?fields=a,b" with those fields of the profile file, as a
         /// Dictionary&lt;string, object&gt; (nested objects as dictionaries, numbers as long or double).
         /// </summary>
         public void graphRequest(string graphPath, HTTPVerb httpMethod, Action<string, object> completionHandler)
         {
             EngineHost.Print("facebook: graph " + httpMethod + " " + graphPath);
 
-            string path = graphPath;
-            string query = string.Empty;
-            int q = graphPath.IndexOf('?');
-            if (q >= 0)
-            {
-                path = graphPath.Substring(0, q);
-                query = graphPath.Substring(q + 1);
-            }
+            string query = graphPath.Substring(graphPath.IndexOf('?') + 1);
 
             string error = null;
             Dictionary<string, object> result = null;
             if (!FacebookCombo.isSessionValid())
             {
-                error = "An active access token must be used to query information about the current user.";
-            }
-            else if (path.Trim('/') != "me")
-            {
-                error = "Unknown path components: /" + path.Trim('/');
+                error = "no session";
             }
             else
             {
                 Dictionary<string, object> profile = loadProfile(out error);
                 if (profile != null)
                 {
-                    string fields = queryValue(query, "fields");
-                    if (fields == null)
+                    result = new Dictionary<string, object>();
+                    foreach (string field in queryValue(query, "fields").Split(','))
                     {
-                        result = profile;
-                    }
-                    else
-                    {
-                        result = new Dictionary<string, object>();
-                        foreach (string field in fields.Split(','))
+                        if (profile.ContainsKey(field))
                         {
-                            if (profile.ContainsKey(field))
-                            {
-                                result[field] = profile[field];
-                            }
+                            result[field] = profile[field];
                         }
                     }
                 }

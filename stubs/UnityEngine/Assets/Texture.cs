@@ -8,9 +8,9 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5
+        RGB24,
+        RGBA32,
+        ARGB32
     }
 
     public enum FilterMode

@@ -11,9 +11,9 @@ namespace UnityEngine.Analytics
 
     public enum Gender
     {
-        Male = 0,
-        Female = 1,
-        Unknown = 2
+        Male,
+        Female,
+        Unknown
     }
 
     public static class Analytics

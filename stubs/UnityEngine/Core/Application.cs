@@ -5,12 +5,12 @@ namespace UnityEngine
 {
     public enum SystemLanguage
     {
-        English = 10,
-        German = 15,
-        Japanese = 22,
-        Korean = 23,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41
+        English,
+        German,
+        Japanese,
+        Korean,
+        ChineseSimplified,
+        ChineseTraditional
     }
 
     public static class Application

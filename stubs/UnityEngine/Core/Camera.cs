@@ -9,7 +9,6 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         public RenderTexture targetTexture;
-        internal int renderCount;
 
         public static Camera main
         {
@@ -44,7 +43,6 @@ namespace UnityEngine
 
         public void Render()
         {
-            renderCount++;
         }
 
         // Half the height of the view; every camera is treated as orthographic.

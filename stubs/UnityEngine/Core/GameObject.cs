@@ -118,32 +118,17 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            return GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            foreach (Component c in Lifecycle.ComponentsInChildren(this, type, includeInactive))
+            foreach (Component c in Lifecycle.ComponentsInChildren(this, typeof(T)))
             {
-                return c;
+                return (T)(object)c;
             }
-            return null;
+            return (T)(object)null;
         }
 
         public T[] GetComponentsInChildren<T>()
         {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
             List<T> list = new List<T>();
-            foreach (Component c in Lifecycle.ComponentsInChildren(this, typeof(T), includeInactive))
+            foreach (Component c in Lifecycle.ComponentsInChildren(this, typeof(T)))
             {
                 list.Add((T)(object)c);
             }

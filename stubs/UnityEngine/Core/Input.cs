@@ -5,16 +5,16 @@ namespace UnityEngine
 {
     public enum TouchPhase
     {
-        Began = 0,
-        Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled
     }
 
     public enum KeyCode
     {
-        Escape = 27
+        Escape
     }
 
     public struct Touch

@@ -113,17 +113,17 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<Component> ComponentsInChildren(GameObject go, Type type, bool includeInactive)
+        internal static IEnumerable<Component> ComponentsInChildren(GameObject go, Type type)
         {
             List<Component> list = new List<Component>();
-            CollectInChildren(go.transformField, type, includeInactive, list);
+            CollectInChildren(go.transformField, type, list);
             return list;
         }
 
-        private static void CollectInChildren(Transform t, Type type, bool includeInactive, List<Component> list)
+        private static void CollectInChildren(Transform t, Type type, List<Component> list)
         {
             GameObject go = t.owner;
-            if (go.destroyed || (!includeInactive && !go.activeInHierarchy))
+            if (go.destroyed || !go.activeInHierarchy)
             {
                 return;
             }
@@ -136,7 +136,7 @@ namespace UnityEngine
             }
             foreach (Transform child in t.children)
             {
-                CollectInChildren(child, type, includeInactive, list);
+                CollectInChildren(child, type, list);
             }
         }
 

@@ -25,7 +25,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static int OverlapPointNonAlloc(Vector2 point, Collider2D[] results, int layerMask = -5)
+        public static int OverlapPointNonAlloc(Vector2 point, Collider2D[] results, int layerMask)
         {
             int n = 0;
             foreach (Object o in Lifecycle.FindObjects(typeof(Collider2D)))
@@ -51,11 +51,9 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
-
         public virtual Bounds bounds
         {
-            get { return new Bounds(transform.TransformPoint(new Vector3(offset.x, offset.y, 0f)), Vector3.zero); }
+            get { return new Bounds(transform.TransformPoint(Vector3.zero), Vector3.zero); }
         }
     }
 
@@ -68,7 +66,7 @@ namespace UnityEngine
             get
             {
                 Vector3 s = transform.lossyScale;
-                Vector3 center = transform.TransformPoint(new Vector3(offset.x, offset.y, 0f));
+                Vector3 center = transform.TransformPoint(Vector3.zero);
                 return new Bounds(center, new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0f));
             }
         }

@@ -10,16 +10,10 @@ namespace UnityEngine.UI
         [SerializeField]
         private float m_Value = 0f;
 
-        public bool wholeNumbers;
-
         public float value
         {
             get { return m_Value; }
-            set
-            {
-                float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
-                m_Value = wholeNumbers ? Mathf.Round(v) : v;
-            }
+            set { m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); }
         }
     }
 }

@@ -3,7 +3,7 @@ namespace UnityEngine.iOS
 {
     public enum NotificationType
     {
-        Badge = 1
+        Badge
     }
 
     public class LocalNotification

@@ -13,31 +13,10 @@ public class AdsAndPromoTests : HostTest
         get { return PlayerDataManager.Instance; }
     }
 
-    private static T find<T>(string name) where T : Component
-    {
-        return EngineHost.AllObjects().First(o => o.name == name).GetComponent<T>();
-    }
-
     // The board of `show`: the four rows after its echo.
     private static string[] board(string[] lines)
     {
         return lines.SkipWhile(l => l != "> show").Skip(1).Take(4).SelectMany(r => r.Split(' ')).ToArray();
-    }
-
-    // Marks the tutorial done (it would otherwise take the first game) and plays a board with one
-    // free cell to its end: the results panel and the post-game ad come up.
-    private string[] playToGameOver()
-    {
-        pdm.playerData.isTutorialComplete = true;
-        run("click ButtonPlay", "wait 1");
-        PuzzleGameManager gm = PuzzleGameManager.Instance;
-        int[] values = { 1, 2, 1, 2, 3, 4, 3, 4, 1, 2, 1, 2, 3, 4, 3 };
-        for (int i = 0; i < values.Length; i++)
-        {
-            gm.setTileAtGridSpace(values[i], i);
-        }
-        gm.palette[0].init(new[] { 4, 4, 3 });
-        return run("tap 15", "wait 3", "buttons");
     }
 
     private static void assertHeadstartGame(string[] lines)
@@ -78,7 +57,7 @@ public class AdsAndPromoTests : HostTest
         playToGameOver();
         PuzzleGameManager game = PuzzleGameManager.Instance;
 
-        string[] lines = run("click ButtonHeadstart", "click ButtonHeadstart", "click ButtonHeadstart", "wait 4", "show");
+        string[] lines = run("click DialogButton0", "click ButtonCloseInterstitial", "click ButtonHeadstart", "click ButtonHeadstart", "wait 4", "show");
         Assert.True(printed(lines, "ad: rewarded video watched to the end"));
         Assert.False(printed(lines, "scene: "));
         Assert.Same(game, PuzzleGameManager.Instance);
@@ -89,9 +68,9 @@ public class AdsAndPromoTests : HostTest
     [Fact]
     public void postGameInterstitialShowsAnotherTitlesBannerWhoseClickOpensItsStorePage()
     {
-        string[] lines = playToGameOver();
+        string[] lines = playToGameOver("wait 3").Concat(run("buttons")).ToArray();
         Assert.Contains("ButtonInterstitialBanner", lines);
-        Assert.NotNull(find<PalantirInterstitial>("PalantirInterstitial(Clone)").banner.texture);
+        Assert.NotNull(find("PalantirInterstitial(Clone)").GetComponent<PalantirInterstitial>().banner.texture);
         string shown = lines.First(l => l.StartsWith("analytics: DrararioX Interstitial Show"));
         string appId = shown.Substring(shown.IndexOf("app_id=") + 7).TrimEnd('}');
         Assert.DoesNotContain(Palantir.Instance.AppUid, appId);
@@ -110,7 +89,7 @@ public class AdsAndPromoTests : HostTest
         Assert.NotEmpty(expected);
         Assert.Equal(expected, lines.Where(l => l.StartsWith("node_")).ToArray());
         Assert.Contains(lines, l => l.EndsWith("/Header: " + palantir.appWallData.headerText[palantir.getLanguageKey()]));
-        PalantirAppWallNode node = find<PalantirAppWallNode>(expected[0]);
+        PalantirAppWallNode node = find(expected[0]).GetComponent<PalantirAppWallNode>();
         Assert.NotEmpty(node.appTitle.text);
         Assert.NotNull(node.appIcon.texture);
 

@@ -4,37 +4,13 @@ using Xunit;
 
 public class GameOverTests : HostTest
 {
-    // The first game of a player is the tutorial game (PuzzleGameManager.Start reads
-    // playerData.isTutorialComplete): marking it complete skips its 40 s of scripted play.
-    private void completeTutorial()
-    {
-        PlayerDataManager.Instance.playerData.isTutorialComplete = true;
-    }
-
-    // Lays tiles with no equal neighbours on cells 0 to 13 and a queue of 4, 4, 3; then the 4 on
-    // cell 14 merges with cell 13's (a 5 and some points), a 4 refills 13 and the 3 fills 15: no
-    // move is left.
-    private string[] playToGameOver(string lastWait = "wait 6")
-    {
-        PuzzleGameManager gm = PuzzleGameManager.Instance;
-        int[] values = { 1, 2, 1, 2, 3, 4, 3, 4, 1, 2, 1, 2, 3, 4 };
-        for (int i = 0; i < values.Length; i++)
-        {
-            gm.setTileAtGridSpace(values[i], i);
-        }
-        gm.palette[0].init(new[] { 4, 4, 3 });
-        return run("tap 14", "wait 1", "tap 13", "wait 1", "tap 15", lastWait);
-    }
-
     [Fact]
     public void fillingTheBoardEndsTheRoundWithResultsRateMeAndSavedBest()
     {
-        completeTutorial();
-        run("click ButtonPlay", "wait 1");
         string[] lines = playToGameOver();
         PuzzleGameManager gm = PuzzleGameManager.Instance;
         int score = gm.gameStats.score;
-        Assert.True(score > 0);
+        Assert.Equal(10, score);   // the 4+4 merge into a 5: ceil(10 × (1 + 0.3 × 4) × 0.7 × 0.6)
         Assert.True(printed(lines, "analytics: GameOver {Score=" + score));
 
         string[] texts = run("texts");
@@ -53,19 +29,14 @@ public class GameOverTests : HostTest
     }
 
     [Fact]
-    public void scoreGoesToTheLeaderboardAndToFacebookAndPlayFabOnlyOnceLoggedIn()
+    public void scoreGoesToFacebookAndPlayFabOnlyOnceLoggedIn()
     {
-        completeTutorial();
-        run("click ButtonPlay", "wait 1");
         string[] lines = playToGameOver();
         int score = PuzzleGameManager.Instance.gameStats.score;
         Assert.True(printed(lines, "facebook: postScore " + score + " refused"));
         Assert.False(printed(lines, "log: PlayFab statistics posted"));
 
-        lines = run("click DialogButton0", "wait 1", "click ButtonMenu", "wait 1", "click ButtonLeaderboards");
-        Assert.Contains(lines, l => l.StartsWith("overlay: leaderboard") && l.EndsWith("submitted: " + score));
-
-        run("click ButtonFacebookLogin", "click ButtonPlay", "wait 1");
+        run("click DialogButton0", "wait 1", "click ButtonMenu", "wait 1", "click ButtonFacebookLogin");
         lines = playToGameOver();
         Assert.Contains("facebook: postScore " + score, lines);
         Assert.Contains(lines, l => l.StartsWith("log: PlayFab statistics posted") && l.EndsWith("=" + score));
@@ -74,16 +45,13 @@ public class GameOverTests : HostTest
     [Fact]
     public void postGameAdGoesFromCrossPromoToHeyzapAndRateMeAsksOnRoundsOneAndThree()
     {
-        completeTutorial();
-        run("click ButtonPlay", "wait 1");
-        string[] lines = playToGameOver();
-        Assert.True(printed(lines, "analytics: DrararioX Interstitial Show"));
+        playToGameOver();
         Assert.Contains(run("texts"), l => l.EndsWith("Title: Rate Us!"));
 
         // round 2: the cross-promo waits its time between interstitials; Heyzap's, fetched at the
         // start, stops game time while it shows
         run("click DialogButton0", "click ButtonCloseInterstitial", "click ButtonRestart", "wait 1");
-        lines = playToGameOver("wait 2.5");
+        string[] lines = playToGameOver("wait 2.5");
         Assert.Contains("ad: interstitial showing", lines);
         Assert.False(printed(lines, "analytics: DrararioX Interstitial Show"));
         Assert.Equal(0f, Time.timeScale);
@@ -100,13 +68,10 @@ public class GameOverTests : HostTest
     [Fact]
     public void aThousandPointHeadstartRoundUnlocksTheFirstScoreAchievementAndShowsNoAd()
     {
-        // the menu shows the headstart button once the tutorial is done: saved, then a new run
-        completeTutorial();
-        PlayerDataManager.Instance.savePlayerData();
-        restartHost();
-
-        // the first press opens the drawer, the second fetches the video, the third plays it
-        run("click ButtonHeadstart", "click ButtonHeadstart", "click DialogButton0", "click ButtonHeadstart", "wait 8");
+        // the flag a watched headstart video sets (MainLoader) makes the next game a headstart one
+        PlayerDataManager.Instance.playerData.isTutorialComplete = true;
+        PlayerDataManager.Instance.tempIsHeadstartOn = true;
+        run("click ButtonPlay", "wait 5");   // the 7 fills reward milestone 1: input waits for its animation
         Assert.Equal(1000, PuzzleGameManager.Instance.gameStats.score);
         int seven = GridManager.Instance.triggerDict.First(p => p.Value.tile != null).Key;
         run("click ButtonPowerupBomb", "tap " + seven, "wait 1");

@@ -84,38 +84,6 @@ public class GameRulesTests : HostTest
     }
 
     [Fact]
-    public void undoTakesBackABombThenAMergeAndSpendsNothingWhenThereIsNothingLeft()
-    {
-        play();
-        put(2, 0);
-        put(5, 15);
-        queue(2, 1);
-        game.saveGridLayout(false, true);
-        run("tap 1", "wait 1");
-
-        saved.powerupBombCount = 1;
-        game.updatePowerupButtonStatus();
-        run("click ButtonPowerupBomb", "tap 15", "wait 1");
-        Assert.Equal(new[] { ". 3 . .", ". . . .", ". . . .", ". . . ." }, rows());
-        Assert.Equal(0, (int)saved.powerupBombCount);
-
-        run("click ButtonPowerupUndo", "wait 2");
-        Assert.Equal(new[] { ". 3 . .", ". . . .", ". . . .", ". . . 5" }, rows());
-        Assert.Equal(1, (int)saved.powerupBombCount);
-
-        run("click ButtonPowerupUndo", "wait 2");
-        string[] back = show();
-        Assert.Equal(new[] { "2 . . .", ". . . .", ". . . .", ". . . 5" }, back.Take(4).ToArray());
-        Assert.StartsWith("queue: 2 1", back[4]);
-        Assert.StartsWith("score: 0 ", back[5]);
-        Assert.Equal(1, (int)saved.powerupUndoCount);
-
-        run("click ButtonPowerupUndo", "wait 2");
-        Assert.Equal(back, show());
-        Assert.Equal(1, (int)saved.powerupUndoCount);
-    }
-
-    [Fact]
     public void theSavedGameReadsBackIntoTheSameSaveString()
     {
         play();
@@ -161,33 +129,5 @@ public class GameRulesTests : HostTest
         int[] low = draw();
         Assert.Equal(3, low.Min());
         Assert.Equal(12, low.Max());
-    }
-
-    [Fact]
-    public void milestonesGrantThreePowerupsThenOneAndTheThirdFillsWithScore()
-    {
-        play();
-        put(6, 0);
-        queue(6, 1);
-        run("tap 1", "wait 3");
-        Assert.Equal("powerups: bomb 1 clone 1 refresh 1 undo 3", show()[6]);
-        Assert.Equal(1, (int)saved.currentMilestoneId);
-
-        // the filled animation gives input back: the next tap lands
-        put(13, 15);
-        queue(13, 1);
-        run("tap 14", "wait 3");
-        Assert.Equal(14, game.gameStats.highestTileValue);
-        Assert.Equal(4, saved.powerupBombCount + saved.powerupCloneCount + saved.powerupRefreshCount);
-        Assert.Equal(2, (int)saved.currentMilestoneId);
-        Assert.Equal(0f, (float)saved.currentMilestoneVal);
-
-        int scoreAtMilestone = game.gameStats.score;
-        put(1, 3, 12);
-        queue(1, 1, 2);
-        run("tap 2", "wait 1", "tap 13", "wait 1");
-        // two 1+1 merges of 6 points each, added once each
-        Assert.Equal(scoreAtMilestone + 12, game.gameStats.score);
-        Assert.Equal(12f, (float)saved.currentMilestoneVal);
     }
 }

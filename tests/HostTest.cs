@@ -58,6 +58,40 @@ public abstract class HostTest : IDisposable
         restartHost();
     }
 
+    protected static GameObject find(string name)
+    {
+        return EngineHost.AllObjects().FirstOrDefault(go => go.name == name);
+    }
+
+    protected static bool shown(string name)
+    {
+        GameObject go = find(name);
+        return go != null && go.activeInHierarchy;
+    }
+
+    /// <summary>
+    /// Plays a round to its end, from the menu in a plain game (the tutorial marked done, as
+    /// TutorialManager does): tiles with no equal neighbours on cells 0 to 13 and a queue of 4, 4, 3;
+    /// the 4 on cell 14 merges with cell 13's into a 5, a 4 refills 13 and the 3 fills 15, and no
+    /// move is left. Returns what the moves and lastWait printed.
+    /// </summary>
+    protected string[] playToGameOver(string lastWait = "wait 6")
+    {
+        if (Host.CurrentScene != AppConfig.SCENE_NAME_GAME)
+        {
+            PlayerDataManager.Instance.playerData.isTutorialComplete = true;
+            run("click ButtonPlay", "wait 1");
+        }
+        PuzzleGameManager gm = PuzzleGameManager.Instance;
+        int[] values = { 1, 2, 1, 2, 3, 4, 3, 4, 1, 2, 1, 2, 3, 4 };
+        for (int i = 0; i < values.Length; i++)
+        {
+            gm.setTileAtGridSpace(values[i], i);
+        }
+        gm.palette[0].init(new[] { 4, 4, 3 });
+        return run("tap 14", "wait 1", "tap 13", "wait 1", "tap 15", lastWait);
+    }
+
     protected static bool printed(string[] lines, string start)
     {
         return lines.Any(l => l.StartsWith(start));

@@ -8,17 +8,6 @@ using Xunit;
 
 public class MenuAndUiTests : HostTest
 {
-    static GameObject find(string name)
-    {
-        return EngineHost.AllObjects().FirstOrDefault(go => go.name == name);
-    }
-
-    static bool shown(string name)
-    {
-        GameObject go = find(name);
-        return go != null && go.activeInHierarchy;
-    }
-
     /// <summary>Marks the tutorial done (PlayerData.isTutorialComplete), so Play starts a plain game.</summary>
     void skipTutorial()
     {
@@ -80,7 +69,8 @@ public class MenuAndUiTests : HostTest
 
         // back with nothing open does nothing
         lines = run("back", "wait 0.5");
-        Assert.False(printed(lines, "error:"));
+        Assert.Equal(new[] { "> back", "> wait 0.5" }, lines.Where(l => !l.StartsWith("log: ")).ToArray());
+        Assert.Equal(0, DialogManager.Instance.getDialogCount());
     }
 
     [Fact]
@@ -139,6 +129,7 @@ public class MenuAndUiTests : HostTest
 
         restartHost();
         Assert.Equal("Korean", LocalizationManager.Instance.getLanguage());
+        Assert.True(shown("LogoNonEng"));
         skipTutorial();
         Assert.Contains("UI Root/HUD/ButtonOptions/Label: 옵션", run("click ButtonPlay", "wait 1", "texts"));
     }

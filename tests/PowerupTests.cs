@@ -107,7 +107,7 @@ public class PowerupTests : HostTest
         // the second 1 merges with the first into a 2 on cell 1
         run("tap 0", "wait 1", "tap 1", "wait 1", "tap 12", "wait 1", "tap 15", "wait 1");
         Assert.Equal(new[] { 0, 2, 2, 2 }, new[] { cell(0), cell(1), cell(12), cell(15) });
-        Assert.True(gm.gameStats.score > 0);
+        Assert.Equal(6, gm.gameStats.score);
 
         run("click ButtonPowerupUndo", "wait 2", "click ButtonPowerupUndo", "wait 2", "click ButtonPowerupUndo", "wait 2");
         Assert.Equal(new[] { 1, 0, 0, 0 }, new[] { cell(0), cell(1), cell(12), cell(15) });
@@ -117,7 +117,7 @@ public class PowerupTests : HostTest
     }
 
     [Fact]
-    public void firstMilestoneGrantsThreePowerupsAfterTheFillAnimationThenOneAtRandom()
+    public void firstMilestoneGrantsThreePowerupsAfterTheFillAnimationThenOneAtRandomAndTheNextFillsWithScore()
     {
         startGame(new[] { 0, 6, 10, 13 }, new[] { 6, 13, 1 }, false);
 
@@ -137,6 +137,16 @@ public class PowerupTests : HostTest
         run("tap 11", "wait 5");
         Assert.Equal(2, (int)data.currentMilestoneId);
         Assert.Equal(4, data.powerupBombCount + data.powerupCloneCount + data.powerupRefreshCount);
+        Assert.Equal(0f, (float)data.currentMilestoneVal);
+
+        // two 1+1 merges of 6 points each fill the meter by the points, added once each
+        int score = gm.gameStats.score;
+        gm.setTileAtGridSpace(1, 3);
+        gm.setTileAtGridSpace(1, 12);
+        gm.palette[0].init(new[] { 1, 1, 2 });
+        run("tap 2", "wait 1", "tap 13", "wait 1");
+        Assert.Equal(score + 12, gm.gameStats.score);
+        Assert.Equal(12f, (float)data.currentMilestoneVal);
     }
 
     [Fact]

@@ -11,7 +11,8 @@ public class ShareAndNotificationTests : HostTest
     [Fact]
     public void shareAndInviteAskForThePermissionThenOpenTheShareSheetWithTextAndImage()
     {
-        RoundToTheEnd.play(run);
+        playToGameOver();
+        run("click DialogButton0", "wait 1");
         PuzzleGameManager gm = PuzzleGameManager.Instance;
         RenderTexture shot = gm.screenCaptureRenderTex;
 
@@ -39,7 +40,8 @@ public class ShareAndNotificationTests : HostTest
     [Fact]
     public void aRefusedStoragePermissionSharesNothingAndIsAskedAgainOnTheNextTap()
     {
-        RoundToTheEnd.play(run);
+        playToGameOver();
+        run("click DialogButton0", "wait 1");
         EtceteraAndroid.setPermissionsRefusedForTests(true);
 
         string[] lines = run("click ButtonShareScreenshot", "wait 0.5", "click DialogButton1", "wait 0.5", "texts");

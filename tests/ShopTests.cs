@@ -14,11 +14,6 @@ public class ShopTests : HostTest
         get { return PlayerDataManager.Instance; }
     }
 
-    private static string storePrice(string productId)
-    {
-        return CashShopManagerGooglePlay.Instance.getProductInfoFromIdentifier(productId, "price");
-    }
-
     private static bool shows(string[] lines, string pathEnd)
     {
         return lines.Any(l => l.EndsWith(pathEnd));
@@ -39,9 +34,8 @@ public class ShopTests : HostTest
         Color before = undo.button.image.color;
 
         string[] lines = run("click ButtonThemeShop", "wait 1", "texts");
-        Assert.NotEmpty(storePrice("cysavia.theme.honey2"));
-        Assert.True(shows(lines, "ButtonTheme_3/Cta/CtaLabel: " + storePrice("cysavia.theme.honey2")));
-        Assert.True(shows(lines, "ButtonTheme_8/Cta/CtaLabel: " + storePrice("cysavia.theme.ocean")));
+        Assert.True(shows(lines, "ButtonTheme_3/Cta/CtaLabel: $0.99"));
+        Assert.True(shows(lines, "ButtonTheme_8/Cta/CtaLabel: $1.99"));
         Assert.True(shows(lines, "ButtonTheme_2/Preview/overlay/textOverlay: " + LocalizationManager.Instance.getText("ThemeObjectiveT15")));
         Assert.True(shows(lines, "ButtonTheme_7/Preview/overlay/textOverlay: " + LocalizationManager.Instance.getText("ThemeObjectiveT21")));
         string[] badges = lines.Where(l => l.Contains("/BadgeAlert_01")).ToArray();
@@ -99,7 +93,7 @@ public class ShopTests : HostTest
     {
         string[] lines = run("click ButtonThemeShop", "wait 1", "click ButtonVipBundle", "wait 1", "texts");
         Assert.True(printed(lines, "store: purchase cysavia.vipbundle refused"));
-        Assert.True(shows(lines, "ButtonVipBundle/Price: " + storePrice("cysavia.vipbundle")));
+        Assert.True(shows(lines, "ButtonVipBundle/Price: $2.99"));
         Assert.False(pdm.securePlayerData.vipStatus);
 
         GoogleIAB.setPaidForTests(true);
@@ -132,6 +126,6 @@ public class ShopTests : HostTest
         string use = LocalizationManager.Instance.getText("LabelUse");
         Assert.True(shows(lines, "ButtonTheme_4/Cta/CtaLabel: " + use));
         Assert.True(shows(lines, "ButtonTheme_8/Cta/CtaLabel: " + use));
-        Assert.True(shows(lines, "ButtonTheme_3/Cta/CtaLabel: " + storePrice("cysavia.theme.honey2")));
+        Assert.True(shows(lines, "ButtonTheme_3/Cta/CtaLabel: $0.99"));
     }
 }

@@ -6,41 +6,8 @@ using S1GameBackend.Pf;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Plays a round to its end through taps, as a player who fills the board would.</summary>
-static class RoundToTheEnd
-{
-    /// <summary>
-    /// Marks the tutorial done (PlayerData.isTutorialComplete) so Play starts a plain game, taps empty
-    /// cells until the results panel shows, then closes the rate-me dialog of round 1 with back.
-    /// </summary>
-    public static void play(System.Func<string[], string[]> run)
-    {
-        PlayerDataManager.Instance.playerData.isTutorialComplete = true;
-        run(new[] { "click ButtonPlay", "wait 1" });
-        PuzzleGameManager gm = PuzzleGameManager.Instance;
-        for (int moves = 0; moves < 200 && !gm.gameOverPanel.gameObject.activeSelf; moves++)
-        {
-            int empty = Enumerable.Range(0, 16).FirstOrDefault(i => GridManager.Instance.triggerDict[i].tile == null);
-            run(new[] { "tap " + empty, "wait 0.5" });
-        }
-        run(new[] { "wait 4", "back", "wait 0.5" });
-        Assert.True(gm.gameOverPanel.gameObject.activeSelf);
-    }
-}
-
 public class SocialTests : HostTest
 {
-    static GameObject find(string name)
-    {
-        return EngineHost.AllObjects().FirstOrDefault(go => go.name == name);
-    }
-
-    static bool shown(string name)
-    {
-        GameObject go = find(name);
-        return go != null && go.activeInHierarchy;
-    }
-
     [Fact]
     public void facebookLogInReachesPlayFabAndSavesTheProfileAndLogOutShowsTheLogInButton()
     {
@@ -81,11 +48,11 @@ public class SocialTests : HostTest
     public void friendsLeaderboardMergesBothStatisticsSortsAndPagesThemWithCrownInviteAndPictures()
     {
         run("click ButtonFacebookLogin", "wait 1");
-        RoundToTheEnd.play(run);
+        playToGameOver();
         GameStats stats = PuzzleGameManager.Instance.gameStats;
         int tile = stats.highestTileValue;
         int score = stats.score;
-        string[] lines = run("click ButtonMenu", "wait 2");
+        string[] lines = run("click DialogButton0", "wait 1", "click ButtonMenu", "wait 2");
 
         LeaderboardScrollPanel board = LeaderboardScrollPanel.Instance;
         // The player's own row carries the round just posted: both statistics merged by PlayFab id.
@@ -125,41 +92,21 @@ public class SocialTests : HostTest
     }
 
     [Fact]
-    public void whilePlayFabRefusesTheLeaderboardShowsTheLogInButtonOrItsMessage()
-    {
-        // PlayFab refuses every call on an empty title id: the log-in fails, the panel keeps its button.
-        PlayFabManager playFab = PlayFabManager.Instance;
-        PlayFabSettings.TitleId = string.Empty;
-        run("click ButtonFacebookLogin", "wait 1");
-        Assert.True(SocialNetworkManager.Instance.isLoggedIn());
-        Assert.False(playFab.isLoggedIn());
-        Assert.True(shown("ButtonFacebookLogin"));
-        Assert.Null(find("page_0"));
-
-        // Logged in to both, the menu opened while PlayFab refuses shows the message, no pages.
-        PlayFabSettings.TitleId = PlayFabManager.DEFAULT_TITLE_ID;
-        run("click ButtonFacebookLogout", "wait 0.5", "click DialogButton0", "click ButtonFacebookLogin", "wait 1");
-        Assert.True(playFab.isLoggedIn());
-        PlayFabSettings.TitleId = string.Empty;
-        string[] lines = run("click ButtonDebug OnGoToScene Menu", "wait 2", "texts");
-        Assert.True(shown("MessagePanel"));
-        Assert.Contains(lines, l => l.EndsWith("MessageText: INFO UNAVAILABLE. TRY AGAIN LATER!"));
-        Assert.False(shown("ButtonFacebookLogin"));
-        Assert.Null(find("page_0"));
-        Assert.Null(find("LoadSpinner"));
-    }
-
-    [Fact]
     public void gameServicesOverlaysShowWhatTheRoundUnlockedAndSubmitted()
     {
-        RoundToTheEnd.play(run);
+        // a 7 first, which unlocks an achievement (milestone 1's animation holds input a moment)
+        PlayerDataManager.Instance.playerData.isTutorialComplete = true;
+        run("click ButtonPlay", "wait 1");
+        PuzzleGameManager.Instance.setTileAtGridSpace(6, 0);
+        PuzzleGameManager.Instance.palette[0].init(new[] { 6, 1 });
+        string[] lines = run("tap 1", "wait 4").Concat(playToGameOver()).ToArray();
         int score = PuzzleGameManager.Instance.gameStats.score;
-        string[] lines = EngineHost.Lines.ToArray();
         string[] unlocked = lines.Where(l => l.StartsWith("overlay: achievement unlocked ")).Select(l => l.Substring(30)).ToArray();
 
-        lines = run("click ButtonMenu", "wait 1", "click ButtonLeaderboards", "click ButtonAchievements");
+        lines = run("click DialogButton0", "wait 1", "click ButtonMenu", "wait 1", "click ButtonLeaderboards", "click ButtonAchievements");
         Assert.Contains(lines, l => l.StartsWith("overlay: leaderboard ") && l.EndsWith("submitted: " + score));
         string achievements = lines.First(l => l.StartsWith("overlay: achievements"));
+        Assert.Contains("TILE_VALUE_1", unlocked);
         Assert.All(unlocked, a => Assert.Contains(a, achievements));
     }
 

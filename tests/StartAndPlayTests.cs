@@ -38,22 +38,13 @@ public class StartAndPlayTests : HostTest
     }
 
     [Fact]
-    public void menuSignsInToGameServicesOnceASessionAndItsLogoFollowsTheLanguage()
+    public void menuSignsInToGameServicesOnceASession()
     {
         const string signIn = "overlay: signed in to game services";
         Assert.Single(EngineHost.Lines, signIn);
         Assert.True(PlayerDataManager.Instance.tempIsOSGameServicesAutoLoginTriggered);
         play();
         Assert.DoesNotContain(signIn, run("click ButtonOptions", "click ButtonMenu", "wait 1"));
-
-        MainMenuManager menu = Object.FindObjectOfType<MainMenuManager>();
-        Assert.True(menu.logoEng.gameObject.activeSelf);
-        run("click ButtonLanguage", "wait 1", "click ButtonLanguage_Korean", "wait 1");
-        Assert.False(menu.logoEng.gameObject.activeSelf);
-        Assert.True(menu.logoNonEng.gameObject.activeSelf);
-        run("click ButtonLanguage", "wait 1", "click ButtonLanguage_English", "wait 1");
-        Assert.True(menu.logoEng.gameObject.activeSelf);
-        Assert.False(menu.logoNonEng.gameObject.activeSelf);
 
         restartHost();
         Assert.Single(EngineHost.Lines, signIn);

@@ -15,9 +15,6 @@ namespace S1GameBackend.Pf
     /// </summary>
     public class PlayFabManager : MonoBehaviour
     {
-        // Used when the environment variable PLAYFAB_TITLE_ID is not set.
-        public const string DEFAULT_TITLE_ID = "B14D";
-
         private const string STAT_TILE_VALUE = "tilevalue";
         private const string STAT_TILE_SCORE = "tilescore";
 
@@ -46,9 +43,6 @@ namespace S1GameBackend.Pf
         private void Awake()
         {
             instance = this;
-
-            string titleId = Environment.GetEnvironmentVariable("PLAYFAB_TITLE_ID");
-            PlayFabSettings.TitleId = titleId != null ? titleId : DEFAULT_TITLE_ID;
         }
 
         public bool isLoggedIn()
@@ -63,7 +57,6 @@ namespace S1GameBackend.Pf
         public void loginWithFacebook(string accessToken, string facebookId, string facebookName, Action<bool, PlayFabErrorCode, string> callback)
         {
             LoginWithFacebookRequest request = new LoginWithFacebookRequest();
-            request.TitleId = PlayFabSettings.TitleId;
             request.AccessToken = accessToken;
             request.CreateAccount = true;
 

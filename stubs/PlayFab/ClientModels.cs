@@ -5,7 +5,6 @@ namespace PlayFab.ClientModels
 {
     public class LoginWithFacebookRequest
     {
-        public string TitleId;
         public string AccessToken;
         public bool CreateAccount;
     }

@@ -1,6 +1,6 @@
 // Stand-in for the PlayFab game server (PlayFab service): players and their statistics kept in memory while the
 // program runs; the player's friends, with their Facebook ids and statistics, read from PlayFab/friends.json
-// next to the Stubs assembly. Calls are refused without a title id, and (but the log-in) without a log-in.
+// next to the Stubs assembly. Calls but the log-in are refused without a log-in.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,10 +47,6 @@ namespace PlayFab
 
         private static Answer<T> refusal<T>()
         {
-            if (string.IsNullOrEmpty(PlayFabSettings.TitleId))
-            {
-                return refuse<T>(PlayFabErrorCode.InvalidTitleId, "no title id");
-            }
             if (current == null)
             {
                 return refuse<T>(PlayFabErrorCode.NotAuthenticated, "not logged in");
@@ -60,11 +56,6 @@ namespace PlayFab
 
         internal static Answer<LoginResult> loginWithFacebook(LoginWithFacebookRequest request)
         {
-            string titleId = string.IsNullOrEmpty(request.TitleId) ? PlayFabSettings.TitleId : request.TitleId;
-            if (string.IsNullOrEmpty(titleId))
-            {
-                return refuse<LoginResult>(PlayFabErrorCode.InvalidTitleId, "no title id");
-            }
             if (string.IsNullOrEmpty(request.AccessToken))
             {
                 return refuse<LoginResult>(PlayFabErrorCode.InvalidFacebookToken, "no access token");

@@ -6,7 +6,7 @@ namespace UnityEngine.Analytics
 {
     public enum AnalyticsResult
     {
-        Ok = 0
+        Ok
     }
 
     public enum Gender

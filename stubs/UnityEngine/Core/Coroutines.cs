@@ -50,7 +50,7 @@ namespace UnityEngine
             }
             if (owner == null || !owner.gameObject.activeInHierarchy || owner.gameObject.isTemplate)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + (owner == null ? "null" : owner.name) + "' is inactive!");
+                Debug.LogError("no coroutine on an inactive object: " + (owner == null ? "null" : owner.name));
                 return null;
             }
             Coroutine co = new Coroutine();

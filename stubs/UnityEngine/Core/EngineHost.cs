@@ -129,7 +129,7 @@ namespace UnityEngine
             Action build;
             if (!scenes.TryGetValue(name, out build))
             {
-                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+                Debug.LogError("no scene named " + name);
                 return;
             }
             Lifecycle.UnloadScene();

@@ -209,7 +209,7 @@ namespace UnityEngine
 
     public enum SendMessageOptions
     {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
+        RequireReceiver,
+        DontRequireReceiver
     }
 }

@@ -5,7 +5,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single = 0
+        Single
     }
 
     public struct Scene

@@ -37,7 +37,8 @@ public partial class MainLoader : MonoBehaviour
         LocalizationManager.Instance.init();
         SocialNetworkManager.Instance.initListeners();
 
-        // the game's ambient loop, played by PuzzleGameManager when a round starts; the sound switch governs SFX
+        // the game's ambient loop, played by PuzzleGameManager when a round starts, under the SFX
+        // setting that the sound switch (ButtonToggleAudio) flips
         AudioManager audioManager = AudioManager.Instance;
         audioManager.setDedicatedClipChannel(AudioManager.DedicatedLoopId.AMBIENT, audioManager.getAudioBank().gameJingle, AudioType.SFX, 1.0f, true);
 

@@ -71,6 +71,14 @@ public class MenuAndUiTests : HostTest
         lines = run("back", "wait 0.5");
         Assert.Equal(new[] { "> back", "> wait 0.5" }, lines.Where(l => !l.StartsWith("log: ")).ToArray());
         Assert.Equal(0, DialogManager.Instance.getDialogCount());
+
+        // a manager made in a scene without a dimmer still shows and closes a dialog
+        Object.DestroyImmediate(dimmer);
+        Object.DestroyImmediate(DialogManager.Instance.gameObject);
+        DialogManager.Instance.showMessage("Plain", "body", () => singleClosed = false);
+        run("wait 1", "click DialogButton0", "wait 1");
+        Assert.False(singleClosed);
+        Assert.Equal(0, DialogManager.Instance.getDialogCount());
     }
 
     [Fact]
@@ -208,6 +216,13 @@ public class MenuAndUiTests : HostTest
         string secret = DataManager.Encrypt(text);
         Assert.NotEqual(text, secret);
         Assert.Equal(text, DataManager.Decrypt(secret));
+        // The key is this install's own: it lasts a restart, and a fresh install cannot read the text.
+        restartHost();
+        Assert.Equal(text, DataManager.Decrypt(secret));
+        DataManager.DeleteAll();
+        string read = null;
+        try { read = DataManager.Decrypt(secret); } catch (System.Security.Cryptography.CryptographicException) { }
+        Assert.NotEqual(text, read);
     }
 
     [Fact]
@@ -287,6 +302,16 @@ public class MenuAndUiTests : HostTest
         Vector2 extent = follow.getCamExtents();
         Assert.Equal(9.5f, camObj.transform.position.x + extent.x, 3);
         Assert.Equal(-9.5f, camObj.transform.position.y - extent.y, 3);
+        // the same level moved wholly right of and above the origin
+        foreach (GameObject wall in EngineHost.AllObjects().Where(go => go.name == "Wall"))
+        {
+            wall.transform.position += new Vector3(30f, 30f, 0f);
+        }
+        follow.recalcBounds();
+        target.position = new Vector3(0f, 100f, 0f);
+        run("wait 0.1");
+        Assert.Equal(20.5f, camObj.transform.position.x - extent.x, 3);
+        Assert.Equal(39.5f, camObj.transform.position.y + extent.y, 3);
 
         GameObject self = Ui.Obj("SelfDestroy");
         self.AddComponent<ButtonDestroyOnClick>();

@@ -153,11 +153,18 @@ public class PowerupTests : HostTest
     public void mergingPast14OwnsTheme2AndPast20Theme7WithANotification()
     {
         startGame(new[] { 0, 14, 10, 20 }, new[] { 14, 20, 1 }, false);
+        Assert.Contains(run("click ButtonThemeShop", "wait 1", "texts"), l => l.Contains("ButtonTheme_2/Preview/overlay"));
+        run("back", "wait 1");
 
         run("tap 1", "wait 1");
         Assert.True(PlayerDataManager.Instance.isThemeOwned(2));
         Assert.False(PlayerDataManager.Instance.isThemeOwned(7));
         Assert.Contains(run("texts"), l => l.Contains("NotificationBar") && l.EndsWith(": New theme unlocked!"));
+        // the shop shows the owned theme without its objective
+        string[] shop = run("click ButtonThemeShop", "wait 1", "texts");
+        Assert.DoesNotContain(shop, l => l.Contains("ButtonTheme_2/Preview/overlay"));
+        Assert.Contains(shop, l => l.Contains("ButtonTheme_7/Preview/overlay"));
+        run("back", "wait 1");
 
         run("wait 5", "tap 11", "wait 1");
         Assert.True(PlayerDataManager.Instance.isThemeOwned(7));

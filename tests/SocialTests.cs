@@ -59,6 +59,7 @@ public class SocialTests : HostTest
         LeaderboardEntry mine = board.leaderboardEntryNodesDict[PlayFabManager.Instance.playerPlayFabId];
         Assert.Equal(tile.ToString(), mine.tileValue.text);
         Assert.Equal(score.ToString(), mine.score.text);
+        Assert.Contains(board.leaderboardEntryNodesDict.Values, e => e.userName.text == "Kenji");
 
         // Rows by tile value, then score, both descending; three a page; invite button last.
         List<LeaderboardEntry> rows = board.leaderboardData.Values

@@ -67,6 +67,21 @@ public class StartAndPlayTests : HostTest
 
         // a tap on a filled cell changes nothing
         Assert.Equal(after, board(run("tap 1", "wait 1", "show")));
+
+        // a multi-touch event manager hears every finger: the second one, on cell 5, places the 5
+        EventManager single = Object.FindObjectOfType<EventManager>();
+        single.enabled = false;
+        EventManager multi = new GameObject("MultiTouchEvents").AddComponent<EventManager>();
+        multi.isMultiTouch = true;
+        multi.layerMask = single.layerMask;
+        run("wait 0.1");
+        int finger = 0;
+        foreach (int id in new[] { 1, 5 })
+        {
+            Vector3 at = Camera.main.WorldToScreenPoint(GridManager.Instance.getTriggerFromId(id).transform.position);
+            EngineHost.InjectTouch(new Vector2(at.x, at.y), TouchPhase.Began, finger++);
+        }
+        Assert.Equal(new[] { ". 3 . .", ". 5 . ." }, board(run("wait 1", "show")).Take(2).ToArray());
     }
 
     [Fact]

@@ -63,7 +63,8 @@ public class ButtonShareScreenshot : MonoBehaviour {
 
 		screenshotShare.AttachImage(_texture);
 
-        NPBinding.Sharing.ShowView(screenshotShare, onSharingViewClosed);
+        // The sheet is done with the texture once it closes.
+        NPBinding.Sharing.ShowView(screenshotShare, delegate (eShareResult _result) { Destroy(_texture); onSharingViewClosed(_result); });
 
     }
 

@@ -66,10 +66,12 @@ public class ButtonThemePack : MonoBehaviour {
 			deselect();
 		}
 
-        // An overlay is only added while the theme is not owned. Nothing here removes it once the
-        // theme is owned.
+        // An overlay is only added while the theme is not owned, and removed once the theme is
+        // owned.
         if (category == ThemePackCategory.Unlockable && !PlayerDataManager.Instance.isThemeOwned(themeId)) {
             createOverlay();
+        } else if (overlayImage != null) {
+            Destroy(overlayImage.gameObject);
         }
         
         // The "new" badge is shown for themes 7 and 8 the first time their card is enabled. The

@@ -80,19 +80,19 @@ public class CameraFollow : MonoBehaviour
 		float fLength = 0f;
 		for(int i=0; i<boundTransform.Count; ++i)
 		{
-			if(boundTransform[i].bounds.center.x > minBoundX)
+			if(i==0 || boundTransform[i].bounds.center.x > minBoundX)
 			{
 				minBoundX = boundTransform[i].bounds.center.x;
 			}
-			if(boundTransform[i].bounds.center.x < maxBoundX)
+			if(i==0 || boundTransform[i].bounds.center.x < maxBoundX)
 			{
 				maxBoundX = boundTransform[i].bounds.center.x;
 			}
-			if(boundTransform[i].bounds.center.y > minBoundY)
+			if(i==0 || boundTransform[i].bounds.center.y > minBoundY)
 			{
 				minBoundY = boundTransform[i].bounds.center.y;
 			}
-			if(boundTransform[i].bounds.center.y < maxBoundY)
+			if(i==0 || boundTransform[i].bounds.center.y < maxBoundY)
 			{
 				maxBoundY = boundTransform[i].bounds.center.y;
 			}

@@ -15,6 +15,7 @@ public sealed class DataManager {
 //**********************************************************   
 
     private static readonly DataManager instance;
+    private const string ENCRYPTION_KEY_NAME = "dataEncryptionKey";
 
 //**********************************************************
 //						PUBLIC METHODS
@@ -83,7 +84,7 @@ public sealed class DataManager {
     /// <summary> Encrypts the given string </summary>
     public static string Encrypt(string toEncrypt)
     {
-        byte[] keyArray = UTF8Encoding.UTF8.GetBytes("12345678901234567890123456789012");
+        byte[] keyArray = getKey();
         // 256-AES key
 
         byte[] toEncryptArray = UTF8Encoding.UTF8.GetBytes(toEncrypt);
@@ -101,7 +102,7 @@ public sealed class DataManager {
     /// <summary> Decrypts the given string </summary>
     public static string Decrypt(string toDecrypt)
     {
-        byte[] keyArray = UTF8Encoding.UTF8.GetBytes("12345678901234567890123456789012");
+        byte[] keyArray = getKey();
         // AES-256 key
         byte[] toEncryptArray = Convert.FromBase64String(toDecrypt);
         RijndaelManaged rDel = new RijndaelManaged();
@@ -112,5 +113,17 @@ public sealed class DataManager {
         ICryptoTransform cTransform = rDel.CreateDecryptor();
         byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
         return UTF8Encoding.UTF8.GetString(resultArray);
+    }
+
+    /// <summary> This install's AES-256 key: 32 random bytes made on first use and kept in the PlayerPrefs </summary>
+    private static byte[] getKey()
+    {
+        if (!PlayerPrefs.HasKey(ENCRYPTION_KEY_NAME)) {
+            byte[] key = new byte[32];
+            RandomNumberGenerator.Create().GetBytes(key);
+            PlayerPrefs.SetString(ENCRYPTION_KEY_NAME, Convert.ToBase64String(key));
+            PlayerPrefs.Save();
+        }
+        return Convert.FromBase64String(PlayerPrefs.GetString(ENCRYPTION_KEY_NAME));
     }
 }

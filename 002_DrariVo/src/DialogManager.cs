@@ -147,10 +147,6 @@ public class DialogManager : MonoBehaviour {
 			// callers must check the result.
 			if(dialogUIRoot == null) return null;
 			
-			// Register event handler, will be handling button click from visual prefab.
-			dialogBoxSingleEventList.Add(eventHandler);
-			
-			
 			GameObject dialogModalInstance = DrararioHelper.Instance.createGameObjectPrefab ("Prefabs/DialogModals/" + prefabName, dialogUIRoot.transform);
 			dialogModalInstance.transform.localScale = Vector3.one;
 
@@ -162,6 +158,9 @@ public class DialogManager : MonoBehaviour {
 			dbButton.buttonIndex = 0;
 			dbButton.callback = new onDialogButtonClick( onSingleButtonDialogClose );
 									
+
+			// Register event handler, will be handling button click from visual prefab.
+			dialogBoxSingleEventList.Add(eventHandler);
 
 			// Older dialogs are hidden but kept on the stack. The dimmer is left alone because the
 			// caller turns it on right after.
@@ -206,9 +205,6 @@ public class DialogManager : MonoBehaviour {
 			
 			if(dialogUIRoot == null) return null;	
 			
-			// Register event handler, will be handling button click from visual prefab.
-			dialogBoxDualEventList.Add(eventHandler);
-			
 			GameObject dialogModalInstance = DrararioHelper.Instance.createGameObjectPrefab ("Prefabs/DialogModals/" + prefabName, dialogUIRoot.transform);	
 			dialogModalInstance.transform.localScale = Vector3.one;
 
@@ -239,6 +235,9 @@ public class DialogManager : MonoBehaviour {
 			}
 			
 			
+			// Register event handler, will be handling button click from visual prefab.
+			dialogBoxDualEventList.Add(eventHandler);
+
 			hideAllDialogs(false);
 			dialogStack.Add(dialogModalInstance);
 			
@@ -432,6 +431,7 @@ public class DialogManager : MonoBehaviour {
 			// Killing the running tween stops a pending fade-out's OnComplete from deactivating
 			// the dimmer after it is shown again.
 			if(dimmerTweener != null) dimmerTweener.Kill();
+			if(dimmer == null) return;
 			dimmer.gameObject.SetActive(true);	
 			// Fades to black at 78% opacity over 0.5 s.
 			dimmerTweener = dimmer.DOColor(new Color(0f, 0f, 0f, .78f), 0.5f);
@@ -447,6 +447,7 @@ public class DialogManager : MonoBehaviour {
 			}
 			
 			if(dimmerTweener != null) dimmerTweener.Kill();
+			if(dimmer == null) return;
 			// The dimmer is deactivated only once the 0.5 s fade reaches alpha 0.
 			dimmerTweener = dimmer.DOColor(new Color(0f, 0f, 0f, 0f), 0.5f).OnComplete(()=>{
 																				dimmer.gameObject.SetActive(false);});

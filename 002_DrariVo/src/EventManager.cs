@@ -30,9 +30,9 @@ public class EventManager : MonoBehaviour
 	void Start()
 	{
 		eventCamera = eventCamera == null ? Camera.main : eventCamera;
-		// Unity then reports only one touch, so the isMultiTouch loop in Update sees at most one
-		// finger.
-		Input.multiTouchEnabled = false;
+		// Without isMultiTouch Unity reports only one touch; with it, every finger reaches the loop
+		// in Update.
+		Input.multiTouchEnabled = isMultiTouch;
 	}
 
 	private GameObject getGameObjectFromInputPosition2D(Vector2 pos)

@@ -70,9 +70,9 @@ public class HorizontalScrollSnap : MonoBehaviour, IEventSystemHandler, IBeginDr
 			}
 		}
 		
-		// With one page this divides zero by zero and yields NaN; screens are numbered from 1, so
-		// screen 1 maps to 0.
-		m_ScrollRect.horizontalNormalizedPosition = (StartingScreen-1)/((float)(Screens-1));
+		// Screens are numbered from 1, so screen 1 maps to 0; with one page there is nothing to
+		// scroll and the position is 0.
+		m_ScrollRect.horizontalNormalizedPosition = Screens > 1 ? (StartingScreen-1)/((float)(Screens-1)) : 0;
 		
 		resetBullets();
 	}

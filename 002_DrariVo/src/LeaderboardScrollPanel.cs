@@ -228,6 +228,7 @@ public class LeaderboardScrollPanel:MonoBehaviour{
 						leaderboardEntryNodesDict[playerList[i].pfid] = entry;
 					}
 					
+					entry.userName.text = playerList[i].name;
 					entry.tileValue.text = playerList[i].tileValue.ToString();
 					entry.score.text = playerList[i].score.ToString();
 					entry.setFacebookProfilePic(playerList[i].uid);

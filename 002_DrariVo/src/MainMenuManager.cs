@@ -59,9 +59,9 @@ public class MainMenuManager : MonoBehaviour, ILocalizable
             logoNonEng.gameObject.SetActive(true);
             logoRectTransform = logoNonEng;
             isNonEngLogoUsed = true;
-            // Appends two spaces on every call, so repeated LoadText calls keep lengthening the
-            // text.
-            logoNonEngSubText.gameObject.GetComponent<TextMeshProUGUI>().text += "  ";
+            // Two spaces are appended once; later LoadText calls leave them.
+            TextMeshProUGUI subText = logoNonEngSubText.gameObject.GetComponent<TextMeshProUGUI>();
+            if (subText.text == null || !subText.text.EndsWith("  ")) subText.text += "  ";
         }
 	}
 }

@@ -112,6 +112,7 @@ public class PuzzleGameManager : MonoBehaviour {
 
     private void OnDestroy() {
         Heyzap.HZBannerAd.Hide();
+        if (screenCaptureRenderTex != null) Destroy(screenCaptureRenderTex);
         instance = null;
     }
 
@@ -855,6 +856,7 @@ public class PuzzleGameManager : MonoBehaviour {
 
         if(gameStats.score > pdm.securePlayerData.highscore) {
             pdm.securePlayerData.highscore = gameStats.score;
+            bestScoreLabel.text = pdm.securePlayerData.highscore.ToString();
         }
 
         // execute posts

@@ -51,6 +51,7 @@ namespace Example
             LeaderboardEntry entry = bg.gameObject.AddComponent<LeaderboardEntry>();
             RectTransform pic = Ui.Rect("Picture", bg.transform, -380f, 0f, 100f, 100f);
             entry.image = pic.gameObject.AddComponent<RawImage>();
+            entry.userName = Ui.Label("UserName", bg.transform, string.Empty, -100f, 30f, 300f, 60f, 40);
             entry.tileValue = Ui.Label("TileValue", bg.transform, "0", -100f, -30f, 200f, 60f, 40);
             RectTransform scoreGroup = Ui.Rect("ScoreGroup", bg.transform, 280f, 0f, 300f, 100f);
             entry.score = Ui.Label("Score", scoreGroup, "0", 0f, 0f, 300f, 80f, 40);

@@ -47,7 +47,7 @@ namespace DrariVo {
 				col1.a = dimmerLerpAlpha;
 				dimmer.color = col1;
 
-				currTime += Time.fixedDeltaTime;
+				currTime += Time.unscaledDeltaTime;
 				if (currTime >= easeDuration) {
 					isLerp = false;
 					if (isVisible == false) {
@@ -142,7 +142,11 @@ namespace DrariVo {
 					node.iconTexture2D = cachedTexture;
 					entryScript.appIcon.texture = cachedTexture;
 				} else {
+#if UNITY_IOS
+					var imageUrl = node.appIconIOS;
+#else
 					var imageUrl = node.appIconAndroid;
+#endif
 					StartCoroutine(loadIconToAppWallCoroutine(imageUrl, node, entryScript.appIcon));
 				}
 			} else {

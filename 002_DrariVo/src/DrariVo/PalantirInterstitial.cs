@@ -41,7 +41,7 @@ namespace DrariVo {
 				col1.a = dimmerLerpAlpha;
 				dimmer.color = col1;
 
-				currTime += UnityEngine.Time.fixedDeltaTime;
+				currTime += UnityEngine.Time.unscaledDeltaTime;
 				if (currTime >= easeDuration) {
 					isLerp = false;
 					if (isVisible == false) {

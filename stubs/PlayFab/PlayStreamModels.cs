@@ -1,4 +1,4 @@
-// Stand-in for the PlayFab SDK types 002_DrariVo/src/PlayFab/PlayStreamModels/PlayFabPlayStreamModels.cs builds on:
+// Stand-in for the PlayFab SDK types src/PlayFab/PlayStreamModels/PlayFabPlayStreamModels.cs builds on:
 // the event base class and the enums its fields are typed with (no member of them is read anywhere).
 namespace PlayFab.PlayStreamModels
 {

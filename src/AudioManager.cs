@@ -212,7 +212,7 @@ public class AudioManager : MonoBehaviour
         return false;
     }
 
-    public void fadeBGM(float fadeTo, float duration, DG.Tweening.TweenCallback callback=null)
+    public void fadeBGM(float fadeTo, float duration, TweenCallback callback=null)
     {
         if(bgmFadeTweener != null)
         {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace DrariVo {
     public class CrossPromoTitle {
-        public System.Collections.Generic.Dictionary<string, string> titleName;
+        public Dictionary<string, string> titleName;
         public Dictionary<string, string> shortDesc;
 
         public string uid;

@@ -38,11 +38,11 @@ namespace DrariVo {
 				currTime = Mathf.Min(currTime, easeDuration);
 
 				var bannerDistY = bannerPosEnd.y - bannerPosStart.y;
-				var bannerLerpY = DrariVo.PalantirAppWall.easeInOutBack(currTime, bannerPosStart.y, bannerDistY, easeDuration, 0.7f);
+				var bannerLerpY = easeInOutBack(currTime, bannerPosStart.y, bannerDistY, easeDuration, 0.7f);
 				bannerRectTransform.anchoredPosition = new Vector2(0f, bannerLerpY);
 
 				var dimmerAlphaDist = dimmerAlphaEnd - dimmerAlphaStart;
-				var dimmerLerpAlpha = DrariVo.PalantirAppWall.easeInOutCubic(currTime, dimmerAlphaStart, dimmerAlphaDist, easeDuration);
+				var dimmerLerpAlpha = easeInOutCubic(currTime, dimmerAlphaStart, dimmerAlphaDist, easeDuration);
 				var col1 = dimmer.color;
 				col1.a = dimmerLerpAlpha;
 				dimmer.color = col1;

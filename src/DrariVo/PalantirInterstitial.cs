@@ -8,15 +8,15 @@ using UnityEngine.SceneManagement;
 namespace DrariVo {
 	public class PalantirInterstitial : PalantirAdUnit {
 
-		public UnityEngine.RectTransform bannerRectTransform;
-		public UnityEngine.UI.RawImage banner;
-		public UnityEngine.UI.Image dimmer;
+		public RectTransform bannerRectTransform;
+		public RawImage banner;
+		public Image dimmer;
 
 		float easeDuration = 0.75f;
 		bool isLerp = false;
 		bool isVisible = false;
-		UnityEngine.Vector3 bannerPosStart;
-		UnityEngine.Vector3 bannerPosEnd;
+		Vector3 bannerPosStart;
+		Vector3 bannerPosEnd;
 		float dimmerAlphaStart;
 		float dimmerAlphaEnd;
 		float currTime;
@@ -24,29 +24,29 @@ namespace DrariVo {
 		CrossPromoTitle crossPromoTitleData;
 		
 		private void Start () {
-			UnityEngine.Object.DontDestroyOnLoad(gameObject);
+			DontDestroyOnLoad(gameObject);
 		}
 
 		private void Update () {
 			if (isLerp) {
-				currTime = UnityEngine.Mathf.Min(currTime, easeDuration);
+				currTime = Mathf.Min(currTime, easeDuration);
 
 				var bannerDistX = bannerPosEnd.x - bannerPosStart.x;
-				var bannerLerpX = DrariVo.PalantirInterstitial.easeInOutBack(currTime, bannerPosStart.x, bannerDistX, easeDuration, 0.7f);
-				bannerRectTransform.anchoredPosition = new UnityEngine.Vector2(bannerLerpX, 0f);
+				var bannerLerpX = easeInOutBack(currTime, bannerPosStart.x, bannerDistX, easeDuration, 0.7f);
+				bannerRectTransform.anchoredPosition = new Vector2(bannerLerpX, 0f);
 
 				var dimmerAlphaDist = dimmerAlphaEnd - dimmerAlphaStart;
-				var dimmerLerpAlpha = DrariVo.PalantirInterstitial.easeInOutCubic(currTime, dimmerAlphaStart, dimmerAlphaDist, easeDuration);
+				var dimmerLerpAlpha = easeInOutCubic(currTime, dimmerAlphaStart, dimmerAlphaDist, easeDuration);
 				var col1 = dimmer.color;
 				col1.a = dimmerLerpAlpha;
 				dimmer.color = col1;
 
-				currTime += UnityEngine.Time.unscaledDeltaTime;
+				currTime += Time.unscaledDeltaTime;
 				if (currTime >= easeDuration) {
 					isLerp = false;
 					if (isVisible == false) {
 						dimmer.gameObject.SetActive(false);
-						UnityEngine.Object.Destroy(gameObject);
+						Destroy(gameObject);
 					}
 				}
 			}
@@ -58,7 +58,7 @@ namespace DrariVo {
 				url = crossPromoTitleData.urlAndroid;
 			#endif
 			if (string.IsNullOrEmpty(url) == false) {
-				UnityEngine.Application.OpenURL(url);
+				Application.OpenURL(url);
 				var appUid = crossPromoTitleData.getAppBundleId();
 				if (string.IsNullOrEmpty(appUid)) {
 					appUid = "undefined";
@@ -80,8 +80,8 @@ namespace DrariVo {
 			isLerp = true;
 			isVisible = true;
 			currTime = 0f;
-			bannerPosStart = new UnityEngine.Vector3(1600f, 0f, 0f);
-			bannerPosEnd = new UnityEngine.Vector3(0f, 0f, 0f);
+			bannerPosStart = new Vector3(1600f, 0f, 0f);
+			bannerPosEnd = new Vector3(0f, 0f, 0f);
 			dimmer.gameObject.SetActive(true);
 			dimmerAlphaStart = 0f;
 			dimmerAlphaEnd = 0.8f;
@@ -100,8 +100,8 @@ namespace DrariVo {
 			isLerp = true;
 			isVisible = false;
 			currTime = 0f;
-			bannerPosStart = new UnityEngine.Vector3(0f, 0f, 0f);
-			bannerPosEnd = new UnityEngine.Vector3(-1600f, 0f, 0f);
+			bannerPosStart = new Vector3(0f, 0f, 0f);
+			bannerPosEnd = new Vector3(-1600f, 0f, 0f);
 			dimmerAlphaStart = 0.8f;
 			dimmerAlphaEnd = 0f;
 			base.hide();

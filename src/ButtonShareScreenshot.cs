@@ -56,7 +56,7 @@ public class ButtonShareScreenshot : MonoBehaviour {
 
         // screenshot
         RenderTexture.active = pgm.screenCaptureRenderTex;
-        Texture2D _texture = new Texture2D((int)RenderTexture.active.width, (int)RenderTexture.active.height, TextureFormat.RGB24, false);
+        Texture2D _texture = new Texture2D(RenderTexture.active.width, RenderTexture.active.height, TextureFormat.RGB24, false);
         _texture.ReadPixels(new Rect(0, 0, RenderTexture.active.width, RenderTexture.active.height), 0, 0, false);
         _texture.Apply();
         RenderTexture.active = null;

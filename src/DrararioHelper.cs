@@ -109,9 +109,9 @@ public class DrararioHelper : MonoBehaviour
 
         if (parent != null)
         {
-            return (GameObject)Instantiate(prefab, parent);
+            return Instantiate(prefab, parent);
         }
-        return (GameObject)Instantiate(prefab);
+        return Instantiate(prefab);
     }
 
     /// <summary>

@@ -183,7 +183,7 @@ public partial class RewardMeter : MonoBehaviour {
 	public void animateUpdateMeter(float animationDuration, float animationDelay){
 		// Ratio of 1 or more means a milestone completed; input is blocked before the fill
 		// animation so no move happens during the reward effect.
-		float relativeVal = (float)uiCurrentMilestoneVal / (float)uiCurrentMilestoneMaxVal;
+		float relativeVal = uiCurrentMilestoneVal / uiCurrentMilestoneMaxVal;
 
 		if (relativeVal >= 1) {
 			preventInput (true);

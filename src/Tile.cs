@@ -76,7 +76,7 @@ public class Tile : MonoBehaviour, IThemeable {
 		if (clrIdx >= colorBank.getColorQuantity ()) {
 			// Wraps values past the palette size back to its start; with 10 colours, value 23
 			// gives index 22, ratio 2, colour 2.
-			int ratio = Mathf.Abs(((int) clrIdx / colorBank.getColorQuantity ()));
+			int ratio = Mathf.Abs(clrIdx / colorBank.getColorQuantity ());
 			clrIdx -= (ratio * colorBank.getColorQuantity ());
 		}
 

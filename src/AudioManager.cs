@@ -105,11 +105,10 @@ public class AudioManager : MonoBehaviour
                     vol = 0.1f;
                 }
                 
-                float pitch = cPitch;
                 audio.rolloffMode = AudioRolloffMode.Linear;
                 // All one-shots share the listener's source, so this pitch also affects one-shots
                 // still playing and stays until the next call.
-                audio.pitch = pitch;
+                audio.pitch = cPitch;
                 audio.PlayOneShot(clip, vol);
                 return audio;
             }

@@ -41,9 +41,7 @@ public class ButtonVipBundle : MonoBehaviour {
             CashShopSKU skuData = CashShopProductList.getProduct(themeId);
             // If there is no SKU, priceLabel keeps whatever text it had before.
             if (skuData != null) {
-                string priceToDisplay = null;
-
-                priceToDisplay = CashShopManagerGooglePlay.Instance.getProductInfoFromIdentifier(skuData.productStoreId, "price");
+                string priceToDisplay = CashShopManagerGooglePlay.Instance.getProductInfoFromIdentifier(skuData.productStoreId, "price");
     	
 			    if (string.IsNullOrEmpty(priceToDisplay)) {
 	                priceLabel.text = LocalizationManager.Instance.getText("LabelError");

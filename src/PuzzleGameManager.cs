@@ -615,13 +615,12 @@ public class PuzzleGameManager : MonoBehaviour {
 
         GridStateInfo gridStateInfo = new GridStateInfo();
 
-        string s = dataString;
         if (delimiter == null) {
             delimiter = new string[] { "#", "%", ":" };
         }
 
         Dictionary<int, int> idValPairs = new Dictionary<int, int>();
-        string[] dataArray = s.Split(new string[] { delimiter[0] }, System.StringSplitOptions.RemoveEmptyEntries);
+        string[] dataArray = dataString.Split(new string[] { delimiter[0] }, System.StringSplitOptions.RemoveEmptyEntries);
 
         for(int i = 0; i < dataArray.Length; i++) {
 
@@ -1699,11 +1698,9 @@ public class PuzzleGameManager : MonoBehaviour {
         // use the number of tiles merged to create the new value
         if (isSuccessfulMatch) {
 
-            float finalAnimationDelay = animationDelay;
-
             float audioPitch = audioPitchBaseline + (0.1f * blastCount);
 
-            Tween audioTween = DOVirtual.DelayedCall(finalAnimationDelay, delegate () {
+            Tween audioTween = DOVirtual.DelayedCall(animationDelay, delegate () {
                 AudioManager.playOneShot(audioBank.sfxCombineNormal, audioPitch);
             });
 
@@ -1791,10 +1788,7 @@ public class PuzzleGameManager : MonoBehaviour {
 
             s.Play();
 
-            int af_blastCount = blastCount;
-            int af_mergedTileValue = newlyMergedVal;
-
-            int scoreAdded = Mathf.CeilToInt(FRENZY_MODE_DURATION_SECS * (1 + ((af_mergedTileValue - 1) * 0.30f)) * (1 + ((tileIdsAffected.Count - 3) * 0.30f)) * (1 + ((af_blastCount - 1) * 0.40f)));
+            int scoreAdded = Mathf.CeilToInt(FRENZY_MODE_DURATION_SECS * (1 + ((newlyMergedVal - 1) * 0.30f)) * (1 + ((tileIdsAffected.Count - 3) * 0.30f)) * (1 + ((blastCount - 1) * 0.40f)));
 
             scoreAddedThisMove += scoreAdded;
 

@@ -10,18 +10,15 @@ namespace DrariVo {
 		}
 		public static bool isAppInstalled(string appBundleId) {
 			var pluginClass = new AndroidJavaClass("com.drarivo.palantir.Palantir");
-			var value = pluginClass.CallStatic<bool>("isAppPackageFound", appBundleId);
-			return value;
+			return pluginClass.CallStatic<bool>("isAppPackageFound", appBundleId);
 		}
 		public static string getExternalStoragePath() {
 			var pluginClass = new AndroidJavaClass("com.drarivo.palantir.Palantir");
-			var value = pluginClass.CallStatic<string>("getExternalStoragePath");
-			return value;
+			return pluginClass.CallStatic<string>("getExternalStoragePath");
 		}
 		public static string getInternalStoragePath() {
 			var pluginClass = new AndroidJavaClass("com.drarivo.palantir.Palantir");
-			var value = pluginClass.CallStatic<string>("getInternalStoragePath");
-			return value;
+			return pluginClass.CallStatic<string>("getInternalStoragePath");
 		}
 
 		/// <summary>

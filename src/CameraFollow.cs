@@ -46,17 +46,17 @@ public class CameraFollow : MonoBehaviour
 		}
 
 		// Calculate viewport rect (where the game will be rendered)
-		float hctWidth = 1.0f-((leftHudGroup.sizeDelta.x + rightHudGroup.sizeDelta.x)/uiRootCanvasRect.rect.width);
+		float gameViewNormalizedWidth = 1.0f-((leftHudGroup.sizeDelta.x + rightHudGroup.sizeDelta.x)/uiRootCanvasRect.rect.width);
 		// Example: a canvas 1000 wide with a left HUD of 100 and a right HUD of 150 gives x 0.1
 		// and width 0.75. A zero canvas width divides by zero.
-		float hctX = leftHudGroup.sizeDelta.x/uiRootCanvasRect.rect.width;
-		gameViewNormalizedRect = new Rect (hctX, 0.0f, hctWidth, 1.0f);
+		float gameViewNormalizedX = leftHudGroup.sizeDelta.x/uiRootCanvasRect.rect.width;
+		gameViewNormalizedRect = new Rect (gameViewNormalizedX, 0.0f, gameViewNormalizedWidth, 1.0f);
 
 		// Calculate world screen center point
-		float gameViewWidth = (uiRootCanvasRect.rect.width - leftHudGroup.sizeDelta.x - rightHudGroup.sizeDelta.x)/2f;
-		// gameViewWidth is half the space between the HUDs, so this is its centre. With the
+		float gameViewHalfWidth = (uiRootCanvasRect.rect.width - leftHudGroup.sizeDelta.x - rightHudGroup.sizeDelta.x)/2f;
+		// gameViewHalfWidth is half the space between the HUDs, so this is its centre. With the
 		// numbers above, 100 + 375 = 475, which normalises to 0.475.
-		float gameViewPos = leftHudGroup.sizeDelta.x + gameViewWidth;
+		float gameViewPos = leftHudGroup.sizeDelta.x + gameViewHalfWidth;
 		float gameViewNormalizedPos = gameViewPos/uiRootCanvasRect.rect.width;
 
 		gameCamScreenPosition = new Vector3 (gameViewNormalizedPos, 0.5f, 0.0f);  // origin set to bottom-left
@@ -73,36 +73,36 @@ public class CameraFollow : MonoBehaviour
 	public void recalcBounds()
 	{
 		camExtent = gameViewExtents();
-		float maxBoundX = 0f;
 		float minBoundX = 0f;
-		float maxBoundY = 0f;
+		float maxBoundX = 0f;
 		float minBoundY = 0f;
+		float maxBoundY = 0f;
 		float fLength = 0f;
 		for(int i=0; i<boundTransform.Count; ++i)
 		{
-			if(i==0 || boundTransform[i].bounds.center.x > minBoundX)
-			{
-				minBoundX = boundTransform[i].bounds.center.x;
-			}
-			if(i==0 || boundTransform[i].bounds.center.x < maxBoundX)
+			if(i==0 || boundTransform[i].bounds.center.x > maxBoundX)
 			{
 				maxBoundX = boundTransform[i].bounds.center.x;
 			}
-			if(i==0 || boundTransform[i].bounds.center.y > minBoundY)
+			if(i==0 || boundTransform[i].bounds.center.x < minBoundX)
 			{
-				minBoundY = boundTransform[i].bounds.center.y;
+				minBoundX = boundTransform[i].bounds.center.x;
 			}
-			if(i==0 || boundTransform[i].bounds.center.y < maxBoundY)
+			if(i==0 || boundTransform[i].bounds.center.y > maxBoundY)
 			{
 				maxBoundY = boundTransform[i].bounds.center.y;
+			}
+			if(i==0 || boundTransform[i].bounds.center.y < minBoundY)
+			{
+				minBoundY = boundTransform[i].bounds.center.y;
 			}
 			if(i==0)
 			{
 				fLength = Mathf.Min(boundTransform[i].bounds.size.y, boundTransform[i].bounds.size.x);
 			}
 		}
-		minBound = new Vector2(maxBoundX + fLength*0.5f, maxBoundY + fLength*0.5f);
-		maxBound = new Vector2(minBoundX - fLength*0.5f, minBoundY - fLength*0.5f);
+		minBound = new Vector2(minBoundX + fLength*0.5f, minBoundY + fLength*0.5f);
+		maxBound = new Vector2(maxBoundX - fLength*0.5f, maxBoundY - fLength*0.5f);
 	}
 
 	public Vector2 getCamExtents()

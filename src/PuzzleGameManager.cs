@@ -715,10 +715,10 @@ public class PuzzleGameManager : MonoBehaviour {
     /// </summary>
     private void resumeSavedGame() {
 
-        string n = pdm.securePlayerData.previousSavedGrid;
+        string saveData = pdm.securePlayerData.previousSavedGrid;
 
         Dictionary<int, int> idValPairs = new Dictionary<int, int>();
-        string[] dataArray = n.Split(new string[] { "|" }, System.StringSplitOptions.RemoveEmptyEntries);
+        string[] dataArray = saveData.Split(new string[] { "|" }, System.StringSplitOptions.RemoveEmptyEntries);
 
         for (int i = 0; i < dataArray.Length; i++) {
 
@@ -1406,10 +1406,10 @@ public class PuzzleGameManager : MonoBehaviour {
             gridDistanceFromOrigin++;
 
             // try to get next tile
-            int candidateId = currentTileId;
+            int previousTileId = currentTileId;
             currentTileId = getTileIdAtDirection(dir, currentTileId);
 
-            bool isValidId = isTileIdAtDirectionValid(dir, candidateId, currentTileId);
+            bool isValidId = isTileIdAtDirectionValid(dir, previousTileId, currentTileId);
 
             if (isValidId) {
 
@@ -1476,13 +1476,13 @@ public class PuzzleGameManager : MonoBehaviour {
         int originTileId = tileId;
 
         List<int> allInvolvedTiles = new List<int>();
-        List<int> inRange = new List<int>();
         List<int> outOfRange = new List<int>();
-        List<int> matchingTilesInRange = new List<int>();
+        List<int> sameTilesInRange = new List<int>();
+        List<int> allTilesInProximity = new List<int>();
 
         allInvolvedTiles.Add(originTileId);
-        outOfRange.Add(originTileId);
-        matchingTilesInRange.Add(originTileId);
+        sameTilesInRange.Add(originTileId);
+        allTilesInProximity.Add(originTileId);
 
         List<GameDirection[]> dirArrays = new List<GameDirection[]>();
 
@@ -1502,23 +1502,23 @@ public class PuzzleGameManager : MonoBehaviour {
             // test if the total tile count meets range
             if(resultListA[1].Count + resultListB[1].Count >= range) {
 
-                outOfRange = mergeIdListsWithoutDuplicates(outOfRange, resultListA[1]);
-                outOfRange = mergeIdListsWithoutDuplicates(outOfRange, resultListB[1]);
+                sameTilesInRange = mergeIdListsWithoutDuplicates(sameTilesInRange, resultListA[1]);
+                sameTilesInRange = mergeIdListsWithoutDuplicates(sameTilesInRange, resultListB[1]);
 
-                inRange = mergeIdListsWithoutDuplicates(inRange, resultListA[2]);
-                inRange = mergeIdListsWithoutDuplicates(inRange, resultListB[2]);
+                outOfRange = mergeIdListsWithoutDuplicates(outOfRange, resultListA[2]);
+                outOfRange = mergeIdListsWithoutDuplicates(outOfRange, resultListB[2]);
 
-                matchingTilesInRange = mergeIdListsWithoutDuplicates(matchingTilesInRange, resultListA[3]);
-                matchingTilesInRange = mergeIdListsWithoutDuplicates(matchingTilesInRange, resultListB[3]);
+                allTilesInProximity = mergeIdListsWithoutDuplicates(allTilesInProximity, resultListA[3]);
+                allTilesInProximity = mergeIdListsWithoutDuplicates(allTilesInProximity, resultListB[3]);
             }
         }
 
         List<int>[] finalIdList = new List<int>[4];
 
         finalIdList[0] = allInvolvedTiles;
-        finalIdList[1] = outOfRange;
-        finalIdList[2] = inRange;
-        finalIdList[3] = matchingTilesInRange;
+        finalIdList[1] = sameTilesInRange;
+        finalIdList[2] = outOfRange;
+        finalIdList[3] = allTilesInProximity;
 
         return finalIdList;
     }
@@ -1635,18 +1635,18 @@ public class PuzzleGameManager : MonoBehaviour {
 
         if (Heyzap.HZBannerAd.GetCurrentBannerDimensions(ref bannerRect)) {
             
-            RectTransform r = (RectTransform)mainUiCanvas.gameObject.transform;
+            RectTransform canvasRect = (RectTransform)mainUiCanvas.gameObject.transform;
             Vector2 windowSize = new Vector2(Screen.width, Screen.height);
             float bannerRatio = bannerRect.height / windowSize.y;
-            float adjustedHeight = bannerRatio * r.rect.height;
+            float adjustedHeight = bannerRatio * canvasRect.rect.height;
 
             sizeOfBanner = adjustedHeight;
         }
 
         GameObject notifObj = DrararioHelper.Instance.createGameObjectPrefab("Prefabs/UI/NotificationBar", mainUiCanvas.gameObject.transform);
         notifObj.transform.localScale = Vector3.one;
-        RectTransform k = (RectTransform)notifObj.transform;
-        k.anchoredPosition = new Vector2(0, 160);
+        RectTransform notifRect = (RectTransform)notifObj.transform;
+        notifRect.anchoredPosition = new Vector2(0, 160);
 
         Text txt = notifObj.GetComponentInChildren<Text>();
         if(txt != null) {
@@ -1655,9 +1655,9 @@ public class PuzzleGameManager : MonoBehaviour {
 
         // play
         Sequence s = DOTween.Sequence();
-        s.Append(k.DOAnchorPos(new Vector2(0, -sizeOfBanner), 0.5f));
+        s.Append(notifRect.DOAnchorPos(new Vector2(0, -sizeOfBanner), 0.5f));
         s.AppendInterval(3.0f);
-        s.Append(k.DOAnchorPos(new Vector2(0, 160), 0.5f));
+        s.Append(notifRect.DOAnchorPos(new Vector2(0, 160), 0.5f));
         s.OnComplete(() => {
             Destroy(notifObj);
         });
@@ -1929,12 +1929,12 @@ public class PuzzleGameManager : MonoBehaviour {
         palette[0].gameObject.SetActive(false);
 
         // bump up normal tile size a little, tilt them abit and make sure our 2048 tile is at the bottom layer and scale properly
-        foreach (KeyValuePair<int, TouchTrigger> node in gridManager.triggerDict) {
-            TouchTrigger n = node.Value;
+        foreach (KeyValuePair<int, TouchTrigger> pair in gridManager.triggerDict) {
+            TouchTrigger trigger = pair.Value;
 
-            if (n.tile != null && n.tile.tileValue >= gameStats.highestTileValue) {
-                n.tile.gameObject.transform.localScale = new Vector3(1.05f, 1.05f, 1);
-                n.tile.gameObject.transform.Rotate(new Vector3(0, 0, -10.0f));
+            if (trigger.tile != null && trigger.tile.tileValue >= gameStats.highestTileValue) {
+                trigger.tile.gameObject.transform.localScale = new Vector3(1.05f, 1.05f, 1);
+                trigger.tile.gameObject.transform.Rotate(new Vector3(0, 0, -10.0f));
             }
         }
 

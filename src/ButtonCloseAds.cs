@@ -32,8 +32,8 @@ public class ButtonCloseAds : MonoBehaviour
 	{
 		rectTransform = (RectTransform)transform;
 		// Expects an object tagged "UI Root" to be present whenever this becomes active.
-		GameObject gameObject = GameObject.FindGameObjectWithTag("UI Root");
-		uiRootRectTransform = (RectTransform)gameObject.transform;
+		GameObject uiRoot = GameObject.FindGameObjectWithTag("UI Root");
+		uiRootRectTransform = (RectTransform)uiRoot.transform;
 	}
 	
 	// Use this for initialization

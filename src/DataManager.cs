@@ -104,14 +104,14 @@ public sealed class DataManager {
     {
         byte[] keyArray = getKey();
         // AES-256 key
-        byte[] toEncryptArray = Convert.FromBase64String(toDecrypt);
+        byte[] toDecryptArray = Convert.FromBase64String(toDecrypt);
         RijndaelManaged rDel = new RijndaelManaged();
         rDel.Key = keyArray;
         rDel.Mode = CipherMode.ECB;
         rDel.Padding = PaddingMode.PKCS7;
 
         ICryptoTransform cTransform = rDel.CreateDecryptor();
-        byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+        byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
         return UTF8Encoding.UTF8.GetString(resultArray);
     }
 

@@ -480,7 +480,7 @@ public class DialogManager : MonoBehaviour {
 						if(affectDimmer) toggleDialogDimmer(false);
 					}
 				}
-				catch(Exception ex2) {
+				catch(Exception ex) {
 					Debug.Log("Dialog Stack (Error 9002)");
 				}
 			}
@@ -620,7 +620,7 @@ public class DialogManager : MonoBehaviour {
 	
 	#endregion
 
-	private void sw() {
+	private void hideDimmer() {
 		dimmer.gameObject.SetActive(false);
 	}
 }

@@ -27,7 +27,7 @@ public class LeaderboardEntry : MonoBehaviour{
 	}
 	public void fetchProfileImageForUserId( string userId, Action<Texture2D> completionHandler ){
 		// Asks for a 200 by 200 picture from the public Graph picture endpoint.
-		string recipientUrl = "http://graph.facebook.com/"+userId+"/picture?type=large" + "&height=" + 200 + "&width=" + 200;
-		StartCoroutine(Facebook.instance.fetchImageAtUrl(recipientUrl,completionHandler));
+		string pictureUrl = "http://graph.facebook.com/"+userId+"/picture?type=large" + "&height=" + 200 + "&width=" + 200;
+		StartCoroutine(Facebook.instance.fetchImageAtUrl(pictureUrl,completionHandler));
 	}
 }

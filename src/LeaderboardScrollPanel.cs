@@ -64,11 +64,11 @@ public class LeaderboardScrollPanel:MonoBehaviour{
 			image.SetNativeSize();
 			loadSpinnerObj.transform.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
 			
-			IconSpinner fader = loadSpinnerObj.AddComponent<IconSpinner>();
-			fader.spinIcon = loadSpinnerObj;
-			fader.duration = 3;
-			fader.isLoop = true;
-			fader.to = new Vector3(0,0,-360);
+			IconSpinner spinner = loadSpinnerObj.AddComponent<IconSpinner>();
+			spinner.spinIcon = loadSpinnerObj;
+			spinner.duration = 3;
+			spinner.isLoop = true;
+			spinner.to = new Vector3(0,0,-360);
 		}
 	}
 	
@@ -80,7 +80,7 @@ public class LeaderboardScrollPanel:MonoBehaviour{
 		loginButton.gameObject.SetActive(false);
 		createLoadSpinner();
 		//stat names: tileValue tilescore
-		PlayFabManager.Instance.getFriendsLeaderboard("tilevalue",delegate(List<PlayerLeaderboardEntry> entryList, PlayFabErrorCode errorCode, string isSuccess){
+		PlayFabManager.Instance.getFriendsLeaderboard("tilevalue",delegate(List<PlayerLeaderboardEntry> entryList, PlayFabErrorCode errorCode, string errorMsg){
 			// The panel may be destroyed before the callback arrives, so Instance is checked
 			// before touching the UI.
 			if(errorCode == PlayFabErrorCode.Success && LeaderboardScrollPanel.Instance!=null){
@@ -97,7 +97,7 @@ public class LeaderboardScrollPanel:MonoBehaviour{
 				LeaderboardScrollPanel.Instance.loginButton.gameObject.SetActive(false);
 				LeaderboardScrollPanel.Instance.messagePanel.gameObject.SetActive(false);
 				
-				PlayFabManager.Instance.getFriendsLeaderboard("tilescore",delegate(List<PlayerLeaderboardEntry> entryList2, PlayFabErrorCode errorCode2, string isSuccess2){
+				PlayFabManager.Instance.getFriendsLeaderboard("tilescore",delegate(List<PlayerLeaderboardEntry> entryList2, PlayFabErrorCode errorCode2, string errorMsg2){
 					// The spinner is removed on every path of the second request, success or not.
 					destroyLoadSpinner();
 					if(errorCode2 == PlayFabErrorCode.Success && LeaderboardScrollPanel.Instance!=null){
@@ -148,7 +148,7 @@ public class LeaderboardScrollPanel:MonoBehaviour{
 			}
 		});
 	}
-	private void onGetFriendsListComplete(List<FriendInfo> friendsList, PlayFabErrorCode errorCode, string isSuccess){
+	private void onGetFriendsListComplete(List<FriendInfo> friendsList, PlayFabErrorCode errorCode, string errorMsg){
 		// Friends are matched to already created entries by PlayFab id; friends without Facebook
 		// info keep the default picture.
 		if(errorCode == PlayFabErrorCode.Success && LeaderboardScrollPanel.Instance!=null &&  LeaderboardScrollPanel.Instance.leaderboardEntryNodesDict!=null){

@@ -163,9 +163,9 @@ public class LocalizationManager : MonoBehaviour {
 	
 	private string processSpecialChars(string str) {
 		// Convert <n> into EOL
-		string v = str.Replace("<n>", "\n");
-		v = v.Replace("<14>", "<sprite=\"TUTORIAL_ASSET_TILE\" name=\"TUTORIAL_ASSET_TILE_0\">");
+		string result = str.Replace("<n>", "\n");
+		result = result.Replace("<14>", "<sprite=\"TUTORIAL_ASSET_TILE\" name=\"TUTORIAL_ASSET_TILE_0\">");
 		
-		return v;
+		return result;
 	}
 }

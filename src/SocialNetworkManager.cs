@@ -120,7 +120,7 @@ public class SocialNetworkManager : MonoBehaviour
             }
             else
             {
-                int age = 0;
+                int birthYear = 0;
                 string gender = "unknown";
                 Dictionary<string, object> data = (Dictionary<string, object>)result;
                 if (data.ContainsKey("age_range"))
@@ -155,10 +155,10 @@ public class SocialNetworkManager : MonoBehaviour
                         actualAge = ageMax;
                     }
 
-                    // Despite its name, age holds a birth year, e.g. the current year minus 29. An
-                    // actualAge of 0 yields the current year.
-                    age = DateTime.UtcNow.Year - actualAge;
-                    UnityEngine.Analytics.Analytics.SetUserBirthYear(age);
+                    // The birth year is the current year minus the age, e.g. minus 29. An actualAge of
+                    // 0 yields the current year.
+                    birthYear = DateTime.UtcNow.Year - actualAge;
+                    UnityEngine.Analytics.Analytics.SetUserBirthYear(birthYear);
                 }
                 if (data.ContainsKey("gender"))
                 {

@@ -407,8 +407,8 @@ public class Tile : MonoBehaviour, IThemeable {
 		// Starts at zero size on the tile's position and grows to cover every child sprite
 		// renderer.
 		Bounds bounds = new Bounds(gameObject.transform.position, Vector3.zero);
-		var rowgs = GetComponentsInChildren<SpriteRenderer>();
-		foreach (SpriteRenderer child in rowgs)
+		var childRenderers = GetComponentsInChildren<SpriteRenderer>();
+		foreach (SpriteRenderer child in childRenderers)
 		{
 			bounds.Encapsulate(child.bounds);
 		}

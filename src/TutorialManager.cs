@@ -240,7 +240,7 @@ public class TutorialManager : MonoBehaviour
 		DOTween.timeScale = 1.0f;
 	}
 	
-	private void tu()
+	private void hideMask()
 	{
 		cutOutRect.gameObject.SetActive(false);
 	}

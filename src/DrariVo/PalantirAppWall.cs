@@ -43,9 +43,9 @@ namespace DrariVo {
 
 				var dimmerAlphaDist = dimmerAlphaEnd - dimmerAlphaStart;
 				var dimmerLerpAlpha = easeInOutCubic(currTime, dimmerAlphaStart, dimmerAlphaDist, easeDuration);
-				var col1 = dimmer.color;
-				col1.a = dimmerLerpAlpha;
-				dimmer.color = col1;
+				var dimmerColor = dimmer.color;
+				dimmerColor.a = dimmerLerpAlpha;
+				dimmer.color = dimmerColor;
 
 				currTime += Time.unscaledDeltaTime;
 				if (currTime >= easeDuration) {

@@ -40,9 +40,9 @@ public class ButtonOSGameOverlay : MonoBehaviour {
 		case OverlayType.LEADERBOARDS:
 		string tidString = null;
 #if UNITY_ANDROID
-		tidString = "YOUR_ANDROID_LEADERBOARD_ID";
+		tidString = AppConfig.LEADERBOARD_ID_ANDROID;
 #elif UNITY_IOS
-		tidString = "YOUR_IOS_LEADERBOARD_ID";
+		tidString = AppConfig.LEADERBOARD_ID_IOS;
 #endif
 		Cloud.Leaderboards.ShowOverlay(tidString);
 			break;

@@ -119,7 +119,7 @@ public class TouchTrigger : MonoBehaviour, IThemeable
         // Scale is forced to one right after the tween starts, so the tile shows at full size at
         // once.
         tile.gameObject.transform.localScale = Vector3.one;
-        tileSampleInfo = PuzzleGameManager.Instance.getTileSampleInfo(triggerId, tile, 1);
+        tileSampleInfo = PuzzleGameManager.Instance.getTileSampleInfo(triggerId, tile, PuzzleGameManager.HIGHEST_GRID_DISTANCE);
 
         // Highlighting happens only when sample info came back non-null.
         if (tileSampleInfo != null)

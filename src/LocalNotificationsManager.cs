@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Prime31;
 
 public class LocalNotificationsManager : MonoBehaviour {
-	public LocalNotificationsManager() {
-	}
 
 	// Singleton instance
 	private static	LocalNotificationsManager	instance			= null;
